@@ -1,0 +1,35 @@
+using OBVELIX.DataModel;
+using OBVELIX.Model.Telegram;
+
+namespace OBVELIX.Model.Demo
+{
+    /// <summary>
+    /// 時刻デモクラス
+    /// </summary>
+    public class TimeDemo : BaseDemo
+    {
+        /// <summary>
+        /// 時刻データ作成
+        /// </summary>
+        /// <param name="sendPacket">指令パケット</param>
+        /// <returns></returns>
+        public static Packet CreateUpdateData(Packet sendPacket)
+        {
+            // TimeDemo reads the clock and main state that StatusDemo keeps, so both replies stay
+            // consistent.
+            byte[] mcuday = [(byte)(StatusDemo.McuTime.Year - 2000), (byte)StatusDemo.McuTime.Month, (byte)StatusDemo.McuTime.Day];
+            // 30 minutes are added without wrapping. For example, 23:45 gives 1425, which is past
+            // the 1439 minutes in a day.
+            byte[] mcutime = PacketUtil.setUint(new byte[2], 0, 2, StatusDemo.McuTime.Hour * 60 + (StatusDemo.McuTime.Minute+30));
+            // getMainState advances the shared state machine by one step.
+            byte[] mainstate = [(byte)StatusDemo.getMainState()];                                                            //メイン状態
+
+            List<PacketCommand> sendCmdList = new List<PacketCommand>();
+            PacketUtil.addPacketCommand(sendCmdList, 0x10, mcuday);
+            PacketUtil.addPacketCommand(sendCmdList, 0x11, mcutime);
+            PacketUtil.addPacketCommand(sendCmdList, 0x28, mainstate);
+            Packet recvPacket = makeRecvCommand(0x022, sendCmdList);
+            return recvPacket;
+        }
+    }
+}

@@ -1,0 +1,120 @@
+using OBVELIX.Common.Constants;
+using OBVELIX.DataModel;
+using OBVELIX.View.CustomParts;
+using OBVELIX.View.CustomView;
+using OBVELIX.ViewModel.Command;
+
+namespace OBVELIX.View.Dialog;
+
+public partial class C2_PassCodeDialog : CustomViewDialog
+{
+    private const uint TIMER_BUILDID_MIN = 10;
+    private const int TIMEOUT_PASSCODE_UNMATCH = 10000;
+
+    internal ActionParam<C2_BuilderSettingData>? SettingCommand { get; set; } = null;
+
+    public string BuildId { set => TextBuildId.Text = value; get => TextBuildId.Text; }
+    public string PassCode { set => TextPassCode.Text = value; get => TextPassCode.Text; }
+
+    private string WarTextString
+    {
+        set
+        {
+            WarText.TextID = value;
+            if (!string.IsNullOrEmpty(value))
+            {
+                DialogScroll.ScrollToAsync(WarText, ScrollToPosition.MakeVisible, true);
+            }
+        } 
+    }
+
+    public C2_PassCodeDialog()
+	{
+		InitializeComponent();
+
+        YesCommand = new ActionNoReturnNoParams(() =>
+        {
+            if (SettingCommand != null)
+            {
+                if (CheckValidation())
+                {
+                    C2_BuilderSettingData C2_BuilderSetting = new ()
+                    {
+                        BuildId = this.BuildId,
+                        Authority = GetAuthority(),
+                    };
+
+                    if (SettingCommand.CanExecute(C2_BuilderSetting))
+                    {
+                        SettingCommand.Execute(C2_BuilderSetting);
+                    }
+
+                    CancelCommand.Execute(null);
+                }
+            }
+        });
+    }
+
+    private bool CheckValidation()
+    {
+        string WarningText = "";
+
+        if (BuildId.Length < TIMER_BUILDID_MIN)
+        {
+            WarningText = "IDS_C2_DLGERROR_BUIDLERID_MIN_LEN";
+        }
+        else if (IsAlphanumeric(BuildId) == false)
+        {
+            WarningText = "IDS_C2_DLGERROR_BUIDLERID_STRING_NG";
+        }
+        else if (GetAuthority() == C2_BuilderSettingData.AuthorityType.AUTHORITY_TYPE_NONE)
+        {
+            WarningText = "IDS_C2_DLGERROR_PASSCODE_UNMATCH";
+        }
+        else
+        {
+            WarText.TextID = "";
+
+            return true;
+        }
+
+        FoundationPage.DispLoading(true, LoadingReq.NONE);
+
+        Task.Run(() =>
+        {
+            Task.Delay(TIMEOUT_PASSCODE_UNMATCH).Wait();
+            MainThread.BeginInvokeOnMainThread(() =>
+            {
+                FoundationPage.DispLoading(false, LoadingReq.NONE);
+                WarTextString = WarningText;
+            });
+        });
+        
+        return false;
+    }
+
+    private bool IsAlphanumeric(string text)
+    {
+        return System.Text.RegularExpressions.Regex.IsMatch(text, "^[0-9a-zA-Z]+$");
+    }
+
+    private C2_BuilderSettingData.AuthorityType GetAuthority()
+    {
+        C2_BuilderSettingData.AuthorityType ret = C2_BuilderSettingData.AuthorityType.AUTHORITY_TYPE_NONE;
+
+        if (PassCode.Equals("1477"))
+        {
+            ret = C2_BuilderSettingData.AuthorityType.AUTHORITY_TYPE_BUILDER;
+        }
+        else if (PassCode.Equals("2580"))
+        {
+            ret = C2_BuilderSettingData.AuthorityType.AUTHORITY_TYPE_SERVICE;
+        }
+        else if (PassCode.Equals("3699"))
+        {
+            ret = C2_BuilderSettingData.AuthorityType.AUTHORITY_TYPE_FACTORY;
+        }
+
+        return ret;
+    }
+}
