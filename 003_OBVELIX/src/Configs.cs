@@ -23,11 +23,11 @@ public class Configs {
         public bool no_continue_enabled;
 
 		/// <summary>
-		/// keyznum and keyzstr are parallel five-entry arrays, so index i of one pairs with index i
-		/// of the other.
+		/// keyznum and keyzstr are parallel ten-entry arrays (slots 0-9 of ud_god.GetInput_Player;
+		/// 7 decide, 8 cancel, 9 menu), so index i of one pairs with index i of the other.
 		/// </summary>
-		public int[] keyznum = new int[]{0,1,2,3,4};
-		public string[] keyzstr = new string[]{"z","x","escape","v","b"};
+		public int[] keyznum = new int[]{0,1,2,3,4,5,6,0,1,7};
+		public string[] keyzstr = new string[]{"z","x","escape","v","b","n","m","z","x","q"};
 		public int Lever_Sensitivity = 16;
 		public int Mouse_Sensitivity = 16;
 		/// <summary>

@@ -823,11 +823,11 @@ public class ud_god : MonoBehaviour {
 
 	/// <summary>
 	/// Any existing file is deleted before it is recreated, so the file holds only the latest data.
-	/// The path is joined with a backslash.
+	/// The path is joined with the platform's separator.
 	/// </summary>
 	private void CreateXML_cfg () {
 		StreamWriter writer;
-		FileInfo t = new FileInfo (_FileLocation + "\\" + _FileName);
+		FileInfo t = new FileInfo (Path.Combine(_FileLocation, _FileName));
 		if(!t.Exists)
 		{
 			writer = t.CreateText();
@@ -843,7 +843,7 @@ public class ud_god : MonoBehaviour {
 	}
 
 	private void LoadXML_cfg () {
-		FileInfo t = new FileInfo(_FileLocation + "\\" + _FileName);
+		FileInfo t = new FileInfo(Path.Combine(_FileLocation, _FileName));
 		if(t.Exists)
 		{
 			StreamReader r = t.OpenText();
@@ -856,7 +856,7 @@ public class ud_god : MonoBehaviour {
 
 	private void CreateXML_ach () {
 		StreamWriter writer;
-		FileInfo t = new FileInfo (_FileLocation + "\\" + _FileName_ach);
+		FileInfo t = new FileInfo (Path.Combine(_FileLocation, _FileName_ach));
 		if(!t.Exists)
 		{
 			writer = t.CreateText();
@@ -872,7 +872,7 @@ public class ud_god : MonoBehaviour {
 	}
 
 	private void LoadXML_ach () {
-		FileInfo t = new FileInfo(_FileLocation + "\\" + _FileName_ach);
+		FileInfo t = new FileInfo(Path.Combine(_FileLocation, _FileName_ach));
 		if(t.Exists)
 		{
 			StreamReader r = t.OpenText();
