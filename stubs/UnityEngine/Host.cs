@@ -343,6 +343,10 @@ namespace UnityEngine
 				if (!g.activeInHierarchy) continue;
 				if (g.GetComponent<UI.Text>() is UI.Text t && t.enabled && t.text != "") s.AppendLine($"text {PathOf(g)}: {t.text.TrimEnd('\n').Replace("\n", " | ")}");
 				if (g.GetComponent<Animator>() is Animator a && a.state != null) s.AppendLine($"anim {PathOf(g)}: {a.state}");
+				// A cursor is drawn over the sibling that shares its place.
+				if (g.name == "cursor" && g.tr.parentT != null && g.tr.parentT.children.FirstOrDefault(c => c != g.tr && c.gameObject.activeInHierarchy
+					&& (c.localPosition - g.tr.localPosition).sqrMagnitude < 1e-4f && c.GetComponent<UI.Text>() == null) is Transform on)
+					s.AppendLine($"cursor {PathOf(g.tr.parentT.gameObject)}: {on.name}");
 			}
 			return s.ToString();
 		}
