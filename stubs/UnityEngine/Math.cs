@@ -89,7 +89,7 @@ namespace UnityEngine
 		{
 			double d = rad * 180.0 / Math.PI % 360.0;
 			if (d < 0) d += 360.0;
-			float f = (float)Math.Round(d, 4);
+			float f = (float)Math.Round(d, 4) + 0f;
 			return f >= 360f ? 0f : f;
 		}
 
