@@ -92,6 +92,14 @@ namespace UnityEngine
 
 		// ---- objects
 		public static IReadOnlyList<GameObject> AllObjects() => objects;
+		/// <summary>A prefab: what make() builds stays out of the world (never found nor updated) and serves as an Instantiate original.</summary>
+		public static GameObject Prefab(Func<GameObject> make)
+		{
+			building++;
+			try { GameObject g = make(); Detach(g); return g; }
+			finally { building--; }
+		}
+		static void Detach(GameObject g) { objects.Remove(g); foreach (Transform t in g.tr.children) Detach(t.gameObject); }
 		internal static void Register(GameObject g) => objects.Add(g);
 
 		internal static void Activate(GameObject g)
