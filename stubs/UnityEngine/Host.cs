@@ -79,6 +79,7 @@ namespace UnityEngine
 				if (builders.TryGetValue(name, out Action b)) b();
 				else Log("scene " + name + " has no builder: loaded empty");
 			}
+			catch (Exception e) { Errors.Add("building " + name + ": " + e.Message); Log("error: building " + name + ": " + e); }
 			finally { building--; buildingScene = null; }
 			foreach (GameObject g in objects.ToArray())
 				if (g.sceneOf.name == name && g.tr.parentT is null) Activate(g);
@@ -329,7 +330,7 @@ namespace UnityEngine
 			{
 				string k = keys.Dequeue();
 				string[] w = k.Split(' ', 2);
-				if (w[0] == "wait" && w.Length > 1) { wait = int.Parse(w[1]); return; }
+				if (w[0] == "wait" && w.Length > 1) { int.TryParse(w[1], out wait); return; }
 				if (w[0] == "show") { Out.Write(View()); continue; }
 				if (w[0] == "pos" && w.Length > 1) { Out.WriteLine(Position(w[1])); continue; }
 				if (w[0] == "quit") { QuitRequested = true; return; }
