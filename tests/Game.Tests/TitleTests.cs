@@ -52,12 +52,16 @@ public class TitleTests
 		Assert.Equal("hover", GameRun.State("stage entry 1"));
 		GameRun.Press("up", "up");
 		Assert.Equal("hover", GameRun.State("stage entry 6"));
+		GameRun.God.now_score = 500;
+		GameRun.God.deathcount = 2;
 		GameRun.Press("down", "z");
 		Assert.Equal("decide", GameRun.State("stage entry 0"));
 		Host.Frames(15);
 		Assert.Equal("fadeout", GameRun.State("fader"));
 		Host.Frames(200);
 		Assert.Equal(TitleScenes.FirstStage, GameRun.God.nowstage);
+		Assert.Equal(0, GameRun.God.now_score);
+		Assert.Equal(0, GameRun.God.deathcount);
 		Assert.Contains("eu_play", Host.LoadedScenes);
 		Assert.DoesNotContain("eu_title", Host.LoadedScenes);
 	}
