@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static readonly List<string> Errors = new List<string>();
 		public static float FrameTime = 1f / 60f;
 		/// <summary>Called after each fixed step's FixedUpdate (the place for 2D contacts).</summary>
-		public static Action FixedStep;
+		public static Action FixedStep = Contacts.Step;
 
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static List<GameObject> objects = new List<GameObject>();
@@ -315,14 +315,14 @@ namespace UnityEngine
 		// ---- console input: a typed key is held for a few frames, then released
 		const int HoldFrames = 3, GapFrames = 2;
 		static readonly Queue<string> keys = new Queue<string>();
-		static string current;
+		static string[] current;
 		static int hold, gap, wait;
-		/// <summary>Queues a key press ("z", "up", "escape", ...); "wait N", "show", "pos NAME" and "quit" are commands.</summary>
+		/// <summary>Queues a key press ("z", "up", "escape", ..., "right*40", "up+z*30"); "wait N", "show", "pos NAME" and "quit" are commands.</summary>
 		public static void Type(string key) => keys.Enqueue(key);
 		public static bool Idle => keys.Count == 0 && current == null && gap == 0 && wait == 0;
 		static void Feed()
 		{
-			if (current != null && --hold <= 0) { Input.held.Remove(current); current = null; gap = GapFrames; return; }
+			if (current != null && --hold <= 0) { foreach (string c in current) Input.held.Remove(c); current = null; gap = GapFrames; return; }
 			if (current != null) return;
 			if (gap > 0) { gap--; return; }
 			if (wait > 0) { wait--; return; }
@@ -334,8 +334,10 @@ namespace UnityEngine
 				if (w[0] == "show") { Out.Write(View()); continue; }
 				if (w[0] == "pos" && w.Length > 1) { Out.WriteLine(Position(w[1])); continue; }
 				if (w[0] == "quit") { QuitRequested = true; return; }
-				current = k; hold = HoldFrames;
-				Input.held.Add(k); Input.down.Add(k);
+				// "right*40" holds a key for 40 frames; "right+z" holds several at once.
+				string[] n = k.Split('*', 2);
+				current = n[0].Split('+'); hold = n.Length > 1 && int.TryParse(n[1], out int f) ? f : HoldFrames;
+				foreach (string c in current) { Input.held.Add(c); Input.down.Add(c); }
 				if (k.Length == 1) Input.typed = k;
 				return;
 			}
