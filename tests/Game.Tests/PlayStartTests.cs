@@ -1,0 +1,25 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PlayStartTests
+{
+	[Fact]
+	public void SelectMissionLoadsThePlaySceneTheHeroAndStage110()
+	{
+		GameRun.Start();
+		GameRun.ToMainMenu();
+		GameRun.Press("z");
+		Host.Frames(20);
+		GameRun.Press("z");
+		Assert.True(PlayRun.Until(() => Host.LoadedScenes.Contains("stage110")));
+		Assert.Equal(new[] { "eu_play", "heroes", "stage110" }, Host.LoadedScenes);
+		Host.Frames(5);
+		Assert.Same(PlayRun.Hero, PlayRun.Main.hr);
+		Assert.Same(PlayRun.Main, PlayRun.Stage.mainc);
+		// Stage 110 starts with the helicopter intro: the hero is hidden and the camera on the anchor.
+		Assert.Equal(1, PlayRun.Hero.Camera_FollowState);
+		Assert.True(GameObject.Find("torso") == null);
+		Assert.Equal("fadein", GameRun.State("fader"));
+	}
+}
