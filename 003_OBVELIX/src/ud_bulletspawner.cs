@@ -78,9 +78,8 @@ public class ud_bulletspawner : MonoBehaviour {
             // rol only turns the muzzle flash; bullets use the transform's rotation.
             rol.z += rotatespd * td;
 
-            // Fires when grd is 1, then 1 + shootrate, and so on; shootrate 1 gives x % 1 == 0, so
-            // it never fires.
-            if (grd > 0 && grd % shootrate == 1) {
+            // Fires when grd is 1, then 1 + shootrate, and so on; shootrate 1 fires every tick.
+            if (grd > 0 && (grd - 1) % shootrate == 0) {
                 shootok = true;
             }
         }
