@@ -75,7 +75,9 @@ public class PlayStageTests
 		Assert.True(PlayRun.Until(() => GameObject.Find("big result") != null, 400));
 		Host.Frames(130);
 		Assert.Equal(1234, PlayRun.Main.nums_result_big_score.allnum);
+		Assert.Equal("activate", GameRun.State("next"));
 		GameRun.Press("z");
+		Assert.Equal("clicked", GameRun.State("next"));
 		Assert.True(PlayRun.Until(() => Host.LoadedScenes.Contains("ending"), 100));
 		Assert.Equal(10000, GameRun.God.nowstage);
 	}

@@ -105,6 +105,10 @@ public static class PlayScenes
 		mc.nums_result_big_score = Numbers("result score", big.transform);
 		mc.nums_result_big_time = Numbers("result time", big.transform, true);
 		mc.nums_result_big_deaths = Numbers("result deaths", big.transform);
+		// The result's button list (eu_menues), live while the result shows.
+		eu_menues menu = Obj("result buttons", big.transform).AddComponent<eu_menues>();
+		menu.IsActive = true;
+		menu.btns = new[] { new eu_buttons { gams = Obj("next", menu.transform, true, typeof(Animator)) } };
 		GameObject gem = Obj("clear gem", null, false, typeof(SpriteRenderer));
 		gem.AddComponent<eu_gem>();
 		mc.gams[13] = gem;
