@@ -16,7 +16,7 @@ public class PlayStageTests
 		Assert.Equal(120, GameRun.God.nowstage);
 		Assert.Contains("stage120", Host.LoadedScenes);
 		Assert.True(GameRun.God.now_score >= 1500);
-		Assert.Empty(Host.Errors.Where(e => !e.StartsWith("eu_maincontrol") || !e.Contains("NullReference")));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

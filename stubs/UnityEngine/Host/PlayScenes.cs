@@ -1,6 +1,6 @@
-// Stand-in for the Unity scenes of a run: eu_play (main control, camera, HUD, results, pause
-// menu), heroes (the hero and its parts), the stages 110, 120 and 130, the story scene 125 and the
-// ending. Scenes and art are not recreated: these are only the objects the scripts look up by name
+// Stand-in for the Unity scenes of a run: eu_play (it calls in heroes), heroes (main control,
+// camera, HUD, results, pause menu, and the hero with its parts, which main control holds), the
+// stages 110, 120 and 130, the story scene 125 and the ending. Scenes and art are not recreated: these are only the objects the scripts look up by name
 // or need wired, and for each enemy, spawner, bullet spawner, checkpoint, camera zone and gem that
 // a stage script wakes or moves, one plain object of that kind with blank art; a floor box stands
 // under each stage. Prefabs are kept under an inactive "prefabs" object, as Unity keeps assets.
@@ -66,10 +66,24 @@ public static class PlayScenes
 		return n;
 	}
 
+	/// <summary>eu_play only calls in the heroes scene, which holds the main control and the hero together.</summary>
 	[SceneBuilder("eu_play")]
 	static void Play()
 	{
 		if (GameObject.Find("god") == null) God();
+		Obj("herocaller").AddComponent<eu_herocaller>();
+	}
+
+	/// <summary>The common play scene: main control, camera, HUD, results, pause menu and the hero.</summary>
+	[SceneBuilder("heroes")]
+	static void Heroes()
+	{
+		eu_maincontrol mc = MainControl();
+		Hero(mc);
+	}
+
+	static eu_maincontrol MainControl()
+	{
 		ud_soundmanager sm = PlaySounds();
 		GameObject m = Obj("maincontrol");
 		eu_maincontrol mc = m.AddComponent<eu_maincontrol>();
@@ -116,13 +130,11 @@ public static class PlayScenes
 		eu_settingmenu pause = SettingMenu(0, sm);
 		pause.mainc = mc;
 		mc.sttmenu = pause;
-		Obj("herocaller").AddComponent<eu_herocaller>();
+		return mc;
 	}
 
-	[SceneBuilder("heroes")]
-	static void Heroes()
+	static void Hero(eu_maincontrol mc)
 	{
-		eu_maincontrol mc = GameObject.Find("maincontrol").GetComponent<eu_maincontrol>();
 		Transform holder = PrefabHolder();
 		GameObject h = Obj("hero");
 		h.tag = "Player";
