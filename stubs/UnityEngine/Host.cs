@@ -354,6 +354,10 @@ namespace UnityEngine
 				if (!g.activeInHierarchy) continue;
 				if (g.GetComponent<UI.Text>() is UI.Text t && t.enabled && t.text != "") s.AppendLine($"text {PathOf(g)}: {t.text.TrimEnd('\n').Replace("\n", " | ")}");
 				if (g.GetComponent<Animator>() is Animator a && a.state != null) s.AppendLine($"anim {PathOf(g)}: {a.state}");
+				// Named sprites of the children (such as digits) are drawn left to right.
+				string[] spr = g.tr.children.Where(c => c.gameObject.activeInHierarchy && c.GetComponent<SpriteRenderer>()?.sprite?.name != null)
+					.OrderBy(c => c.position.x).Select(c => c.GetComponent<SpriteRenderer>().sprite.name).ToArray();
+				if (spr.Length > 0) s.AppendLine($"sprites {PathOf(g)}: {string.Concat(spr)}");
 				// A cursor is drawn over the sibling that shares its place.
 				if (g.name == "cursor" && g.tr.parentT != null && g.tr.parentT.children.FirstOrDefault(c => c != g.tr && c.gameObject.activeInHierarchy
 					&& (c.localPosition - g.tr.localPosition).sqrMagnitude < 1e-4f && c.GetComponent<UI.Text>() == null) is Transform on)
