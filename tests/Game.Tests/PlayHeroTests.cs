@@ -31,6 +31,14 @@ public class PlayHeroTests
 		eu_bullet[] shots = PlayRun.Shots("bullet_hero");
 		Assert.NotEmpty(shots);
 		Assert.All(shots, b => Assert.True(b.transform.position.y > hr.nowpos.y + 2 && System.Math.Abs(b.transform.position.x - hr.nowpos.x) < 1));
+		Assert.All(shots, b => Assert.Equal("hero shot(Clone)", b.name));
+
+		// Steady aim holds the hero in place and fires the charged pair.
+		Host.Frames(60);
+		float x = hr.nowpos.x;
+		GameRun.Press("right+b+z*12");
+		Assert.Equal(x, hr.nowpos.x, 2);
+		Assert.Contains(PlayRun.Shots("bullet_hero"), b => b.name == "hero charged shot(Clone)" && b.transform.position.x > x + 2);
 	}
 
 	[Fact]
