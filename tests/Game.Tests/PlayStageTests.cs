@@ -44,6 +44,17 @@ public class PlayStageTests
 	}
 
 	[Fact]
+	public void Stage120EndsAtItsLastZoneAndTheStoryFollows()
+	{
+		PlayRun.StartAt(120, 4);
+		Assert.Equal(40, PlayRun.Stage.sct);
+		Assert.True(PlayRun.Until(() => PlayRun.Hero.sct == 0, 100));
+		GameRun.Press("right*200");
+		Assert.True(PlayRun.Until(() => Host.LoadedScenes.Contains("stage125_story"), 100));
+		Assert.Equal(125, GameRun.God.nowstage);
+	}
+
+	[Fact]
 	public void BossTimeBonusIsAddedAtTheMiniResult()
 	{
 		PlayRun.StartAt(130);

@@ -216,6 +216,7 @@ public static class PlayScenes
 		s.holder = PrefabHolder();
 		s.explosion = Effect("explosion", s.holder, 30);
 		s.debris = Obj("debris", s.holder, true, typeof(SpriteRenderer));
+		Box(s.debris, 0.5f, 0.5f);
 		s.debris.AddComponent<eu_phys_fake>();
 		s.shot = Bullet("enemy shot", s.holder, "bullet_enemy", 20, 100, 300, Effect("enemy hit spark", s.holder, 8));
 		return s;
