@@ -1,13 +1,12 @@
 // Stand-in for the Unity scenes of a run: eu_play (it calls in heroes), heroes (main control,
 // camera, HUD, results, pause menu, and the hero with its parts, which main control holds), the
-// stages 110, 120 and 130, the story scene 125 and the ending. Scenes and art are not recreated: these are only the objects the scripts look up by name
-// or need wired, and for each enemy, spawner, bullet spawner, checkpoint, camera zone and gem that
-// a stage script wakes or moves, one plain object of that kind with blank art; a floor box stands
-// under each stage. Prefabs are kept under an inactive "prefabs" object, as Unity keeps assets.
+// stages 110, 120 and 130, the story scene 125 and the ending. Scenes and art are not recreated:
+// these are only the objects the scripts look up by name or need wired, and for each enemy,
+// spawner, bullet spawner, checkpoint, camera zone and gem that a stage script wakes or moves, one
+// plain object of that kind with blank art; a floor box stands under each stage. Prefabs are kept under an inactive "prefabs" object, as Unity keeps assets.
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using static TitleScenes;
 
 public static class PlayScenes
@@ -29,9 +28,9 @@ public static class PlayScenes
 		return c;
 	}
 	static Animator Anim(string name, Transform parent, bool active = true) => Obj(name, parent, active, typeof(Animator)).GetComponent<Animator>();
-	static Transform PrefabHolder() { GameObject g = Obj("prefabs", null, false); return g.transform; }
+	static Transform PrefabHolder() => Obj("prefabs", null, false).transform;
 
-	/// <summary>A short-lived effect (explosion, muzzle flash, landing dust).</summary>
+	/// <summary>A short-lived effect (explosion, hit spark, landing dust).</summary>
 	static GameObject Effect(string name, Transform holder, int life = 20)
 	{
 		GameObject g = Obj(name, holder, true, typeof(SpriteRenderer));
@@ -137,7 +136,6 @@ public static class PlayScenes
 	{
 		Transform holder = PrefabHolder();
 		GameObject h = Obj("hero");
-		h.tag = "Player";
 		Box(h, 1, 2);
 		eu_hero hr = h.AddComponent<eu_hero>();
 		hr.chrcon = h.AddComponent<Prime31.CharacterController2D>();
