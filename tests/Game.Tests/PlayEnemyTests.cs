@@ -17,8 +17,8 @@ public class PlayEnemyTests
 		PlayRun.Until(() =>
 		{
 			debris |= PlayRun.All<eu_phys_fake>().Length > 0;
-			explosion |= Host.AllObjects().Any(o => o.name == "explosion(Clone)");
-			return army == null;
+			explosion |= PlayRun.All<eu_exp_emitter>().Length > 0 && Host.AllObjects().Any(o => o.name == "explosion(Clone)");
+			return army == null && debris && explosion;
 		}, 600);
 		Assert.True(army == null);
 		Assert.True(debris && explosion);

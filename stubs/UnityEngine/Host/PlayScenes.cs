@@ -197,7 +197,7 @@ public static class PlayScenes
 		public eu_stage_seigyo sg;
 		public ud_soundmanager sm;
 		public Transform holder;
-		public GameObject shot, explosion, debris;
+		public GameObject shot, explosion, burst, debris;
 	}
 
 	static Stage NewStage(float floorY, int next)
@@ -213,6 +213,11 @@ public static class PlayScenes
 		s.sg.Nextstage_Num = next;
 		s.holder = PrefabHolder();
 		s.explosion = Effect("explosion", s.holder, 30);
+		// The last blast of a death: a burst that lets out explosions for half a second.
+		s.burst = Obj("explosion burst", s.holder);
+		eu_exp_emitter ex = s.burst.AddComponent<eu_exp_emitter>();
+		ex.exp_main = s.explosion;
+		ex.emit_pos = s.burst.transform;
 		s.debris = Obj("debris", s.holder, true, typeof(SpriteRenderer));
 		Box(s.debris, 0.5f, 0.5f);
 		s.debris.AddComponent<eu_phys_fake>();
@@ -261,6 +266,7 @@ public static class PlayScenes
 		e.gams[6] = Obj("core", g.transform, false, typeof(SpriteRenderer));
 		e.gams_blts = Enumerable.Repeat(s.shot, 16).ToArray();
 		e.DeathEffect = Enumerable.Repeat(s.explosion, 10).ToArray();
+		e.DeathEffect[0] = s.burst;
 		e.DeathEffect_pos = new[] { Obj("death point", g.transform).transform, Obj("explosion point", g.transform).transform };
 		e.hahens = new[] { s.debris };
 		if (type == "sylvia1" || type == "bigcani" || type == "spider") e.sct = -1;
