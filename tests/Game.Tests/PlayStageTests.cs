@@ -41,6 +41,7 @@ public class PlayStageTests
 		Assert.True(PlayRun.Until(() => sg.sct == 20, 800));
 		Host.Frames(2);
 		Assert.Equal(2, GameRun.God.didCheckpointPassed);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -72,6 +73,7 @@ public class PlayStageTests
 		Assert.Equal(50000, PlayRun.Main.nums_result_score_sml.allnum);
 		Assert.True(PlayRun.Until(() => GameObject.Find("mini result") == null, 300));
 		Assert.True(PlayRun.Until(() => sg.sct == 11, 100));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
