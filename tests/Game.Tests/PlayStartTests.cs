@@ -19,6 +19,7 @@ public class PlayStartTests
 		Assert.Same(PlayRun.Main, PlayRun.Stage.mainc);
 		// Stage 110 starts with the helicopter intro: the hero is hidden and the camera on the anchor.
 		Assert.Equal(1, PlayRun.Hero.Camera_FollowState);
+		Assert.Equal(-22f, PlayRun.Main.Trs_Camera_Parent.position.y);
 		Assert.True(GameObject.Find("torso") == null);
 		Assert.Equal("fadein", GameRun.State("fader"));
 	}

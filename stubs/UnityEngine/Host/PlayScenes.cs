@@ -313,6 +313,8 @@ public static class PlayScenes
 			sg.pos_pos[i].rotation = Quaternion.Euler(0, 0, 270);
 		}
 		sg.pos_parts[0] = sg.transform;
+		// Where the camera looks during the helicopter intro (eu_maincontrol finds it by name).
+		At("scenematic_campos", null, 0, -22);
 		// The tutorial boss: gams[1] is what must be destroyed, gams[2] the boss woken in section 10.
 		GameObject boss = At("tutorial boss", null, 14, -33);
 		sg.gams[1] = boss;
