@@ -13,6 +13,11 @@ using OBVELIX.View.CustomParts;
 
 public partial class C2OEM_Status : OBVELIX.View.CustomView.CustomViewContentBody
 {
+    public C2OEM_Status()
+    {
+        InitializeComponent();
+    }
+
     [GeneratedCode("Microsoft.Maui.Controls.SourceGen", "1.0.0.0")]
     private void InitializeComponent()
     {

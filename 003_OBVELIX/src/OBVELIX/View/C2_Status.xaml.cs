@@ -10,6 +10,12 @@ namespace OBVELIX.View;
 
 public partial class C2_Status : CustomViewContentBody
 {
+	// The named parts that InitializeComponent (C2_Status.xaml.sg.cs) builds and assigns.
+	private Grid VerticalLayout, HorizontalLayout;
+	private AbsoluteLayout VerticalAbsoluteLayout, HorizontalAbsoluteLayout;
+	private StackLayout GridVoltLabel, GridVoltLabel2, GridCurrentLabel, GridCurrentLabel2;
+	private CPSKImageView powerArrowCPImage, powerArrowCPImage2;
+
 	public C2_Status()
 	{
 		InitializeComponent();

@@ -1,4 +1,6 @@
 using OBVELIX.ViewModel;
+using OBVELIX.View.CustomView;
+using OBVELIX.View.CustomParts;
 
 namespace OBVELIX.View;
 
@@ -11,5 +13,14 @@ public partial class C2_UnitSetting : CustomView.CustomViewContentBody
 	public C2_UnitSetting()
 	{
 		InitializeComponent();
+	}
+
+	/// <summary>
+	/// A row built by CreateSocStopItemTemplate (C2_UnitSetting.2.xaml.cs) runs its item's command,
+	/// as the XAML template rows do themselves.
+	/// </summary>
+	void OnItemSelected(object sender, EventArgs e)
+	{
+		CvC2UnitSetRow.RunItemCommand((CPContentViewBase)sender);
 	}
 }

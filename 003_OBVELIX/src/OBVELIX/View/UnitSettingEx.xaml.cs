@@ -2,7 +2,7 @@ using ER001_FD011_MIS_D18_250416;
 using System.Diagnostics;
 using OBVELIX.ViewModel;
 using static System.Net.Mime.MediaTypeNames;
-using UD.Common;
+using OBVELIX.Common;
 using OBVELIX.Controller;
 using OBVELIX.View.CustomView;
 using OBVELIX.View.CustomParts;
@@ -56,7 +56,7 @@ public partial class UnitSettingEx : CustomViewContentBody//ContentView
         // the current saved settings each time the body is shown.
         vm?.CreateDisplayList();
         //gizmoview色設定
-        vm.InitSettingEnableSet();
+        vm?.InitSettingEnableSet();
     }
 
     // 選択パーツ座標計算

@@ -14,7 +14,7 @@ public partial class DebugMenuPage : ContentPage
     {   NavigationPage.SetHasNavigationBar(this, false); // the key to stop default header and back behave
         // Applies the safe area before InitializeComponent so the layout keeps clear of the header
         // area and the iOS notch.
-        UD.Common.EnvInfo.SetSafeArea(this); // default header after navigation and iOS safearea
+        OBVELIX.Common.EnvInfo.SetSafeArea(this); // default header after navigation and iOS safearea
         InitializeComponent();
     }
 
