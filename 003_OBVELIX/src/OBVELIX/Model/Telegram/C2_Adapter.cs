@@ -545,7 +545,7 @@ namespace OBVELIX.Model.Telegram
                         break;
 
                     case 1:      // マルチキャスト送信
-                        sendAddress = "224.0.23.0";
+                        sendAddress = SearchAddress("224.0.23.0");
                         startSocketMultiListen();     // 受信開始
                         Log.dlog(true, "[C2_Adapter] SendCore Send MultiCast ip=" + sendAddress);
                         // マルチキャスト送信
@@ -557,14 +557,14 @@ namespace OBVELIX.Model.Telegram
                     case 2:      // 一斉同報送信
                         // Uses the limited broadcast address 255.255.255.255. EnableBroadcast was
                         // set when the socket was created.
-                        sendAddress = IPAddress.Broadcast.ToString();
+                        sendAddress = SearchAddress(IPAddress.Broadcast.ToString());
                         startSocketMultiListen();     // 受信開始
 
                         Log.dlog(true, "[C2_Adapter] SendCore Send BroadCast ip=" + sendAddress);
                         // 一斉同報送信
                         getSocketMulticastClient().SendAsync(bytes,
                                                                 bytes.Length,
-                                                                new IPEndPoint(IPAddress.Broadcast, 3610)).Wait();
+                                                                new IPEndPoint(IPAddress.Parse(sendAddress), 3610)).Wait();
                         break;
                 }
             }
@@ -605,7 +605,7 @@ namespace OBVELIX.Model.Telegram
                         break;
 
                     case 1:      // マルチキャスト送信
-                        sendAddress = "224.0.23.0";
+                        sendAddress = SearchAddress("224.0.23.0");
                         startSocketMultiListen();     // 受信開始
                         Log.dlog(true, "[C2_Adapter] SendCoreRetry Send MultiCast ip=" + sendAddress);
                         // マルチキャスト送信
@@ -615,7 +615,7 @@ namespace OBVELIX.Model.Telegram
                         break;
 
                     case 2:      // 一斉同報送信
-                        sendAddress = IPAddress.Broadcast.ToString();
+                        sendAddress = SearchAddress(IPAddress.Broadcast.ToString());
 
                         startSocketMultiListen();     // 受信開始
 
@@ -623,7 +623,7 @@ namespace OBVELIX.Model.Telegram
                         // 一斉同報送信
                         getSocketMulticastClient().SendAsync(bytes,
                                                                 bytes.Length,
-                                                                new IPEndPoint(IPAddress.Broadcast, 3610)).Wait();
+                                                                new IPEndPoint(IPAddress.Parse(sendAddress), 3610)).Wait();
                         break;
                 }
             }
@@ -907,6 +907,8 @@ namespace OBVELIX.Model.Telegram
         {
             return IsConnectV2H;
         }
+        // 検索先アドレス：環境変数 OBVELIX_SEARCH_ADDRESS があればそれ、なければ既定のアドレス
+        private static string SearchAddress(string address) => Environment.GetEnvironmentVariable("OBVELIX_SEARCH_ADDRESS") is { Length: > 0 } env ? env : address;
 
         #region parameter
 
