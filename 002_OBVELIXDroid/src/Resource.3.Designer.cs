@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-[assembly: global::Android.Runtime.ResourceDesignerAttribute("UD.Droid.Resource", IsApplication=true)]
+[assembly: global::Android.Runtime.ResourceDesignerAttribute("OBVELIX.Droid.Resource", IsApplication=true)]
 
 namespace OBVELIX.Droid
 {
@@ -8,6 +8,21 @@ namespace OBVELIX.Droid
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.1.99.94")]
 	public partial class Resource
 	{
+		public partial class Layout
+		{
+			// aapt resource value: 0x7f0b0000
+			public const int SilentGame = 2131427328;
+
+			static Layout()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+
+			private Layout()
+			{
+			}
+		}
+
 		public partial class Style
 		{
 			static Style()

@@ -15,7 +15,6 @@
         /// <example>
         /// int myString = Resource.String.my_string;
         /// </example>
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.1.99.94")]
         public partial class Resource {
             
             public partial class Attribute {
