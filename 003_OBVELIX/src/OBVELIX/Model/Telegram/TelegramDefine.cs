@@ -304,6 +304,20 @@ namespace OBVELIX.Model.Telegram
             TType_CMDF4_SendGetStatus,          //ステータス取得指示
             TType_CMDC1_SendUnitInit,           //本体設定情報初期化指示
             TType_CMDC4_SendGetStatus,          //状態取得指示
+            TType_CMD03_systemOperation,
+            TType_CMD04_configurationVersion,
+            TType_CMD05_getDeviceInformation,
+            TType_CMD06_getDeviceOperatingStatus,
+            TType_CMD15_allDevice_on_with_Brightness,
+            TType_CMD16_allDevice_off,
+            TType_CMD20_dimmingValue,
+            TType_CMD22_settingDeviceGroup,
+            TType_CMD23_settingSwitchLinkageList,
+            TType_CMD25_settingSceneList,
+            TType_CMD26_sceneGroupRequest,
+            TType_CMD27_changeColorTemperature,
+            TType_CMD28_OTA,
+            TType_CMD2A_autoScheduler,
 
 
             /// <summary>
