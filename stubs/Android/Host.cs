@@ -28,9 +28,10 @@ namespace Android.Runtime
         public static Activity CurrentActivity { get { lock (stack) return stack.LastOrDefault(); } }
         internal static int VisibleCount;
 
-        /// <summary>Starts the app in the head assembly as Android would, and returns once it runs.</summary>
+        /// <summary>Starts the app in the head assembly as Android would (once a process), and returns once it runs.</summary>
         public static void Launch(Assembly headAssembly)
         {
+            if (head != null) return;
             head = headAssembly;
             ReadManifest();
             StandIn.Install();

@@ -26,7 +26,9 @@ namespace Android.Runtime
         {
             if (layout != null || CurrentActivity == null) return "==== " + (layout != null ? "layout " + layout : "no activity") + " ====\n";
             var page = TopPage();
-            var text = new StringBuilder("==== " + page?.GetType().Name + " ====\n");
+            var shown = page;
+            while (shown is NavigationPage n) shown = n.CurrentPage;
+            var text = new StringBuilder("==== " + shown?.GetType().Name + " ====\n");
             foreach (var e in Visible(page))
             {
                 string s = TextOf(e);
