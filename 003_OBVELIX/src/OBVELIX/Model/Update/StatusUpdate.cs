@@ -131,11 +131,11 @@ namespace OBVELIX.Model.Update
             return Math.Abs(data.Power);
         }
 
-        /// <summary>-1: no vehicle (0xFF); else the battery image index, one per 10 %.</summary>
+        /// <summary>-1: no vehicle (0xFF); else the index in Status_BatteryImageResourceList.</summary>
         public static int GetVehicleSOC(StatusData data)
         {
             if (data.VehicleSOC < 0 || data.VehicleSOC > 100) return -1;
-            return data.VehicleSOC / 10;
+            return data.VehicleSOC * (Status_BatteryImageResourceList.Length - 1) / 100;
         }
     }
 }
