@@ -1,6 +1,6 @@
 using System;
 using Android.Content.PM;
-using UD.Interface;
+using OBVELIX.Interface;
 
 namespace OBVELIX.Droid
 {

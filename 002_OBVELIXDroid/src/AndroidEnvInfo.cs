@@ -1,7 +1,7 @@
 using Android.Content;
 using Android.Provider;
 using Android.Util;
-using UD.Interface;
+using OBVELIX.Interface;
 
 namespace OBVELIX.Droid
 {

@@ -1,8 +1,8 @@
 using System;
 using Android.Content;
 using Android.OS;
-using UD.Common;
-using UD.Interface;
+using OBVELIX.Common;
+using OBVELIX.Interface;
 
 namespace OBVELIX.Droid
 {

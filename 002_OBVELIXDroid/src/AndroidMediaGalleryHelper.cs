@@ -2,7 +2,7 @@ using System;
 using Android.Media;
 using Android.Provider;
 using OBVELIX.DataModel;
-using UD.Interface;
+using OBVELIX.Interface;
 
 namespace OBVELIX.Droid
 {

@@ -1,6 +1,6 @@
 using Android.Content.PM;
-using UD.Common;
-using UD.Interface;
+using OBVELIX.Common;
+using OBVELIX.Interface;
 
 namespace OBVELIX.Droid
 {

@@ -1,7 +1,7 @@
 using System;
 using Android.Views;
-using UD.Common;
-using UD.Interface;
+using OBVELIX.Common;
+using OBVELIX.Interface;
 
 namespace OBVELIX.Droid
 {

@@ -8,9 +8,9 @@ using Android.Net.Wifi;
 using Android.OS;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;
-using UD.Common;
+using OBVELIX.Common;
 using OBVELIX.DataModel;
-using UD.Interface;
+using OBVELIX.Interface;
 
 namespace OBVELIX.Droid
 {

@@ -5,7 +5,7 @@ using Microsoft.Maui.Controls.Compatibility;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Controls.StyleSheets;
 using OBVELIX.Common;
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.Model.Command;
 using OBVELIX.ViewModel.Observer;
 using OBVELIX.View;
@@ -15,7 +15,6 @@ using Microsoft.Maui.Devices;
 
 namespace OBVELIX.Controller
 {
-    [XamlFilePath("Controller\\App.xaml")]
     public partial class App : Application
     {
         public static bool IsPortrait;

@@ -1,7 +1,7 @@
 using System;
 using OBVELIX.Characters;
 using OBVELIX.Common;
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.Model.Command;
 using OBVELIX.ViewModel.Observer;
 using OBVELIX.View;

@@ -1,4 +1,4 @@
-using UD.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.Controller;
 
 namespace OBVELIX.View

@@ -6,7 +6,7 @@ using System.Windows.Input;
 
 using OBVELIX.Controller;
 using OBVELIX.Common;
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.Interface;
 using OBVELIX.Model.Update;
 using OBVELIX.Model.Command;

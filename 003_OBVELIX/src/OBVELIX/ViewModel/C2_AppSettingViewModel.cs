@@ -2,15 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using UD.Common;
+using OBVELIX.Common;
 using OBVELIX.DataModel;
 using OBVELIX.View;
 using OBVELIX.View.Dialog;
-using static UD.Common.Constants;
+using static OBVELIX.Common.Constants;
 
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
-using UD.Interface;
+using OBVELIX.Interface;
 using OBVELIX.View.CustomView;
 using OBVELIX.View.CustomParts;
 using OBVELIX.Controller;
@@ -23,11 +23,11 @@ using OBVELIX.ViewModel.Command;
 using System.Reflection.Metadata;
 using OBVELIX.Model.BleFactory;
 using OBVELIX.DataModel.BleFactory.Constant;
-using Android.Bluetooth;
-using Java.Lang;
+// using Android.Bluetooth; (Android-only, nothing from it is used)
+// using Java.Lang; (Android-only, nothing from it is used)
 using P2Controller.UDViewModels;
 using OBVELIX.View.CustomView.CustomViewParts;
-using static Android.Service.Voice.VoiceInteractionSession;
+// using static Android.Service.Voice.VoiceInteractionSession; (Android-only, nothing from it is used)
 
 namespace OBVELIX.ViewModel
 {

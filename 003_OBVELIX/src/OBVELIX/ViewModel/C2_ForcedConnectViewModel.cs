@@ -1,8 +1,8 @@
-using UD.Common;
+using OBVELIX.Common;
 using OBVELIX.DataModel;
 using OBVELIX.View;
 using OBVELIX.View.Dialog;
-using static UD.Common.Constants;
+using static OBVELIX.Common.Constants;
 
 namespace OBVELIX.ViewModel
 {

@@ -1,5 +1,5 @@
 using System;
-using UD.Common;
+using OBVELIX.Common;
 using OBVELIX.DataModel;
 using OBVELIX.Model.Update;
 using OBVELIX.Model.Command;

@@ -120,7 +120,7 @@ namespace OBVELIX.Model.Command
                         foreach (OBVELIX.Model.Telegram.PacketCommand cmd in packet.cmdList)
                         {
                             Common.Log.dlog(false, "[AppSettingCommand] InitSetting error response pid="
-                                           + cmd.pid.ToString("X2") + ", dat=" + UD.Common.Util.convertHexString(cmd.dat));
+                                           + cmd.pid.ToString("X2") + ", dat=" + OBVELIX.Common.Util.convertHexString(cmd.dat));
                             // Only detail pid 0xF0 is examined; other pids in an 0xF3 reply leave
                             // responsestatus true.
                             switch (cmd.pid)
@@ -218,7 +218,7 @@ namespace OBVELIX.Model.Command
                         foreach (OBVELIX.Model.Telegram.PacketCommand cmd in packet.cmdList)
                         {
                             Common.Log.dlog(false, "[AppSettingCommand] InitSetting GetState response pid="
-                                           + cmd.pid.ToString("X2") + ", dat=" + UD.Common.Util.convertHexString(cmd.dat));
+                                           + cmd.pid.ToString("X2") + ", dat=" + OBVELIX.Common.Util.convertHexString(cmd.dat));
                             switch (cmd.pid)
                             {
                                 case 0xF3:

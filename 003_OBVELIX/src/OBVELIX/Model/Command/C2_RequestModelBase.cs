@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using OBVELIX.Common;
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.Controller;
 using OBVELIX.Model.Telegram;
 using OBVELIX.ViewModel.Observer;

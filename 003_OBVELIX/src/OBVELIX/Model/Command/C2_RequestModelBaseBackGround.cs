@@ -1,5 +1,5 @@
 using OBVELIX.Common;
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.Controller;
 using OBVELIX.Model.Telegram;
 using OBVELIX.ViewModel.Observer;

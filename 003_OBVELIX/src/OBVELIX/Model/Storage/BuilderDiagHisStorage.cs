@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using OBVELIX.Model.Update;
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.Common;
 using OBVELIX.DataModel;
 using OBVELIX.DataModel.OperationHistoryData;

@@ -11,7 +11,7 @@ using OBVELIX.Model.Telegram;
 
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using System.Runtime.InteropServices;
 namespace OBVELIX.Model.Telegram
 {

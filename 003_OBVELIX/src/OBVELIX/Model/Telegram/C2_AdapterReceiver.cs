@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using OBVELIX.Common;
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.DataModel;
 using OBVELIX.DataModel.Const_DataModel;
 using OBVELIX.Model;

@@ -1,4 +1,4 @@
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.DataModel;
 using OBVELIX.View.CustomParts;
 using OBVELIX.View.CustomView;

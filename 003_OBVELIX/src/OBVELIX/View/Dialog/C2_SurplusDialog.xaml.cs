@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using OBVELIX.Common;
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.View.CustomView;
 using OBVELIX.ViewModel.Command;
 using Microsoft.Maui.ApplicationModel;

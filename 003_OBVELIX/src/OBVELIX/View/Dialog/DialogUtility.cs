@@ -1,5 +1,5 @@
-using UD.Common;
-using UD.Common.Constants;
+using OBVELIX.Common;
+using static OBVELIX.Common.Constants;
 using OBVELIX.ViewModel.Controls;
 
 namespace OBVELIX.View.Dialog

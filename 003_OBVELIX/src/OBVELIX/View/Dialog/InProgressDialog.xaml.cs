@@ -6,12 +6,12 @@ using Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific;
 using OBVELIX.View.CustomView.AttachedProperties;
 using OBVELIX.ViewModel.Controls;
 using OBVELIX.ViewModel.Command;
-using UD;
-using UD.Common;
+using OBVELIX;
+using OBVELIX.Common;
 using PlatformView = Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific.Application;
 using OBVELIX.ViewModel.Extensions;
-using UD.Common.Const;
-using UD.Common.Constants;
+using OBVELIX.Common.Const;
+using static OBVELIX.Common.Constants;
 using OBVELIX.View.CustomView;
 using OBVELIX.View.CustomParts;
 

@@ -1,4 +1,4 @@
-using UD.Common.Constants;
+using static OBVELIX.Common.Constants;
 
 namespace OBVELIX.ViewModel.Observer
 {

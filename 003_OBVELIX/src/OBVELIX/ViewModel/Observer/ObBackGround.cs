@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using UD.Common;
-using UD.Common.Constants;
+using OBVELIX.Common;
+using static OBVELIX.Common.Constants;
 
 namespace OBVELIX.ViewModel.Observer
 {

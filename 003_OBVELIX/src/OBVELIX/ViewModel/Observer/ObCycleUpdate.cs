@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.Maui.ApplicationModel;
-using UD.Common;
-using UD.Common.Constants;
+using OBVELIX.Common;
+using static OBVELIX.Common.Constants;
 using OBVELIX.Controller;
 using OBVELIX.View;
 

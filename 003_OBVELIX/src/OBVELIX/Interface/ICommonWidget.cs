@@ -1,0 +1,7 @@
+namespace OBVELIX.Interface
+{
+    public interface ICommonWidget
+    {
+        void Toast(string message);
+    }
+}

@@ -1,0 +1,8 @@
+namespace OBVELIX.Interface
+{
+    public interface IEnvInfo
+    {
+        float getFontScale();
+        int GetMajorVersion();
+    }
+}

@@ -1,0 +1,7 @@
+namespace OBVELIX.Interface
+{
+    public interface IIPAddress
+    {
+        bool CheckIPV4(string input);
+    }
+}

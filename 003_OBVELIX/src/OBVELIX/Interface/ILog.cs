@@ -1,0 +1,7 @@
+namespace OBVELIX.Interface
+{
+    public interface ILog
+    {
+        void dbgOutput(string msg);
+    }
+}

@@ -1,0 +1,7 @@
+namespace OBVELIX.Interface
+{
+    public interface IMediaGallery
+    {
+        void AddFileToGallery(string name);
+    }
+}

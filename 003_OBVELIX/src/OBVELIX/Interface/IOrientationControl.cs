@@ -1,0 +1,12 @@
+namespace OBVELIX.Interface
+{
+    public enum ManualRotationTypes
+    {
+        ManualRotationTypesPortrait,
+    }
+
+    public interface IOrientationControl
+    {
+        ManualRotationTypes setOrientationHold(bool hold);
+    }
+}

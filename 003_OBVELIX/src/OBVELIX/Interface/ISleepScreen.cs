@@ -1,0 +1,8 @@
+namespace OBVELIX.Interface
+{
+    public interface ISleepScreen
+    {
+        void SleepDisabled();
+        void SleepEnabled();
+    }
+}

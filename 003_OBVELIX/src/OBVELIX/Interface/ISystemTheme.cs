@@ -1,0 +1,13 @@
+namespace OBVELIX.Interface
+{
+    public enum Theme
+    {
+        Light,
+        Dark,
+    }
+
+    public interface ISystemTheme
+    {
+        Theme GetOperatingSystemTheme();
+    }
+}

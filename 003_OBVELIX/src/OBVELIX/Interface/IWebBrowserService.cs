@@ -1,0 +1,9 @@
+using System;
+
+namespace OBVELIX.Interface
+{
+    public interface IWebBrowserService
+    {
+        void Open(Uri uri);
+    }
+}
