@@ -1,6 +1,7 @@
 // Stand-in for the screen and the touch panel: Screen lists the visible texts of what the user
 // sees (the layout an activity set, else the MAUI page: the current page of the app's window, or
-// the top modal page, with the rows a list view would show); Tap finds an element by its text or
+// the top modal page, with the rows a list view would show, and an open dialog's texts after
+// a line naming it); Tap finds an element by its text or
 // x:Name and fires what a touch on it fires (Button click/command, TapGestureRecognizer, a
 // control's Command, Switch/CheckBox/RadioButton, list row selection). Not MAUI's renderer.
 using System;
@@ -31,6 +32,8 @@ namespace Android.Runtime
             var text = new StringBuilder("==== " + shown?.GetType().Name + " ====\n");
             foreach (var e in Visible(page))
             {
+                // An open dialog (the app's dialogs are views named *Dialog laid over the page).
+                if (e.GetType().Name.EndsWith("Dialog")) text.AppendLine("---- " + e.GetType().Name + " ----");
                 string s = TextOf(e);
                 if (!string.IsNullOrWhiteSpace(s)) text.AppendLine(e is Label || e is TextCell ? s : "[" + s + "]");
             }
