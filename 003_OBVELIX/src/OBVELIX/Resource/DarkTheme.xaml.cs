@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls.Xaml;
 
 namespace OBVELIX.Resource
 {
-    [XamlFilePath("Resource\\DarkTheme.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DarkTheme : ResourceDictionary
     {

@@ -8,7 +8,6 @@ using OBVELIX.ViewModel;
 
 namespace OBVELIX.View;
 
-[XamlFilePath ("view\\FoundationPageFooter.xaml")]
 public partial class FoundationPageFooter : ContentView
 {
 	/// <summary>
