@@ -12,7 +12,7 @@ namespace OBVELIX.View.CustomView
     public class CustomViewAppSettingTogle : CPContentViewBase
     {
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string), typeof(CustomViewAppSettingTogle));
-        public static readonly BindableProperty OnOffProperty = BindableProperty.Create(nameof(OnOff), typeof(bool), typeof(CustomViewAppSettingTogle), false,
+        public static readonly BindableProperty OnOffProperty = BindableProperty.Create(nameof(OnOff), typeof(bool), typeof(CustomViewAppSettingTogle), false, BindingMode.TwoWay,
             propertyChanged: (b, o, n) => ((CustomViewAppSettingTogle)b).SetSwitch((bool)n));
         public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameter), typeof(string), typeof(CustomViewAppSettingTogle));
 
