@@ -151,7 +151,7 @@ namespace OBVELIX.Model.Command
 
                     // Reached on an empty result after the user chose to stop: go back to model
                     // selection and reset all search state.
-                    InitFoundationPage.reloadView(PageName.C2_SelectConnectModels);
+                    FoundationPage.reloadView(PageName.C2_SelectConnectModels);
 
                     TimeoutDialogTask = null;
                     TimeoutDialogClosingFlag = false;
