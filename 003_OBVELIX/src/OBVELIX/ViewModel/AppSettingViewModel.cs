@@ -23,6 +23,7 @@ using Microsoft.Maui.Controls;
 using static Microsoft.Maui.Controls.Application;
 using static OBVELIX.View.UILanguageSwitcher;
 using Microsoft.Maui.ApplicationModel;
+using CommunityToolkit.Mvvm.Messaging;
 
 namespace OBVELIX.ViewModel
 {
@@ -83,7 +84,7 @@ namespace OBVELIX.ViewModel
                     CommonCheckStatus status = await FileSystem.GetInstance().checkFilePermission();
                     switch(status){
                     case CommonCheckStatus.FileOpePermissionOff:
-                        MessagingCenter.Send(this, "FileOpePermissionOff");
+                        WeakReferenceMessenger.Default.Send("FileOpePermissionOff");
                         break;
                     case CommonCheckStatus.Non:
                         break;

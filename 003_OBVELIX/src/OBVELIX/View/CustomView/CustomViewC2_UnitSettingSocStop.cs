@@ -56,13 +56,13 @@ namespace OBVELIX.View.CustomView
     {
         public CvC2UnitSetSocStop()
         {
-            SetBinding(TitleProperty, nameof(Title));
-            SetBinding(SubTitleGeneralProperty, nameof(SubTitleGeneral));
-            SetBinding(SubTitleSpecialProperty, nameof(SubTitleSpecial));
-            SetBinding(GeneralValProperty, nameof(GeneralVal));
-            SetBinding(SpecialValProperty, nameof(SpecialVal));
-            SetBinding(CommandParameterProperty, nameof(CommandParameter));
-            SetBinding(CellEnableProperty, nameof(CellEnable));
+            this.SetBinding(TitleProperty, nameof(Title));
+            this.SetBinding(SubTitleGeneralProperty, nameof(SubTitleGeneral));
+            this.SetBinding(SubTitleSpecialProperty, nameof(SubTitleSpecial));
+            this.SetBinding(GeneralValProperty, nameof(GeneralVal));
+            this.SetBinding(SpecialValProperty, nameof(SpecialVal));
+            this.SetBinding(CommandParameterProperty, nameof(CommandParameter));
+            this.SetBinding(CellEnableProperty, nameof(CellEnable));
             Tapped += (s, e) => CvC2UnitSetRow.RunItemCommand(this);
         }
     }

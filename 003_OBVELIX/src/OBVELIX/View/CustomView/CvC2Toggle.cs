@@ -12,11 +12,11 @@ namespace OBVELIX.View.CustomView
     {
         public CvC2Toggle()
         {
-            SetBinding(TitleProperty, nameof(UnitSettingItem.Title));
-            SetBinding(DetailProperty, nameof(UnitSettingItem.Detail));
-            SetBinding(OnOffProperty, nameof(UnitSettingItem.OnOff));
-            SetBinding(CommandParameterProperty, nameof(UnitSettingItem.CommandParameter));
-            SetBinding(CellEnableProperty, nameof(UnitSettingItem.CellEnable));
+            this.SetBinding(TitleProperty, nameof(UnitSettingItem.Title));
+            this.SetBinding(DetailProperty, nameof(UnitSettingItem.Detail));
+            this.SetBinding(OnOffProperty, nameof(UnitSettingItem.OnOff));
+            this.SetBinding(CommandParameterProperty, nameof(UnitSettingItem.CommandParameter));
+            this.SetBinding(CellEnableProperty, nameof(UnitSettingItem.CellEnable));
             toggleHandle += (s, e) =>
             {
                 if (BindingContext is UnitSettingItem item && item.Command != null)
