@@ -36,14 +36,22 @@ namespace OBVELIX.Controller
             get { return SavedData.Pairing.DemoEnable; }
         }
 
-        /// <summary>The AppUpdater, created at its first use.</summary>
+        /// <summary>
+        /// The AppUpdater, created at its first use. The C2 receiver is created before it: only the
+        /// receiver takes the replies to the requests the updates send.
+        /// </summary>
         public AppUpdater Updater
         {
             get
             {
                 lock (lockObject)
                 {
-                    return updater ??= new AppUpdater();
+                    if (updater == null)
+                    {
+                        C2_AdapterReceiver.GetInstance();
+                        updater = new AppUpdater();
+                    }
+                    return updater;
                 }
             }
         }
@@ -109,13 +117,9 @@ namespace OBVELIX.Controller
             }
         }
 
-        /// <summary>
-        /// Starts the update loop. The C2 receiver is created first: only it takes the replies.
-        /// </summary>
         public void Start()
         {
             Log.dlog("[AppController] Start");
-            C2_AdapterReceiver.GetInstance();
             Updater.ModelUpdateStart();
         }
 
