@@ -71,15 +71,14 @@ namespace OBVELIX.Model.Update
         }
 
         /// <summary>
-        /// 0x22 reply to StatusData. A voltage pid with no data is absent (0xFFFF); power is W
-        /// (kW x 1000, signed 4 bytes), grid current A x 10, phase currents signed 2 bytes.
+        /// 0x22 reply to StatusData. A voltage pid with no data is absent (0xFFFF, *En false);
+        /// power is kW x 1000 (signed 4 bytes), grid current A x 10, phase currents signed
+        /// 2 bytes with 0x7FFF for none.
         /// </summary>
         public static StatusData ParseStatus(Packet packet)
         {
             StatusData d = new StatusData();
             d.McuAdapterConState = 1;
-            d.OWLineVoltage = 0xFFFF;
-            d.UOLineVoltage = 0xFFFF;
             DateTime date = DateTime.MinValue;
             foreach (PacketCommand c in packet.cmdList)
             {
@@ -102,12 +101,12 @@ namespace OBVELIX.Model.Update
                     case 0x2E: d.MCUGridStatus = c.dat[0]; break;
                     case 0x30: d.VehicleSOC = c.dat[0]; break;
                     case 0x31: d.ConLockStat = c.dat[0]; break;
-                    case 0x85: d.OWLineVoltage = (int)PacketUtil.getUint(c.dat, 0, 2); break;
-                    case 0x86: d.UOLineVoltage = (int)PacketUtil.getUint(c.dat, 0, 2); break;
-                    case 0x90: d.Power = PacketUtil.getInt(c.dat, 0, 4) / 1000f; break;
+                    case 0x85: d.OWLineVoltage = (int)PacketUtil.getUint(c.dat, 0, 2); d.OWLineVoltageEn = true; break;
+                    case 0x86: d.UOLineVoltage = (int)PacketUtil.getUint(c.dat, 0, 2); d.UOLineVoltageEn = true; break;
+                    case 0x90: d.Power = PacketUtil.getInt(c.dat, 0, 4) / 1000f; d.PowerEn = true; break;
                     case 0x92: d.GridCurrent = PacketUtil.getUint(c.dat, 0, 2) / 10f; break;
-                    case 0x9A: d.WPhaseGridCur = (short)PacketUtil.getInt(c.dat, 0, 2); break;
-                    case 0x9B: d.UPhaseGridCur = (short)PacketUtil.getInt(c.dat, 0, 2); break;
+                    case 0x9A: d.WPhaseGridCur = PacketUtil.getInt(c.dat, 0, 2); d.WPhaseGridCurEn = d.WPhaseGridCur != short.MaxValue; break;
+                    case 0x9B: d.UPhaseGridCur = PacketUtil.getInt(c.dat, 0, 2); d.UPhaseGridCurEn = d.UPhaseGridCur != short.MaxValue; break;
                 }
             }
             return d;
