@@ -181,14 +181,18 @@ namespace OBVELIX.ViewModel
             AppSetLightOut = new CustomViewAppSettingTogle
             {
                 Title = "IDS_C2_DETAILTXT_APPSET_LIGHTOUT",
+                OnOff = MobileSleepDisable,
             };
+            AppSetLightOut.toggleHandle += (s, e) => MobileSleepDisable = ((ToggledEventArgs)e).Value;
 
             AppSetTime = new CustomViewAppSettingTogle2Line
             {
                 Title = "IDS_C2_DETAILTXT_APPSET_TIME",
                 Detail = "IDS_C2_DETAILTXT_APPSET_TIME_SENTENCE",
-                DetailLabelStyle = "IDF_LISTEXPLANATIONTXT"
+                DetailLabelStyle = "IDF_LISTEXPLANATIONTXT",
+                OnOff = McuSysDateAutoUpdateEnable,
             };
+            AppSetTime.toggleHandle += (s, e) => McuSysDateAutoUpdateEnable = ((ToggledEventArgs)e).Value;
 
             AppSetVer = new CustomViewC2_AppSettingLabel
             {
