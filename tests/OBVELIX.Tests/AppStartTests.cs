@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Android.OS;
+using Android.Runtime;
+using Microsoft.Maui.Controls;
+using OBVELIX.Controller;
+using OBVELIX.Droid;
+using OBVELIX.Model.Storage;
+using OBVELIX.Model.Update;
+using OBVELIX.View;
+using OBVELIX.ViewModel;
+using OBVELIX.ViewModel.Observer;
+using Xunit;
+using static OBVELIX.Common.Constants;
+
+namespace OBVELIX.Tests
+{
+    /// <summary>
+    /// The app's start as the head runs it (App.CreateApp, App.Start): the first page, the saved
+    /// data and the update loop of AppController.
+    /// </summary>
+    [Collection("DroidLauncher")]
+    public class AppStartTests
+    {
+        public AppStartTests()
+        {
+            Host.Launch(typeof(MainApplication).Assembly);
+        }
+
+        private static T WaitFor<T>(Func<T> read, Func<T, bool> done, int seconds = 20)
+        {
+            var clock = Stopwatch.StartNew();
+            T value = read();
+            while (!done(value) && clock.Elapsed.TotalSeconds < seconds)
+            {
+                Thread.Sleep(100);
+                value = read();
+            }
+            return value;
+        }
+
+        /// <summary>Times of the passes of the update loop (ConnectSettingUpdate runs in each).</summary>
+        private class PassRecorder : IObUpdater
+        {
+            public readonly List<DateTime> Times = new List<DateTime>();
+            public void UpdateExecute(bool isSuccess, CommonCheckStatus status, IObUpdater observer)
+            {
+                lock (Times) Times.Add(DateTime.UtcNow);
+            }
+            public int Count { get { lock (Times) return Times.Count; } }
+        }
+
+        [Fact]
+        public void StartShowsFoundationPageWithTheStatusPageTheUpdaterPolls()
+        {
+            FoundationPage page = WaitFor(() => Looper.MainLooper.Invoke(() => (Application.Current?.MainPage as NavigationPage)?.CurrentPage as FoundationPage), p => p != null);
+            Assert.NotNull(page);
+            PageName first = FoundationPageViewModel.StatusPageName();
+            Assert.Equal(first, FoundationPage.nowPage);
+            Assert.Equal(first, AppController.GetInstance().Updater.curPage);
+        }
+
+        [Fact]
+        public void SaveForPairingWritesTheDataTheNextStartReads()
+        {
+            AppController app = AppController.GetInstance();
+            string path = FileOperationModelBase.getRootFolder(AppController.SAVED_DATA_FILE);
+            Assert.True(File.Exists(path)); // CreateApp saved at start
+            string builder = app.SavedData.AppSetting.BuilderID;
+            try
+            {
+                app.SavedData.AppSetting.BuilderID = "B-0042";
+                app.SavedData.AppSetting.unitTimeUpdate.Enable = true;
+                app.SaveForPairing();
+                var next = (AppController)Activator.CreateInstance(typeof(AppController), true);
+                Assert.Equal("B-0042", next.SavedData.AppSetting.BuilderID);
+                Assert.True(next.SavedData.AppSetting.unitTimeUpdate.Enable);
+
+                // A file that cannot be read gives fresh data instead of stopping the start.
+                File.WriteAllText(path, "not xml");
+                next = (AppController)Activator.CreateInstance(typeof(AppController), true);
+                Assert.Null(next.SavedData.AppSetting.BuilderID);
+                Assert.False(next.SavedData.Pairing.Complete);
+            }
+            finally
+            {
+                app.SavedData.AppSetting.BuilderID = builder;
+                app.SavedData.AppSetting.unitTimeUpdate.Enable = false;
+                app.SaveForPairing();
+            }
+        }
+
+        [Fact]
+        public void UpdateLoopRunsEveryTwoSecondsAndStopsWhileAsleep()
+        {
+            AppController app = AppController.GetInstance();
+            var passes = new PassRecorder();
+            var update = new ConnectSettingUpdate();
+            update.addUpdaterObserver(passes);
+            try
+            {
+                WaitFor(() => passes.Count, n => n >= 3, 10);
+                List<DateTime> times;
+                lock (passes.Times) times = new List<DateTime>(passes.Times);
+                Assert.True(times.Count >= 3);
+                for (int i = times.Count - 2; i < times.Count; i++)
+                {
+                    Assert.InRange((times[i] - times[i - 1]).TotalMilliseconds, 1500, 2500);
+                }
+
+                app.Sleep();
+                Thread.Sleep(2300); // the timer ends at its next tick
+                int asleep = passes.Count;
+                Thread.Sleep(4300);
+                Assert.Equal(asleep, passes.Count);
+
+                app.Resume();
+                WaitFor(() => passes.Count, n => n >= asleep + 2, 6);
+                Assert.True(passes.Count >= asleep + 2);
+            }
+            finally
+            {
+                app.Resume();
+                update.deleteUpdaterObserver(passes);
+            }
+        }
+
+        [Fact]
+        public void ResetForgetsThePairingInTheAdapterAndTheFile()
+        {
+            AppController app = AppController.GetInstance();
+            app.SavedData.Pairing.Complete = true;
+            app.SavedData.Pairing.AdapterIpAddress = "127.0.0.2";
+            app.AdapterConnectEnabled = AdapterConnectStates.Connected;
+
+            app.Reset();
+
+            Assert.False(app.SavedData.Pairing.Complete);
+            Assert.Null(app.SavedData.Pairing.AdapterIpAddress);
+            Assert.Same(app.SavedData.Pairing, OBVELIX.Model.Telegram.C2_Adapter.Pairing);
+            Assert.Equal(AdapterConnectStates.DisConnect, app.AdapterConnectEnabled);
+            var next = (AppController)Activator.CreateInstance(typeof(AppController), true);
+            Assert.False(next.SavedData.Pairing.Complete);
+        }
+    }
+}
