@@ -3,10 +3,7 @@ using System.Windows.Input;
 using OBVELIX.Controller;
 using OBVELIX.DataModel;
 using OBVELIX.Model.Update;
-using OBVELIX.View;
 using OBVELIX.View.CustomParts;
-using OBVELIX.View.Dialog;
-using OBVELIX.ViewModel.Command;
 
 namespace OBVELIX.ViewModel
 {
@@ -26,8 +23,10 @@ namespace OBVELIX.ViewModel
 
         public C2OEM_StatusViewModel()
         {
-            ShowOpeMenuCommand = new ActionNoReturnNoParams(() => FoundationPage.showDialog(new C2_OperationDialog()));
-            DemoEndCommand = new FoundationPageViewModel().DemoEndCommand;
+            // The page's own buttons do what the header's menu and demo buttons do.
+            var frame = new FoundationPageViewModel();
+            ShowOpeMenuCommand = frame.MenuCommand;
+            DemoEndCommand = frame.DemoEndCommand;
         }
 
         public override void Show(StatusData data)
