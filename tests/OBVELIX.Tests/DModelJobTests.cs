@@ -1,0 +1,157 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using Android.Runtime;
+using OBVELIX.Controller;
+using OBVELIX.DataModel;
+using OBVELIX.Droid;
+using OBVELIX.Model.Command;
+using OBVELIX.Model.Demo;
+using OBVELIX.Model.Update;
+using OBVELIX.View;
+using OBVELIX.ViewModel;
+using OBVELIX.ViewModel.Observer;
+using Xunit;
+using static OBVELIX.Common.Constants;
+
+namespace OBVELIX.Tests
+{
+    /// <summary>
+    /// D-model jobs in the launched app, answered by the D-model demo (Model/Demo). Nothing in the
+    /// app sets ConnectedModel to 1, so each test sets it as a saved file holding 1 would, and puts
+    /// everything back afterwards.
+    /// </summary>
+    [Collection("DroidLauncher")]
+    public class DModelJobTests : IDisposable
+    {
+        private readonly ConnectSettingData.PairingData savedPairing;
+        private readonly int savedModel;
+
+        public DModelJobTests()
+        {
+            Host.Launch(typeof(MainApplication).Assembly);
+            // the start clears a demo pairing (App.InitialPageSetup): let it run first
+            Assert.True(WaitFor(() => FoundationPage.nowPage != PageName.Non));
+            ApplicationSavedData saved = AppController.GetInstance().SavedData;
+            savedPairing = saved.Pairing;
+            savedModel = saved.AppSetting.ConnectedModel;
+            saved.Pairing = new ConnectSettingData.PairingData();
+            BaseDemo.setDemoPairingData(saved.Pairing);
+            saved.AppSetting.ConnectedModel = 1;
+        }
+
+        public void Dispose()
+        {
+            ApplicationSavedData saved = AppController.GetInstance().SavedData;
+            saved.AppSetting.ConnectedModel = savedModel;
+            saved.Pairing = savedPairing;
+        }
+
+        private class Receiver : IObReceiver
+        {
+            public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
+            public bool IsSuccess;
+            public CommonCheckStatus Status;
+
+            public void ReceiveExecute(bool isSuccess, CommonCheckStatus status, IObReceiver observer)
+            {
+                IsSuccess = isSuccess;
+                Status = status;
+                Done.Set();
+            }
+        }
+
+        private static bool WaitFor(Func<bool> done, int seconds = 20)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done() && clock.Elapsed.TotalSeconds < seconds)
+            {
+                Thread.Sleep(100);
+            }
+            return done();
+        }
+
+        private static StatusData PollStatus()
+        {
+            var update = new StatusUpdate();
+            StatusData before = StatusUpdate.Data;
+            Assert.True(WaitFor(() => !update.updating));
+            update.update();
+            Assert.True(WaitFor(() => StatusUpdate.Data != before));
+            return StatusUpdate.Data;
+        }
+
+        [Fact]
+        public void ModeChangeDrivesTheDemoUnit()
+        {
+            Assert.True(WaitFor(() => PollStatus().V2hState == 1));     // idle
+            var vm = new StatusViewModel();
+            vm.ModeChangeCommand.Execute("MODE_CHG");
+            Assert.True(WaitFor(() => PollStatus().V2hState == 5, 30));
+            Assert.Equal(0, StatusUpdate.GetPowerArrow(StatusUpdate.Data));
+
+            vm.ModeChangeCommand.Execute("MODE_STOP");
+            Assert.True(WaitFor(() => PollStatus().V2hState == 3, 30));
+            vm.ModeChangeCommand.Execute("MODE_UNLOCK");
+            Assert.True(WaitFor(() => PollStatus().V2hState == 1, 30));
+        }
+
+        [Fact]
+        public void UnitSettingWriteIsReadBack()
+        {
+            var write = new Receiver();
+            var command = new UnitSettingCommand();
+            command.addReceiverObserver(write);
+            command.sendECHONET(2);
+            Assert.True(write.Done.Wait(TimeSpan.FromSeconds(10)));
+            Assert.True(write.IsSuccess);
+
+            var update = new UnitSettingUpdate();
+            Assert.True(WaitFor(() => !update.updating));
+            update.update();
+            Assert.True(WaitFor(() => UnitSettingUpdate.Data.ECHONETEn == 2));
+        }
+
+        [Fact]
+        public void PairingDeleteCompletes()
+        {
+            var delete = new Receiver();
+            var command = new AppSettingCommand();
+            command.addReceiverObserver(delete);
+            command.sendPairingDelete(AppController.GetInstance().SavedData.Pairing.AdapterUid);
+            Assert.True(delete.Done.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(CommonCheckStatus.InitRequestComplete, delete.Status);
+
+            var status = new Receiver();
+            command = new AppSettingCommand();
+            command.addReceiverObserver(status);
+            command.sendGetStatus();
+            Assert.True(status.Done.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(CommonCheckStatus.InitStatusRequestComplete, status.Status);
+        }
+
+        [Fact]
+        public void ClockSyncCorrectsTheDemoClock()
+        {
+            AppController.GetInstance().SavedData.AppSetting.unitTimeUpdate.Enable = true;
+            DateTime now = DateTime.Now;
+            StatusDemo.McuTime = now.AddMinutes(-20);       // the demo reports its clock +30 min: 10 min ahead
+            var sync = new AppAutoTimeSync();
+            for (int i = 0; i < 30; i++)
+            {
+                sync.update();       // the 30th call (60 s at the 2 s poll) reads the unit clock
+            }
+            Assert.True(WaitFor(() => !sync.updateing));
+
+            if (now.AddMinutes(12).Day != now.Day)
+            {
+                // no correction across midnight
+                Assert.Equal(now.AddMinutes(-20), StatusDemo.McuTime);
+            }
+            else
+            {
+                Assert.InRange((StatusDemo.McuTime - now).TotalSeconds, -61, 1);
+            }
+        }
+    }
+}
