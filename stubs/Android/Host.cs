@@ -142,8 +142,11 @@ namespace Android.Runtime
         {
             var input = new Thread(() =>
             {
+                // The raw stream, not Console.ReadLine, whose wait can hold up console writes of
+                // other threads (the main thread's logs) under dotnet run.
+                var stdin = new System.IO.StreamReader(Console.OpenStandardInput());
                 string line;
-                while ((line = Console.ReadLine()) != null)
+                while ((line = stdin.ReadLine()) != null)
                 {
                     line = line.Trim();
                     string arg = line.Contains(' ') ? line.Substring(line.IndexOf(' ') + 1).Trim() : "";

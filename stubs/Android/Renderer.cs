@@ -29,6 +29,9 @@ namespace Android.Runtime
             var page = TopPage();
             var shown = page;
             while (shown is NavigationPage n) shown = n.CurrentPage;
+            // The page fills the screen, as the platform lays it out (its size handlers run).
+            var size = new Microsoft.Maui.Graphics.Rect(0, 0, StandInDevice.WidthPixels / StandInDevice.Density, StandInDevice.HeightPixels / StandInDevice.Density);
+            if (shown != null && shown.Bounds != size) shown.Layout(size);
             var text = new StringBuilder("==== " + shown?.GetType().Name + " ====\n");
             foreach (var e in Visible(page))
             {
@@ -36,6 +39,9 @@ namespace Android.Runtime
                 if (e.GetType().Name.EndsWith("Dialog")) text.AppendLine("---- " + e.GetType().Name + " ----");
                 string s = TextOf(e);
                 if (!string.IsNullOrWhiteSpace(s)) text.AppendLine(e is Label || e is TextCell ? s : "[" + s + "]");
+                // A touchable icon with no text of its own shows by its x:Name or image.
+                else if (Touchable(e) && !Visible(e).Any(d => !string.IsNullOrWhiteSpace(TextOf(d))))
+                    text.AppendLine("[" + (e.StyleId ?? Visible(e).OfType<Image>().Select(i => (i.Source as FileImageSource)?.File).FirstOrDefault(f => f != null) ?? e.GetType().Name) + "]");
             }
             return text.ToString();
         });
@@ -97,6 +103,10 @@ namespace Android.Runtime
             }
         }
 
+        static bool Touchable(Element e) => e is IButton
+            || e is Microsoft.Maui.Controls.View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
+            || e.GetType().GetProperty("Command")?.GetValue(e) is ICommand;
+
         static string TextOf(Element e) => e switch
         {
             Label l => l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text,
@@ -118,8 +128,7 @@ namespace Android.Runtime
                 if (e.Parent is Grid grid && e is Microsoft.Maui.Controls.View view)
                 {
                     var cover = grid.Children.OfType<Microsoft.Maui.Controls.View>().SkipWhile(c => c != view).Skip(1).LastOrDefault(c =>
-                        c.IsVisible && !c.InputTransparent && Grid.GetRow(c) == Grid.GetRow(view) && Grid.GetColumn(c) == Grid.GetColumn(view)
-                        && (c is IButton || c.GestureRecognizers.OfType<TapGestureRecognizer>().Any()));
+                        c.IsVisible && !c.InputTransparent && Grid.GetRow(c) == Grid.GetRow(view) && Grid.GetColumn(c) == Grid.GetColumn(view) && Touchable(c));
                     if (cover != null) return Touch(cover);
                 }
                 if (e is VisualElement ve && !ve.IsEnabled) return true;
