@@ -22,10 +22,16 @@ namespace OBVELIX.Common
 
         /// <summary>
         /// The platform check may wait for the user's answer, so it runs off the calling thread.
+        /// A refused permission (FileAccessPermissionError) is answered as FileOpePermissionOff,
+        /// the status the app's callers handle.
         /// </summary>
         public Task<CommonCheckStatus> checkFilePermission()
         {
-            return Task.Run(() => Service.checkFilePermission());
+            return Task.Run(() =>
+            {
+                CommonCheckStatus status = Service.checkFilePermission();
+                return status == CommonCheckStatus.FileAccessPermissionError ? CommonCheckStatus.FileOpePermissionOff : status;
+            });
         }
 
         /// <summary>

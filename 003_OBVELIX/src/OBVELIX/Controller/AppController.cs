@@ -117,9 +117,13 @@ namespace OBVELIX.Controller
             }
         }
 
+        /// <summary>
+        /// Applies the saved screen-sleep setting and starts the update loop.
+        /// </summary>
         public void Start()
         {
             Log.dlog("[AppController] Start");
+            SleepScreen.GetInstance().SleepSetting(SavedData.AppSetting.MobileSleepDisable);
             Updater.ModelUpdateStart();
         }
 
