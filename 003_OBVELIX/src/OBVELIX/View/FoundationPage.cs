@@ -44,7 +44,12 @@ namespace OBVELIX.View
             frame.Add(new FoundationPageFooter(), 0, 2);
             Content = new Grid { Children = { frame, dialogArea, loading } };
 
-            // The status page is the one of the connected model, as the status tab chooses it.
+            // The status page is the one of the connected model, as the status tab chooses it; with
+            // no pairing yet, the first pairing comes first.
+            if (page == PageName.Status && !AppController.GetInstance().SavedData.Pairing.Complete)
+            {
+                page = PageName.C2_SelectConnectModels;
+            }
             reloadView(page == PageName.Status ? FoundationPageViewModel.StatusPageName() : page);
         }
 
@@ -66,6 +71,10 @@ namespace OBVELIX.View
                     return new UnitSettingEx();
                 case PageName.C2_UnitSetting:
                     return new C2_UnitSetting();
+                case PageName.C2_SelectConnectModels:
+                    return new C2_SelectConnectModels();
+                case PageName.C2_SelectConnectProduct:
+                    return new C2_SelectConnectProduct();
                 default:
                     return new CustomViewContentBody();
             }
