@@ -45,6 +45,9 @@ namespace OBVELIX.Droid
             // The services hold this activity and its application context in static fields, so
             // these must be set before CreateApp, which may call into them.
             AndroidWifiConnect.appContext = this.ApplicationContext;
+            // The Wi-Fi service is the receiver OnResume registers: created now, it hands itself
+            // to this activity (SetWiFiConnect) before the first resume.
+            Microsoft.Maui.Controls.DependencyService.Get<OBVELIX.Interface.IWifiConnect>();
 
             AndroidFileSystem.mainActivity = this;
             AndroidFileSystem.appContext = this.ApplicationContext;
