@@ -128,6 +128,7 @@ namespace OBVELIX.Controller
                 AppController.GetInstance().SavedData.AppSetting.ConnectedModel = 0;
             }
 
+            ChangeTheme();
             //Top設定
             foundationPage = new FoundationPage(PageName.Status);
             Application.Current.MainPage = new NavigationPage(foundationPage);

@@ -71,6 +71,8 @@ namespace OBVELIX.View
                     return new UnitSettingEx();
                 case PageName.C2_UnitSetting:
                     return new C2_UnitSetting();
+                case PageName.AppSetting:
+                    return new AppSetting();
                 case PageName.C2_SelectConnectModels:
                     return new C2_SelectConnectModels();
                 case PageName.C2_SelectConnectProduct:

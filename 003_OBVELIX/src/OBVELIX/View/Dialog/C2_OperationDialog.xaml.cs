@@ -70,7 +70,7 @@ namespace OBVELIX.View.Dialog
             // before then.
             if (HorizontalLayout != null && VerticalLayout != null)
             {
-                if (App.IsPortrait == false)
+                if (width > height)
                 {
                     Log.dlog("[C2_OperationDialog] Horizontal");
                     HorizontalLayout.IsVisible = true;

@@ -1,0 +1,187 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using Android.OS;
+using Android.Runtime;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
+using OBVELIX.Controller;
+using OBVELIX.DataModel;
+using OBVELIX.Droid;
+using OBVELIX.View;
+using OBVELIX.View.CustomParts;
+using OBVELIX.View.CustomView;
+using OBVELIX.View.Dialog;
+using OBVELIX.ViewModel;
+using OBVELIX.ViewModel.Command;
+using Xunit;
+using static OBVELIX.Common.Constants;
+
+namespace OBVELIX.Tests
+{
+    /// <summary>
+    /// The frame of the running app: FoundationPage's header, body and footer, its dialogs, and
+    /// the text parts, as the launcher starts the app and as taps drive it.
+    /// </summary>
+    [Collection("DroidLauncher")]
+    public class FrameTests
+    {
+        public FrameTests()
+        {
+            Host.Launch(typeof(MainApplication).Assembly);
+            WaitFor(() => Looper.MainLooper.Invoke(() => (Application.Current?.MainPage as NavigationPage)?.CurrentPage as FoundationPage), p => p != null);
+            Looper.MainLooper.Invoke(FoundationPage.closeDialog);
+        }
+
+        private static T WaitFor<T>(Func<T> read, Func<T, bool> done, int seconds = 20)
+        {
+            var clock = Stopwatch.StartNew();
+            T value = read();
+            while (!done(value) && clock.Elapsed.TotalSeconds < seconds)
+            {
+                Thread.Sleep(50);
+                value = read();
+            }
+            return value;
+        }
+
+        private static CustomViewContentBody Body() => Looper.MainLooper.Invoke(() =>
+            ((NavigationPage)Application.Current.MainPage).CurrentPage.GetVisualTreeDescendants().OfType<CustomViewContentBody>().Single());
+
+        [Fact]
+        public void FooterTabsShowThePageOfTheConnectedModel()
+        {
+            var setting = AppController.GetInstance().SavedData.AppSetting;
+            int model = setting.ConnectedModel;
+            try
+            {
+                setting.ConnectedModel = 0; // the C2 generation
+                Assert.True(Host.Tap("appsettingButton"));
+                Assert.Equal(PageName.C2_AppSetting, FoundationPage.nowPage);
+                Assert.Equal(PageName.C2_AppSetting, AppController.GetInstance().Updater.curPage);
+                Assert.Equal("アプリ設定", Looper.MainLooper.Invoke(() => FoundationPageHeader.lblTitle.Text));
+                var empty = Body();
+                Assert.Equal(typeof(CustomViewContentBody), empty.GetType()); // its page is still to come
+
+                Assert.True(Host.Tap("unitsettingButton"));
+                Assert.Equal(PageName.C2_UnitSetting, FoundationPage.nowPage);
+                var body = Body();
+                Assert.IsType<C2_UnitSetting>(body);
+                Assert.True(body.IsActive);
+                Assert.False(empty.IsActive);
+
+                setting.ConnectedModel = 1; // the D model
+                Assert.True(Host.Tap("unitsettingButton"));
+                Assert.Equal(PageName.UnitSetting, FoundationPage.nowPage);
+                Assert.IsType<UnitSettingEx>(Body());
+                Assert.Equal("本体設定", Looper.MainLooper.Invoke(() => FoundationPageHeader.lblTitle.Text));
+            }
+            finally
+            {
+                setting.ConnectedModel = model;
+                Host.Tap("statusButton");
+            }
+            Assert.Equal(FoundationPageViewModel.StatusPageName(), FoundationPage.nowPage);
+        }
+
+        [Fact]
+        public void ConfirmDialogRunsYesAndClosesByCancel()
+        {
+            int yes = 0;
+            Looper.MainLooper.Invoke(() =>
+            {
+                var dialog = DialogCreater.CreateConfirmDialog(DialogCreater.ConfirmDialogTypes.PairingDeleteConfirm);
+                dialog.YesCommand = new ActionNoReturnNoParams(() => yes++);
+                FoundationPage.showDialog(dialog);
+            });
+            string screen = Host.Screen();
+            Assert.Contains("---- ConfirmDialog ----", screen);
+            Assert.Contains("ペアリング情報を削除しますか？", screen);
+            Assert.True(FoundationPage.checkDlg());
+
+            Assert.True(Host.Tap("OK"));
+            Assert.Equal(1, yes);
+            Assert.IsType<ConfirmDialog>(FoundationPage.getShowingDialog());
+
+            Assert.True(Host.Tap("キャンセル"));
+            Assert.False(FoundationPage.checkDlg());
+            Assert.Null(FoundationPage.getShowingDialog());
+            Assert.DoesNotContain("ConfirmDialog", Host.Screen());
+        }
+
+        [Fact]
+        public void ContinuingTimeoutShowsTheNoCommunicationDialogUntilReconnected()
+        {
+            var app = AppController.GetInstance();
+            var pairing = Model.Telegram.C2_Adapter.Pairing;
+            bool complete = pairing.Complete;
+            bool v2h = Model.Telegram.C2_Adapter.getConnectV2H();
+            var state = app.AdapterConnectEnabled;
+            try
+            {
+                pairing.Complete = true;
+                Model.Telegram.C2_Adapter.setConnectV2H(false);
+                Looper.MainLooper.Invoke(FoundationPage.ContinuingTimeoutNotify);
+                Assert.Equal(AdapterConnectStates.DisConnect, app.AdapterConnectEnabled);
+                var dialog = Assert.IsType<C2_NotifyHyperLinkDialog>(FoundationPage.getShowingDialog());
+                Assert.Equal("通信がありません", dialog.TitleText);
+                Assert.Contains("V2Hウェブサイト", Host.Screen());
+
+                // The reconnect of the C2 pass closes it.
+                Model.Telegram.C2_Adapter.setConnectV2H(true);
+                new AppReConnecter().AdapterReconnectC2();
+                Assert.Null(WaitFor(FoundationPage.getShowingDialog, d => d == null, 5));
+                Assert.Equal(AdapterConnectStates.Connected, app.AdapterConnectEnabled);
+            }
+            finally
+            {
+                pairing.Complete = complete;
+                Model.Telegram.C2_Adapter.setConnectV2H(v2h);
+                app.AdapterConnectEnabled = state;
+            }
+        }
+
+        [Fact]
+        public void UnitClockDialogChecksTheDateWithTheThemeColours()
+        {
+            C2_UnitClockSetting sent = null;
+            var dialog = Looper.MainLooper.Invoke(() =>
+            {
+                var d = new C2_UnitClockDialog();
+                d.UnitClockDate = new DateTime(2025, 4, 30, 12, 34, 0);
+                d.SettingCommand = new ActionParam<C2_UnitClockSetting>(s => sent = s);
+                FoundationPage.showDialog(d);
+                return d;
+            });
+            Assert.True(Host.Tap("OK"));
+            Assert.Equal(new DateTime(2025, 4, 30, 12, 34, 0), sent?.UnitClockDate);
+
+            sent = null;
+            Looper.MainLooper.Invoke(() => dialog.UnitClock_Day = 31); // 31 April does not exist
+            Assert.True(Host.Tap("OK"));
+            Assert.Null(sent);
+            Assert.Contains("存在しない日付です", Host.Screen());
+            Assert.True(Host.Tap("キャンセル"));
+            Assert.False(FoundationPage.checkDlg());
+        }
+
+        [Fact]
+        public void LabelsShowTheTextStyleAndColourOfTheirIDs()
+        {
+            Looper.MainLooper.Invoke(() =>
+            {
+                var label = new CPLabel { TextID = "IDS_COM_CLOSE", StyleID = "IDF_HEADERTXT", ColorID = "IDC_PRT_COM_RED" };
+                Assert.Equal("閉じる", label.Text);
+                Assert.Equal(20, label.FontSize);
+                Assert.Equal(Microsoft.Maui.Graphics.Colors.Red, label.TextColor);
+
+                label.SetBinding(CPLabel.TextIDProperty, "V2hState");
+                label.BindingContext = new { V2hState = "IDS_COM_OK" };
+                Assert.Equal("OK", label.Text);
+                label.BindingContext = new { V2hState = "待機中" };
+                Assert.Equal("待機中", label.Text); // not an ID: shown as written
+            });
+        }
+    }
+}
