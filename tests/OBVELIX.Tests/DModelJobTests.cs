@@ -82,6 +82,31 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
+        public void DModelPagesShowFromTheFooter()
+        {
+            try
+            {
+                Assert.True(Host.Tap("appsettingButton"));
+                Assert.Equal(PageName.AppSetting, FoundationPage.nowPage);
+                string screen = Host.Screen();
+                Assert.Contains("バージョン情報", screen);
+                Assert.Contains("ペアリング設定", screen);
+                Assert.True(Host.Tap("施工者設定"));
+                Assert.True(WaitFor(() => FoundationPage.nowPage == PageName.BuilderSetting));
+
+                Assert.True(Host.Tap("statusButton"));
+                Assert.Equal(PageName.Status, FoundationPage.nowPage);
+                // the AppUpdater's D-model pass polls StatusUpdate for this page
+                Assert.True(WaitFor(() => Host.Screen().Contains("充放電モード")));
+            }
+            finally
+            {
+                AppController.GetInstance().SavedData.AppSetting.ConnectedModel = savedModel;
+                Host.Tap("statusButton");
+            }
+        }
+
+        [Fact]
         public void ModeChangeDrivesTheDemoUnit()
         {
             Assert.True(WaitFor(() => PollStatus().V2hState == 1));     // idle
