@@ -125,7 +125,7 @@ namespace OBVELIX.Model.Telegram
             // never left empty here.
             if (string.IsNullOrEmpty(C2_Adapter.Pairing.MacAddress))
             {
-                C2_Adapter.Pairing.MacAddress = AdapterUnique.getUnique().ToString();
+                C2_Adapter.Pairing.MacAddress = string.Join(":", AdapterUnique.getUnique().Select(b => b.ToString("X2")));
             }
             Log.dlog("[C2_Adapter] DemoPairingComplete : **** DEMO **** : IP=" + C2_Adapter.Pairing.AdapterIpAddress
                    + ", MAC=" + C2_Adapter.Pairing.AdapterMacAddress);
