@@ -2,7 +2,7 @@
 // It binds OBVELIX_UNIT_ADDRESS (default 127.0.0.2):3610 with ReuseAddress, so it can share the
 // port with the app bound to 0.0.0.0:3610 on the same machine, and answers each request to its
 // sender from its own state (DemoPackets: settings, charge/discharge, SOC, clock, history).
-// Console: "clock +10" / "clock -10" moves the unit's clock by minutes; "status" prints the state.
+// Console: "clock +10" / "clock -10" moves the unit's clock by minutes; any line prints the clock.
 using System;
 using System.Net;
 using System.Net.Sockets;

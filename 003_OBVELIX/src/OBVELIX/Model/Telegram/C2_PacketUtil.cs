@@ -278,7 +278,7 @@ namespace OBVELIX.Model.Telegram
 
         /// <summary>
         /// F3/F4 layout (big-endian): 0x00-0x01 this year, 0x02 this month, 0x03-0x04 last year,
-        /// 0x05 last month (the month before this one, of that year), 0x06-0x07 reserved;
+        /// 0x05 last month (the month before this one), 0x06-0x07 reserved;
         /// 0x08 31 × 2 bytes daily amounts of this month (A), 0x46 31 × 2 of last month (B),
         /// 0x84 12 × 2 monthly amounts of this year (A), 0x9C 12 × 2 of last year (B);
         /// amounts in 0.1 kWh. F3 fills the charge lists, F4 the discharge (supply) lists.
