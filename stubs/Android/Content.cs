@@ -138,7 +138,11 @@ namespace Android.Content.PM
 
     public class PackageManager
     {
-        public PackageInfo GetPackageInfo(string packageName, int flags) => new PackageInfo { VersionName = Host.VersionName };
+        public PackageInfo GetPackageInfo(string packageName, int flags)
+        {
+            StandIn.Record("package " + packageName + " version " + Host.VersionName);
+            return new PackageInfo { VersionName = Host.VersionName };
+        }
     }
 
     public class PackageInfo
@@ -155,9 +159,14 @@ namespace Android.Content.Res
     public class Configuration
     {
         public Configuration() { }
-        public Configuration(Configuration o) { UiMode = o.UiMode; FontWeightAdjustment = o.FontWeightAdjustment; }
+        public Configuration(Configuration o) { uiMode = o.uiMode; FontWeightAdjustment = o.FontWeightAdjustment; }
+        UiMode uiMode = UiMode.NightNo;
         /// <summary>The stand-in phone runs the light (day) theme.</summary>
-        public UiMode UiMode { get; set; } = UiMode.NightNo;
+        public UiMode UiMode
+        {
+            get { StandIn.Record("theme " + (uiMode == UiMode.NightYes ? "dark" : "light")); return uiMode; }
+            set { uiMode = value; }
+        }
         public int FontWeightAdjustment { get; set; }
     }
 

@@ -2,7 +2,8 @@
 // the [Application] class, starts the MainLauncher activity and the activities it starts, drives
 // their lifecycle on the main Looper, delivers broadcasts, and records intents for other apps.
 // As the plainest renderer it prints the visible texts of the current page (Screen), and fires
-// what a touch on an element fires (Tap); Run reads tap/back/show/wifi/quit from the console.
+// what a touch on an element fires (Tap); Run reads tap/back/home/open/show/wifi/quit from the
+// console.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -134,10 +135,30 @@ namespace Android.Runtime
 
         static void ShowLater() => Looper.MainLooper.Post(() => Console.Write(Screen()), 300);
 
+        /// <summary>The home key sends the app to the background (pause, stop); the launcher icon brings it back.</summary>
+        public static void Home(bool leave) => Looper.MainLooper.Invoke(() =>
+        {
+            var top = CurrentActivity;
+            if (top == null || leave == (VisibleCount == 0)) return;
+            if (leave)
+            {
+                top.PerformPause();
+                VisibleCount--;
+                top.PerformStop();
+            }
+            else
+            {
+                top.PerformRestart();
+                top.PerformStart();
+                VisibleCount++;
+                top.PerformResume();
+            }
+        });
+
         /// <summary>Handles the user's back key.</summary>
         public static void Back() => Looper.MainLooper.Invoke(() => CurrentActivity?.OnBackPressed());
 
-        /// <summary>The console: tap TEXT|NAME, back, show, wifi on|off, quit.</summary>
+        /// <summary>The console: tap TEXT|NAME, back, home (to the background), open (back again), show, wifi on|off, quit.</summary>
         public static void Run()
         {
             var input = new Thread(() =>
@@ -158,9 +179,11 @@ namespace Android.Runtime
                             case "quit": closed.Set(); return;
                             case "show": break;
                             case "back": Back(); break;
+                            case "home": Home(true); break;
+                            case "open": Home(false); break;
                             case "tap": if (!Tap(arg)) Console.WriteLine("nothing to tap: " + arg); break;
                             case "wifi": Android.Net.Wifi.WifiManager.SetConnected(arg == "on"); break;
-                            default: Console.WriteLine("commands: tap <text or name>, back, show, wifi on|off, quit"); continue;
+                            default: Console.WriteLine("commands: tap <text or name>, back, home, open, show, wifi on|off, quit"); continue;
                         }
                     }
                     catch (Exception e) { Console.WriteLine(e.InnerException?.Message ?? e.Message); }

@@ -19,6 +19,7 @@ namespace Microsoft.Maui
         public IServiceProvider Services { get; private set; }
         public IApplication Application { get; private set; }
         internal IWindow Window { get; private set; }
+        internal bool Sleeping { get; set; }
 
         protected abstract MauiApp CreateMauiApp();
 
@@ -42,8 +43,6 @@ namespace Microsoft.Maui
 
     public class MauiAppCompatActivity : Activity
     {
-        int visible;
-
         public bool AllowFragmentRestore { get; set; }
 
         protected override void OnCreate(Bundle savedInstanceState)
@@ -55,19 +54,22 @@ namespace Microsoft.Maui
         protected override void OnRestart()
         {
             base.OnRestart();
-            MauiApplication.Current.Window?.Resumed();
+            if (MauiApplication.Current.Sleeping)
+            {
+                MauiApplication.Current.Sleeping = false;
+                MauiApplication.Current.Window?.Resumed();
+            }
         }
 
         protected override void OnStop()
         {
             base.OnStop();
             // The app goes to sleep when its last activity leaves the screen.
-            if (Host.VisibleCount == 0) MauiApplication.Current.Window?.Stopped();
-        }
-
-        protected override void OnDestroy()
-        {
-            base.OnDestroy();
+            if (Host.VisibleCount == 0 && !MauiApplication.Current.Sleeping)
+            {
+                MauiApplication.Current.Sleeping = true;
+                MauiApplication.Current.Window?.Stopped();
+            }
         }
 
         public override void OnBackPressed()
