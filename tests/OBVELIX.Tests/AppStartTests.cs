@@ -99,6 +99,9 @@ namespace OBVELIX.Tests
             AppController app = AppController.GetInstance();
             var passes = new PassRecorder();
             var update = new ConnectSettingUpdate();
+            // A page without unit requests, so that no reply or dialog asks for extra passes.
+            PageName page = app.Updater.curPage;
+            app.Updater.curPage = PageName.Non;
             update.addUpdaterObserver(passes);
             try
             {
@@ -125,6 +128,7 @@ namespace OBVELIX.Tests
             {
                 app.Resume();
                 update.deleteUpdaterObserver(passes);
+                app.Updater.curPage = page;
             }
         }
 

@@ -106,9 +106,13 @@ namespace OBVELIX.Controller
             {
                 string path = SavedDataPath;
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
-                using (FileStream stream = File.Create(path))
+                // Saves come from several threads; one writes the file at a time.
+                lock (lockObject)
                 {
-                    new XmlSerializer(typeof(ApplicationSavedData)).Serialize(stream, SavedData);
+                    using (FileStream stream = File.Create(path))
+                    {
+                        new XmlSerializer(typeof(ApplicationSavedData)).Serialize(stream, SavedData);
+                    }
                 }
             }
             catch (Exception ex)
