@@ -110,6 +110,20 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
+        public void RefusedOperationIsReportedAsNak()
+        {
+            // the stand-in is idle in these tests: there is nothing to stop
+            var receiver = new Receiver();
+            var command = new C2_StatusCommand();
+            command.addReceiverObserver(receiver);
+            command.sendModeChange(StatusCommand.ModeChangeDictionary["MODE_STOP"]);
+
+            Assert.True(receiver.Done.Wait(TimeSpan.FromSeconds(10)));
+            Assert.False(receiver.IsSuccess);
+            Assert.Equal(CommonCheckStatus.C2_NakResponse, receiver.Status);
+        }
+
+        [Fact]
         public void ClockSyncCorrectsTheUnitClock()
         {
             AppController.GetInstance().SavedData.AppSetting.unitTimeUpdate.Enable = true;
