@@ -56,7 +56,7 @@ namespace OBVELIX.Tests
             int model = setting.ConnectedModel;
             try
             {
-                setting.ConnectedModel = 0; // the C2 generation
+                setting.ConnectedModel = C2_SelectConnectModelsViewModel.CONNECTED_MODEL_C2;
                 Assert.True(Host.Tap("appsettingButton"));
                 Assert.Equal(PageName.C2_AppSetting, FoundationPage.nowPage);
                 Assert.Equal(PageName.C2_AppSetting, AppController.GetInstance().Updater.curPage);
@@ -71,7 +71,7 @@ namespace OBVELIX.Tests
                 Assert.True(body.IsActive);
                 Assert.False(empty.IsActive);
 
-                setting.ConnectedModel = 1; // the D model
+                setting.ConnectedModel = C2_SelectConnectModelsViewModel.CONNECTED_MODEL_D;
                 Assert.True(Host.Tap("unitsettingButton"));
                 Assert.Equal(PageName.UnitSetting, FoundationPage.nowPage);
                 Assert.IsType<UnitSettingEx>(Body());
