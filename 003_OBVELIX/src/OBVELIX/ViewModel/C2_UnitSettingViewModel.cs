@@ -158,6 +158,7 @@ namespace OBVELIX.ViewModel
                 case TYPE_UNITCLOCK:
                     var clock = new C2_UnitClockDialog();
                     clock.UnitClockNowDate = Data.UnitClockValid ? Data.UnitClock.UnitClockDate : DateTime.Now;
+                    clock.UnitClockDate = clock.UnitClockNowDate;
                     clock.SettingCommand = new ActionParam<C2_UnitClockSetting>(s => Send(c => c.sendUnitClock(s)));
                     ShowSettingDialog(clock);
                     break;
@@ -167,7 +168,7 @@ namespace OBVELIX.ViewModel
                     ShowSettingDialog(self);
                     break;
                 case TYPE_INIT:
-                    var init = new ConfirmDialog { TitleText = "IDS_C2_DLGTITLETXT_INIT", BodyText = "IDS_C2_DLGTXT_INIT_SENTENCE" };
+                    var init = new ConfirmDialog { TitleText = "IDS_C2_DLGTITLETXT_INIT", BodyText = Resource.lang_id.getTextID("IDS_C2_DLGTXT_INIT_SENTENCE") };
                     init.YesCommand = new ActionNoReturnNoParams(() => Send(c => c.sendInit()));
                     ShowSettingDialog(init);
                     break;
