@@ -172,5 +172,32 @@ namespace OBVELIX.Tests
             Assert.False(vm.Item(C2_UnitSettingViewModel.TYPE_ECHONET_LITE).OnOff);
             Assert.False(toggle.OnOff);
         }
-    }
+            [Fact]
+        public void UnitSettingPageHidesThePvRowsWhilePvSettingsAreHidden()
+        {
+            var settings = Controller.AppController.GetInstance().SavedData.AppSetting;
+            bool saved = settings.McuPvInvisibleEnable;
+            try
+            {
+                foreach (bool hide in new[] { true, false })
+                {
+                    settings.McuPvInvisibleEnable = hide;
+                    var shown = OnMain(() =>
+                    {
+                        var page = new UnitSettingEx();
+                        page.OnContentBodyDisplayed();
+                        var list = Descendants(page).OfType<CollectionView>().Single(c => ((Microsoft.Maui.Controls.View)c.Parent).IsVisible);
+                        return ((IEnumerable<UnitSettingItem>)list.ItemsSource).Select(i => i.CommandParameter).ToList();
+                    });
+                    Assert.Equal(!hide, shown.Contains("TYPE_PVCHG"));
+                    Assert.Equal(!hide, shown.Contains("TIMER_GRN"));
+                    Assert.Contains("TYPE_ADDCHG", shown);
+                }
+            }
+            finally
+            {
+                settings.McuPvInvisibleEnable = saved;
+            }
+        }
+}
 }
