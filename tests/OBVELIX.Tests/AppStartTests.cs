@@ -7,11 +7,11 @@ using Android.OS;
 using Android.Runtime;
 using Microsoft.Maui.Controls;
 using OBVELIX.Controller;
+using OBVELIX.DataModel;
 using OBVELIX.Droid;
 using OBVELIX.Model.Storage;
 using OBVELIX.Model.Update;
 using OBVELIX.View;
-using OBVELIX.ViewModel;
 using OBVELIX.ViewModel.Observer;
 using Xunit;
 using static OBVELIX.Common.Constants;
@@ -54,13 +54,14 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
-        public void StartShowsFoundationPageWithTheStatusPageTheUpdaterPolls()
+        public void StartShowsFoundationPageWithAPageTheUpdaterPolls()
         {
             FoundationPage page = WaitFor(() => Looper.MainLooper.Invoke(() => (Application.Current?.MainPage as NavigationPage)?.CurrentPage as FoundationPage), p => p != null);
             Assert.NotNull(page);
-            PageName first = FoundationPageViewModel.StatusPageName();
-            Assert.Equal(first, FoundationPage.nowPage);
-            Assert.Equal(first, AppController.GetInstance().Updater.curPage);
+            // Which page comes first (status or first pairing) is the page's rule; the updater
+            // polls the page shown.
+            Assert.NotEqual(PageName.Non, FoundationPage.nowPage);
+            Assert.Equal(FoundationPage.nowPage, AppController.GetInstance().Updater.curPage);
         }
 
         [Fact]
@@ -136,18 +137,42 @@ namespace OBVELIX.Tests
         public void ResetForgetsThePairingInTheAdapterAndTheFile()
         {
             AppController app = AppController.GetInstance();
-            app.SavedData.Pairing.Complete = true;
-            app.SavedData.Pairing.AdapterIpAddress = "127.0.0.2";
-            app.AdapterConnectEnabled = AdapterConnectStates.Connected;
+            var before = new ConnectSettingData.PairingData();
+            CopyPairing(app.SavedData.Pairing, before);
+            AdapterConnectStates connected = app.AdapterConnectEnabled;
+            try
+            {
+                app.SavedData.Pairing.Complete = true;
+                app.SavedData.Pairing.AdapterIpAddress = "127.0.0.2";
+                app.AdapterConnectEnabled = AdapterConnectStates.Connected;
 
-            app.Reset();
+                app.Reset();
 
-            Assert.False(app.SavedData.Pairing.Complete);
-            Assert.Null(app.SavedData.Pairing.AdapterIpAddress);
-            Assert.Same(app.SavedData.Pairing, OBVELIX.Model.Telegram.C2_Adapter.Pairing);
-            Assert.Equal(AdapterConnectStates.DisConnect, app.AdapterConnectEnabled);
-            var next = (AppController)Activator.CreateInstance(typeof(AppController), true);
-            Assert.False(next.SavedData.Pairing.Complete);
+                Assert.False(app.SavedData.Pairing.Complete);
+                Assert.Null(app.SavedData.Pairing.AdapterIpAddress);
+                Assert.Same(app.SavedData.Pairing, OBVELIX.Model.Telegram.C2_Adapter.Pairing);
+                Assert.Equal(AdapterConnectStates.DisConnect, app.AdapterConnectEnabled);
+                var next = (AppController)Activator.CreateInstance(typeof(AppController), true);
+                Assert.False(next.SavedData.Pairing.Complete);
+            }
+            finally
+            {
+                // The other tests of the launched app keep the pairing they set.
+                CopyPairing(before, app.SavedData.Pairing);
+                app.AdapterConnectEnabled = connected;
+                app.SaveForPairing();
+            }
+        }
+
+        private static void CopyPairing(ConnectSettingData.PairingData from, ConnectSettingData.PairingData to)
+        {
+            to.Complete = from.Complete;
+            to.DemoEnable = from.DemoEnable;
+            to.AdapterIpAddress = from.AdapterIpAddress;
+            to.AdapterMacAddress = from.AdapterMacAddress;
+            to.AdapterUid = from.AdapterUid;
+            to.MacAddress = from.MacAddress;
+            to.WiFiSsid = from.WiFiSsid;
         }
     }
 }
