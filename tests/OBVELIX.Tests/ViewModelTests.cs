@@ -172,7 +172,8 @@ namespace OBVELIX.Tests
             Assert.False(vm.Item(C2_UnitSettingViewModel.TYPE_ECHONET_LITE).OnOff);
             Assert.False(toggle.OnOff);
         }
-            [Fact]
+
+        [Fact]
         public void UnitSettingPageHidesThePvRowsWhilePvSettingsAreHidden()
         {
             var settings = Controller.AppController.GetInstance().SavedData.AppSetting;
@@ -199,5 +200,5 @@ namespace OBVELIX.Tests
                 settings.McuPvInvisibleEnable = saved;
             }
         }
-}
+    }
 }
