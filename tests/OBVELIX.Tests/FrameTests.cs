@@ -54,6 +54,7 @@ namespace OBVELIX.Tests
         {
             var setting = AppController.GetInstance().SavedData.AppSetting;
             int model = setting.ConnectedModel;
+            PageName page = FoundationPage.nowPage;
             try
             {
                 setting.ConnectedModel = C2_SelectConnectModelsViewModel.CONNECTED_MODEL_C2;
@@ -76,13 +77,17 @@ namespace OBVELIX.Tests
                 Assert.Equal(PageName.UnitSetting, FoundationPage.nowPage);
                 Assert.IsType<UnitSettingEx>(Body());
                 Assert.Equal("本体設定", Looper.MainLooper.Invoke(() => FoundationPageHeader.lblTitle.Text));
+
+                setting.ConnectedModel = C2_SelectConnectModelsViewModel.CONNECTED_MODEL_C2;
+                Assert.True(Host.Tap("statusButton"));
+                Assert.Equal(PageName.C2_Status, FoundationPage.nowPage);
+                Assert.IsType<C2_Status>(Body());
             }
             finally
             {
                 setting.ConnectedModel = model;
-                Host.Tap("statusButton");
+                Looper.MainLooper.Invoke(() => FoundationPage.reloadView(page));
             }
-            Assert.Equal(FoundationPageViewModel.StatusPageName(), FoundationPage.nowPage);
         }
 
         [Fact]
@@ -139,6 +144,40 @@ namespace OBVELIX.Tests
                 pairing.Complete = complete;
                 Model.Telegram.C2_Adapter.setConnectV2H(v2h);
                 app.AdapterConnectEnabled = state;
+            }
+        }
+
+        [Fact]
+        public void ServiceRowAsksThePassCodeThenOpensTheBuilderSettings()
+        {
+            var setting = AppController.GetInstance().SavedData.AppSetting;
+            var before = (setting.BuilderID, setting.AuthorityType);
+            PageName page = FoundationPage.nowPage;
+            try
+            {
+                setting.BuilderID = null;
+                Looper.MainLooper.Invoke(() => new C2_AppSettingViewModel().AppSettingCommand.Execute(TYPE_APPSET_SERVICE));
+                var dialog = Assert.IsType<C2_PassCodeDialog>(FoundationPage.getShowingDialog());
+                Assert.Contains("パスコード入力", Host.Screen());
+
+                Looper.MainLooper.Invoke(() =>
+                {
+                    dialog.BuildId = "BUILDER-01"; // refused by the entry: not alphanumeric
+                    Assert.Equal("", dialog.BuildId);
+                    dialog.BuildId = "BUILDER001";
+                    dialog.PassCode = "2580";
+                });
+                Assert.True(Host.Tap("OK"));
+                Assert.False(FoundationPage.checkDlg());
+                Assert.Equal(PageName.C2_BuilderSetting, FoundationPage.nowPage);
+                Assert.Equal("BUILDER001", setting.BuilderID);
+                Assert.Equal((int)C2_BuilderSettingData.AuthorityType.AUTHORITY_TYPE_SERVICE, setting.AuthorityType);
+            }
+            finally
+            {
+                (setting.BuilderID, setting.AuthorityType) = before;
+                AppController.GetInstance().SaveForPairing();
+                Looper.MainLooper.Invoke(() => FoundationPage.reloadView(page));
             }
         }
 
