@@ -19,7 +19,8 @@ namespace OBVELIX.Tests
 {
     /// <summary>
     /// C2 jobs in the launched app: against the unit stand-in (stubs/V2HUnit, 127.0.0.2:3610 on
-    /// loopback) and in demo mode (DemoPackets in place of the network).
+    /// loopback) and in demo mode (DemoPackets in place of the network). The pairing search is in
+    /// PairingTests.
     /// </summary>
     [Collection("DroidLauncher")]
     public class C2JobTests
@@ -34,7 +35,6 @@ namespace OBVELIX.Tests
         public C2JobTests()
         {
             Host.Launch(typeof(MainApplication).Assembly);
-            Environment.SetEnvironmentVariable("OBVELIX_SEARCH_ADDRESS", UnitAddress);
             AppController.GetInstance().SavedData.Pairing.AdapterIpAddress = UnitAddress;
             AppController.GetInstance().SavedData.Pairing.DemoEnable = false;
         }
@@ -71,22 +71,6 @@ namespace OBVELIX.Tests
             update.update();
             Assert.True(WaitFor(() => C2_StatusUpdate.Data != before));
             return C2_StatusUpdate.Data;
-        }
-
-        [Fact]
-        public void PairingSearchFindsTheUnit()
-        {
-            var receiver = new Receiver();
-            var command = new C2_ConnectSettingCommand();
-            command.addReceiverObserver(receiver);
-            command.sendDetection();
-
-            Assert.True(receiver.Done.Wait(TimeSpan.FromSeconds(30)));
-            Assert.Equal(CommonCheckStatus.ConnectAdapterComplete, receiver.Status);
-            C2_AdapterInfo info = Assert.Single(command.getAdapterInfoList());
-            Assert.Equal(UnitAddress, info.ip_address);
-            Assert.Equal("235", info.maker_code);
-            Assert.Equal("V2H-SN-00001", info.serial_number);
         }
 
         [Fact]
