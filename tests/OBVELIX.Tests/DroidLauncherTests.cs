@@ -51,6 +51,20 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
+        public void EveryPlatformServiceResolvesToTheHeadsImplementation()
+        {
+            var services = typeof(OBVELIX.Interface.ILog).Assembly.GetTypes()
+                .Where(t => t.IsInterface && t.Namespace == "OBVELIX.Interface" && t != typeof(OBVELIX.Interface.ILoadingMessage));
+            Assert.Equal(14, services.Count());
+            foreach (var type in services)
+            {
+                object service = typeof(Microsoft.Maui.Controls.DependencyService).GetMethod("Get").MakeGenericMethod(type)
+                    .Invoke(null, new object[] { Microsoft.Maui.Controls.DependencyFetchTarget.GlobalInstance });
+                Assert.True(service?.GetType().Assembly == typeof(MainApplication).Assembly, type.Name);
+            }
+        }
+
+        [Fact]
         public void WifiReportsThisMachineAsThePhonesNetwork()
         {
             var info = OBVELIX.Common.WifiConnect.GetInstance().getNetworkInfo();
