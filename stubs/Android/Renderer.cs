@@ -114,7 +114,7 @@ namespace Android.Runtime
             InputView i => string.IsNullOrEmpty(i.Text) ? i.Placeholder + "_" : i.Text,
             Switch s => s.IsToggled ? "on" : "off",
             CheckBox c => c.IsChecked ? "x" : " ",
-            Picker p => p.Title + ": " + p.SelectedItem,
+            Picker p => (string.IsNullOrEmpty(p.Title) ? "" : p.Title + ": ") + p.SelectedItem,
             TextCell c => c.Text,
             _ => null,
         };
