@@ -5,15 +5,14 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using Android.Runtime;
 using OBVELIX.Controller;
 using OBVELIX.Droid;
-using OBVELIX.Model.Command;
 using OBVELIX.Model.Telegram;
 using OBVELIX.View;
 using OBVELIX.ViewModel;
-using OBVELIX.ViewModel.Observer;
+using OBVELIX.View.CustomView;
+using OBVELIX.View.Dialog;
 using Xunit;
 using static OBVELIX.Common.Constants;
 
@@ -34,6 +33,7 @@ namespace OBVELIX.Tests
         {
             Host.Launch(typeof(MainApplication).Assembly);
             _ = Unit.Value;
+            WaitFor(() => Host.Screen().Contains("==== FoundationPage ===="));
         }
 
         static bool WaitFor(Func<bool> done, int seconds = 15)
@@ -46,30 +46,23 @@ namespace OBVELIX.Tests
             return done();
         }
 
-        /// <summary>Collects the result the connect command reports.</summary>
-        private class Result : IObReceiver
-        {
-            public readonly TaskCompletionSource<CommonCheckStatus> Status = new TaskCompletionSource<CommonCheckStatus>();
-            public void ReceiveExecute(bool isSuccess, CommonCheckStatus status, IObReceiver observer) => Status.TrySetResult(status);
-        }
-
-        /// <summary>Checks the saved unit at the address, as "connect to the previous unit" does.</summary>
-        private static (CommonCheckStatus, int) CheckPrevious(string address)
+        /// <summary>
+        /// "Connect to the previous unit" with the saved unit at the address: the notice it shows.
+        /// </summary>
+        private static CustomViewDialog PreviousUnitNotice(string address)
         {
             var pairing = AppController.GetInstance().SavedData.Pairing;
             string saved = pairing.AdapterIpAddress;
             try
             {
                 pairing.AdapterIpAddress = address;
-                var command = new C2_ConnectSettingCommand();
-                var result = new Result();
-                command.addReceiverObserver(result);
-                command.checkConnectPrevAdapter();
-                Assert.True(result.Status.Task.Wait(TimeSpan.FromSeconds(10)));
-                return (result.Status.Task.Result, command.getAdapterInfoList().Count);
+                new C2_SelectConnectProductViewModel().SelectPrevProductCommand.Execute(null);
+                WaitFor(FoundationPage.checkDlg, 10);
+                return FoundationPage.getShowingDialog();
             }
             finally
             {
+                FoundationPage.closeDialog();
                 pairing.AdapterIpAddress = saved;
             }
         }
@@ -162,28 +155,45 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
-        public void PreviousUnitOfAnotherModelIsNotListed()
+        public void SearchedUnitOfAnotherModelIsNotListedAndSearchAgainFindsTheUnit()
         {
-            using (Answerer(0x72, "OTHER-MODEL "))
+            Environment.SetEnvironmentVariable("OBVELIX_SEARCH_ADDRESS", "127.0.0.3");
+            try
             {
-                Assert.Equal((CommonCheckStatus.ConnectAdapterComplete, 0), CheckPrevious("127.0.0.3"));
+                using (Answerer(0x72, "OTHER-MODEL "))
+                {
+                    FoundationPage.showInitialParingAndCloseDialog();
+                    Assert.True(WaitFor(() => Host.Screen().Contains("VSG3-666CN7")));
+                    Assert.True(Host.Tap("VSG3-666CN7"));
+                    Assert.True(WaitFor(() => Host.Screen().Contains("戻って検索")), Host.Screen());
+                    Assert.Contains("接続できるV2Hが見つかりませんでした", Host.Screen());
+                    Assert.DoesNotContain("OTHER-0001", Host.Screen());
+                }
+                Environment.SetEnvironmentVariable("OBVELIX_SEARCH_ADDRESS", "127.0.0.2");
+                Assert.True(Host.Tap("戻って検索"));
+                Assert.True(WaitFor(() => Host.Screen().Contains("V2H-SN-00001")), Host.Screen());
+                Assert.DoesNotContain("戻って検索", Host.Screen());
             }
-            Assert.Equal((CommonCheckStatus.ConnectAdapterComplete, 1), CheckPrevious("127.0.0.2"));
+            finally
+            {
+                Environment.SetEnvironmentVariable("OBVELIX_SEARCH_ADDRESS", "127.0.0.2");
+                FoundationPage.showInitialParingAndCloseDialog();
+            }
         }
 
         [Fact]
-        public void PreviousUnitRefusingIsNak()
+        public void PreviousUnitRefusingShowsTheNakNotice()
         {
             using (Answerer(0x52, "VSG3-666CN7 "))
             {
-                Assert.Equal(CommonCheckStatus.C2_NakResponse, CheckPrevious("127.0.0.3").Item1);
+                Assert.IsType<NotifyDialog>(PreviousUnitNotice("127.0.0.3"));
             }
         }
 
         [Fact]
-        public void PreviousUnitSilentIsTimeout()
+        public void PreviousUnitSilentShowsTheTimeoutNotice()
         {
-            Assert.Equal((CommonCheckStatus.TimeOutError, 0), CheckPrevious(NOBODY));
+            Assert.IsType<C2_NotifyHyperLinkDialog>(PreviousUnitNotice(NOBODY));
         }
     }
 }
