@@ -1,6 +1,7 @@
 extern alias unit;
 using System;
 using System.Diagnostics;
+using System.Text;
 using System.Threading;
 using Android.Runtime;
 using OBVELIX.Controller;
@@ -35,6 +36,8 @@ namespace OBVELIX.Tests
         public C2JobTests()
         {
             Host.Launch(typeof(MainApplication).Assembly);
+            // App.CreateApp runs when MainActivity starts; it clears the demo flag of the last run
+            Assert.True(WaitFor(() => Host.Screen().Contains("==== FoundationPage ====")));
             AppController.GetInstance().SavedData.Pairing.AdapterIpAddress = UnitAddress;
             AppController.GetInstance().SavedData.Pairing.DemoEnable = false;
         }
@@ -108,6 +111,37 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
+        public void LogExportReadsTheUnitsHistoryAndSettings()
+        {
+            // some activity for the unit's history: lock the connector, then release it
+            foreach (string mode in new[] { "MODE_LOCK", "MODE_UNLOCK" })
+            {
+                var receiver = new Receiver();
+                var command = new C2_StatusCommand();
+                command.addReceiverObserver(receiver);
+                command.sendModeChange(StatusCommand.ModeChangeDictionary[mode]);
+                Assert.True(receiver.Done.Wait(TimeSpan.FromSeconds(10)));
+                Assert.Equal(CommonCheckStatus.C2_AckResponse, receiver.Status);
+            }
+
+            var vm = new C2_AppSoftwareInfoViewModel();
+            for (int i = 0; i < 3; i++)
+            {
+                vm.NumberTaps.Execute(null);        // the triple tap that starts the export
+            }
+            // polling is held back while the export reads the unit step by step
+            Assert.True(C2_AdapterSender.GetInstance().SkipUpdateCommandSend);
+            Assert.True(WaitFor(() => !C2_AdapterSender.GetInstance().SkipUpdateCommandSend, 30));
+
+            Assert.Equal("000001", C2_BuilderCommand.ServiceData.SalesNo);
+            Assert.Equal(C2_TelegramDefine.TELEGRAM_DATA_SIZE_FA, C2_BuilderCommand.SettingFactoryDataBytes.Length);
+            // the last history read is the event history: unlocked (idle), before that locked
+            Assert.Equal(C2_TelegramDefine.V2HSTATE_01, C2_BuilderCommand.HistoryDataList[0].RecordTrigger);
+            Assert.Equal(C2_TelegramDefine.V2HSTATE_03, C2_BuilderCommand.HistoryDataList[1].RecordTrigger);
+            Assert.Contains(C2_BuilderCommand.AccessLogDataList, entry => Encoding.ASCII.GetString(entry).EndsWith("SET F1"));
+        }
+
+        [Fact]
         public void ClockSyncCorrectsTheUnitClock()
         {
             AppController.GetInstance().SavedData.AppSetting.unitTimeUpdate.Enable = true;
@@ -146,6 +180,11 @@ namespace OBVELIX.Tests
                 StatusData charging = PollStatus();
                 Assert.True(charging.OpeStopEnable);
                 Assert.True(charging.PowerEn);
+                // it is the app's demo unit that charges, not the unit on the network
+                var get = new C2_Packet { tid = new byte[] { 0x7F, 0x01 }, seoj = new byte[] { 0x05, 0xFF, 0x01 }, deoj = new byte[] { 0x02, 0x7E, 0x01 }, esv = C2_TelegramDefine.ESV_GET };
+                get.cmdList.Add(new C2_PacketCommand(C2_TelegramDefine.EPC_F0, null));
+                C2_PacketCommand f0 = C2_PacketUtil.SetPacketFormat(DemoPackets.GetInstance().SendReceiveProcess(C2_TelegramDefine.C2_TelegramType.TType_CMD11_statusUpdate, C2_PacketUtil.GetBytes(get))).cmdList[0];
+                Assert.Equal(C2_TelegramDefine.V2HSTATE_05, C2_PacketUtil.convertTelegram_F0(f0.edt, f0.pdc).V2hState);
 
                 vm.ModeChangeCommand.Execute("MODE_STOP");
                 Assert.True(WaitFor(() => PollStatus().V2hState == C2_TelegramDefine.V2HSTATE_03, 10));
