@@ -126,8 +126,9 @@ namespace OBVELIX.Model.Command
                             FoundationPage.DispLoading(false, Constants.LoadingReq.NONE);
 
                             // Keeps this task in the Running state until the user stops the
-                            // search, which is what the Running check above relies on.
-                            while (!TimeoutDialogClosingFlag)
+                            // search or the search state is reset (a unit found, or continue),
+                            // which is what the Running check above relies on.
+                            while (!TimeoutDialogClosingFlag && TimeoutDialogTask != null)
                             {// ダイアログが閉じられるまで待機
                                 Task.Delay(1).Wait();
                             }
