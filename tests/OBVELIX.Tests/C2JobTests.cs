@@ -1,6 +1,8 @@
 extern alias unit;
 using System;
 using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Android.Runtime;
@@ -108,6 +110,49 @@ namespace OBVELIX.Tests
             Assert.True(receiver.Done.Wait(TimeSpan.FromSeconds(10)));
             Assert.False(receiver.IsSuccess);
             Assert.Equal(CommonCheckStatus.C2_NakResponse, receiver.Status);
+        }
+
+        [Fact]
+        public void SilentUnitGetsOneRetryThenTimeout()
+        {
+            // a socket that takes the requests and never answers
+            using (var silent = new UdpClient())
+            {
+                silent.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                silent.Client.Bind(new IPEndPoint(IPAddress.Parse("127.0.0.6"), 3610));
+                int writes = 0;
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            var from = new IPEndPoint(IPAddress.Any, 0);
+                            byte[] request = silent.Receive(ref from);
+                            if (request.Length > 12 && request[12] == C2_TelegramDefine.EPC_F7) Interlocked.Increment(ref writes);
+                        }
+                    }
+                    catch (Exception) { }
+                }) { IsBackground = true }.Start();
+                AppController.GetInstance().ModelUpdatePaused = true;
+                AppController.GetInstance().SavedData.Pairing.AdapterIpAddress = "127.0.0.6";
+                try
+                {
+                    var receiver = new Receiver();
+                    var command = new C2_UnitSettingCommand();
+                    command.addReceiverObserver(receiver);
+                    command.sendButtonDis(new C2_ButtonDisSetting { ButtonDis = 2 });
+
+                    Assert.True(receiver.Done.Wait(TimeSpan.FromSeconds(15)));
+                    Assert.Equal(CommonCheckStatus.TimeOutError, receiver.Status);
+                    Assert.Equal(1 + C2_UtilityCommand.RETRY_MAX, writes);
+                }
+                finally
+                {
+                    AppController.GetInstance().SavedData.Pairing.AdapterIpAddress = UnitAddress;
+                    AppController.GetInstance().ModelUpdatePaused = false;
+                }
+            }
         }
 
         [Fact]
