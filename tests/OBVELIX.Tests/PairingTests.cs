@@ -134,6 +134,29 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
+        public void StartWithASavedPairingShowsItsStatusAndReconnects()
+        {
+            var saved = AppController.GetInstance().SavedData;
+            var before = (saved.Pairing.Complete, saved.Pairing.AdapterIpAddress, saved.AppSetting.ConnectedModel, saved.AppSetting.OEMflag);
+            try
+            {
+                (saved.Pairing.Complete, saved.Pairing.AdapterIpAddress, saved.AppSetting.ConnectedModel, saved.AppSetting.OEMflag) = (true, "127.0.0.2", 2, false);
+                // as a new process finds it
+                AppController.GetInstance().AdapterConnectEnabled = AdapterConnectStates.DisConnect;
+                C2_Adapter.setConnectV2H(false);
+
+                Android.OS.Looper.MainLooper.Invoke(() => App.InitialPageSetup(360, 640, 0.75));
+                Assert.True(WaitFor(() => FoundationPage.nowPage == PageName.C2_Status));
+                Assert.True(WaitFor(() => AppController.GetInstance().AdapterConnectEnabled == AdapterConnectStates.Connected));
+            }
+            finally
+            {
+                (saved.Pairing.Complete, saved.Pairing.AdapterIpAddress, saved.AppSetting.ConnectedModel, saved.AppSetting.OEMflag) = before;
+                Android.OS.Looper.MainLooper.Invoke(() => App.InitialPageSetup(360, 640, 0.75));
+            }
+        }
+
+        [Fact]
         public void SearchWithNoUnitShowsTheTimeoutNoticeAndStopLeadsBackToTheModels()
         {
             Environment.SetEnvironmentVariable("OBVELIX_SEARCH_ADDRESS", NOBODY);
