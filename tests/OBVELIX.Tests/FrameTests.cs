@@ -177,6 +177,7 @@ namespace OBVELIX.Tests
             {
                 (setting.BuilderID, setting.AuthorityType) = before;
                 AppController.GetInstance().SaveForPairing();
+                Host.Tap("statusButton"); // the header keeps the last title it was given
                 Looper.MainLooper.Invoke(() => FoundationPage.reloadView(page));
             }
         }

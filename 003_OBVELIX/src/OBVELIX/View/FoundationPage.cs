@@ -141,36 +141,39 @@ namespace OBVELIX.View
         }
 
         /// <summary>
-        /// Shows the dialog in place of the one showing, and asks the updater for fresh data.
+        /// Shows the dialog in place of the one showing, and asks the updater for fresh data. The
+        /// showing dialog changes at once; the overlay follows on the main thread.
         /// </summary>
         public static void showDialog(CustomViewDialog dialog)
         {
-            RunOnMain(() =>
+            if (current == null)
             {
-                if (current == null)
-                {
-                    return;
-                }
-                showingDialog = dialog;
-                current.dialogArea.Children.Clear();
-                current.dialogArea.Children.Add(dialog);
-                current.dialogArea.IsVisible = true;
-                AppController.GetInstance().Updater.ModelUpdateRequest(AppUpdater.ModelUpdateRequestTypes.ShowDialog);
-            });
+                return;
+            }
+            showingDialog = dialog;
+            RunOnMain(current.ShowDialogArea);
+            AppController.GetInstance().Updater.ModelUpdateRequest(AppUpdater.ModelUpdateRequestTypes.ShowDialog);
         }
 
         public static void closeDialog()
         {
-            RunOnMain(() =>
+            if (current == null)
             {
-                if (current == null)
-                {
-                    return;
-                }
-                showingDialog = null;
-                current.dialogArea.Children.Clear();
-                current.dialogArea.IsVisible = false;
-            });
+                return;
+            }
+            showingDialog = null;
+            RunOnMain(current.ShowDialogArea);
+        }
+
+        private void ShowDialogArea()
+        {
+            var dialog = showingDialog;
+            dialogArea.Children.Clear();
+            if (dialog != null)
+            {
+                dialogArea.Children.Add(dialog);
+            }
+            dialogArea.IsVisible = dialog != null;
         }
 
         public static bool checkDlg()
@@ -203,13 +206,10 @@ namespace OBVELIX.View
         /// </summary>
         public static void PairingUnsolvedNotify()
         {
-            RunOnMain(() =>
+            if (current != null && showingDialog == null)
             {
-                if (current != null && showingDialog == null)
-                {
-                    showDialog(DialogCreater.CreateNotifyDialog(DialogCreater.NotifyDialogTypes.PairingUnsolvedNotify));
-                }
-            });
+                showDialog(DialogCreater.CreateNotifyDialog(DialogCreater.NotifyDialogTypes.PairingUnsolvedNotify));
+            }
         }
 
         /// <summary>
@@ -219,16 +219,12 @@ namespace OBVELIX.View
         public static void ContinuingTimeoutNotify()
         {
             AppController.GetInstance().AdapterConnectEnabled = AdapterConnectStates.DisConnect;
-            RunOnMain(() =>
+            if (current != null && showingDialog == null)
             {
-                if (current != null && showingDialog == null)
-                {
-                    var dialog = DialogCreater.CreateTimeoutHyperlinkDialog("IDS_C2_DLGERROR_GET_TIMEOUT_TITLE", "IDS_C2_DLGERROR_GET_TIMEOUT1",
-                        "IDS_C2_DLGERROR_GET_TIMEOUT_LINK", "IDS_C2_DLGERROR_GET_TIMEOUT2", "IDS_COM_CLOSE",
-                        () => Log.dlog("[FoundationPage] ContinuingTimeoutNotify link"));
-                    showDialog(dialog);
-                }
-            });
+                showDialog(DialogCreater.CreateTimeoutHyperlinkDialog("IDS_C2_DLGERROR_GET_TIMEOUT_TITLE", "IDS_C2_DLGERROR_GET_TIMEOUT1",
+                    "IDS_C2_DLGERROR_GET_TIMEOUT_LINK", "IDS_C2_DLGERROR_GET_TIMEOUT2", "IDS_COM_CLOSE",
+                    () => Log.dlog("[FoundationPage] ContinuingTimeoutNotify link")));
+            }
         }
 
         /// <summary>
