@@ -17,13 +17,17 @@ using static OBVELIX.Common.Constants;
 namespace OBVELIX.Tests
 {
     /// <summary>
-    /// D-model jobs in the launched app, answered by the D-model demo (Model/Demo). Nothing in the
-    /// app sets ConnectedModel to 1, so each test sets it as a saved file holding 1 would, and puts
-    /// everything back afterwards.
+    /// D-model jobs in the launched app (ConnectedModel 1, the D-model choice), answered by the
+    /// D-model demo (Model/Demo) or by the unit stand-in (stubs/DModelUnit on 127.0.0.3:3610, so
+    /// that it does not share an address with the C2 stand-in). Each test puts the pairing and the
+    /// connected model back afterwards.
     /// </summary>
     [Collection("DroidLauncher")]
     public class DModelJobTests : IDisposable
     {
+        private const string UnitAddress = "127.0.0.3";
+        private static readonly object unitSocket = DModelUnit.Program.Start(UnitAddress);
+
         private readonly ConnectSettingData.PairingData savedPairing;
         private readonly int savedModel;
 
@@ -33,9 +37,9 @@ namespace OBVELIX.Tests
             // the start clears a demo pairing (App.InitialPageSetup): let it run first
             Assert.True(WaitFor(() => FoundationPage.nowPage != PageName.Non));
             ApplicationSavedData saved = AppController.GetInstance().SavedData;
-            savedPairing = saved.Pairing;
+            // the pairing object is shared with C2_Adapter.Pairing: keep it, copy its values
+            savedPairing = Copy(saved.Pairing, new ConnectSettingData.PairingData());
             savedModel = saved.AppSetting.ConnectedModel;
-            saved.Pairing = new ConnectSettingData.PairingData();
             BaseDemo.setDemoPairingData(saved.Pairing);
             saved.AppSetting.ConnectedModel = 1;
         }
@@ -44,7 +48,26 @@ namespace OBVELIX.Tests
         {
             ApplicationSavedData saved = AppController.GetInstance().SavedData;
             saved.AppSetting.ConnectedModel = savedModel;
-            saved.Pairing = savedPairing;
+            Copy(savedPairing, saved.Pairing);
+        }
+
+        private static ConnectSettingData.PairingData Copy(ConnectSettingData.PairingData from, ConnectSettingData.PairingData to)
+        {
+            to.Complete = from.Complete;
+            to.DemoEnable = from.DemoEnable;
+            to.AdapterIpAddress = from.AdapterIpAddress;
+            to.AdapterMacAddress = from.AdapterMacAddress;
+            to.AdapterUid = from.AdapterUid;
+            to.WiFiSsid = from.WiFiSsid;
+            return to;
+        }
+
+        /// <summary>Paired with the unit stand-in in place of the demo.</summary>
+        private static void UseUnit()
+        {
+            Assert.NotNull(unitSocket);
+            AppController.GetInstance().SavedData.Pairing.DemoEnable = false;
+            AppController.GetInstance().SavedData.Pairing.AdapterIpAddress = UnitAddress;
         }
 
         private class Receiver : IObReceiver
@@ -122,8 +145,19 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
+        public void ReconnectFindsThePairedUnit()
+        {
+            UseUnit();
+            AppController.GetInstance().AdapterConnectEnabled = AdapterConnectStates.DisConnect;
+            Assert.False(new AppReConnecter().AdapterReconnectCheck(PageName.Status));
+            Assert.True(WaitFor(() => AppController.GetInstance().AdapterConnectEnabled == AdapterConnectStates.Connected));
+            Assert.Equal(UnitAddress, AppController.GetInstance().SavedData.Pairing.AdapterIpAddress);
+        }
+
+        [Fact]
         public void UnitSettingWriteIsReadBack()
         {
+            UseUnit();
             var write = new Receiver();
             var command = new UnitSettingCommand();
             command.addReceiverObserver(write);
@@ -140,6 +174,7 @@ namespace OBVELIX.Tests
         [Fact]
         public void PairingDeleteCompletes()
         {
+            UseUnit();
             var delete = new Receiver();
             var command = new AppSettingCommand();
             command.addReceiverObserver(delete);
@@ -156,8 +191,9 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
-        public void ClockSyncCorrectsTheDemoClock()
+        public void ClockSyncCorrectsTheUnitClock()
         {
+            UseUnit();
             AppController.GetInstance().SavedData.AppSetting.unitTimeUpdate.Enable = true;
             DateTime now = DateTime.Now;
             StatusDemo.McuTime = now.AddMinutes(-20);       // the demo reports its clock +30 min: 10 min ahead
