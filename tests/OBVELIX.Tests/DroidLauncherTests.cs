@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Android.Net.Wifi;
@@ -9,8 +10,25 @@ using Xunit;
 
 namespace OBVELIX.Tests
 {
+    /// <summary>
+    /// The tests of the launched app run alone (after the parallel ones), on app data of their
+    /// own: a fresh OBVELIX_ROOT, so the app starts as on a new phone.
+    /// </summary>
     [CollectionDefinition("DroidLauncher", DisableParallelization = true)]
-    public class DroidLauncherCollection { }
+    public class DroidLauncherCollection : ICollectionFixture<DroidLauncherCollection.FreshRoot>
+    {
+        public class FreshRoot : IDisposable
+        {
+            readonly string root = Path.Combine(Path.GetTempPath(), "obvelix-tests-" + Guid.NewGuid().ToString("N"));
+
+            public FreshRoot() { Environment.SetEnvironmentVariable("OBVELIX_ROOT", root); }
+
+            public void Dispose()
+            {
+                try { Directory.Delete(root, true); } catch (IOException) { }
+            }
+        }
+    }
 
     /// <summary>
     /// The app as the launcher starts it: MainApplication, SplashActivity, then MainActivity with
@@ -36,6 +54,9 @@ namespace OBVELIX.Tests
             return value;
         }
 
+        /// <summary>The header's title, the first text under the page line.</summary>
+        static string Title(string screen) => screen.Split('\n')[1];
+
         [Fact]
         public void LauncherShowsSplashThenCreateAppsPageAndAFooterTapChangesIt()
         {
@@ -44,10 +65,16 @@ namespace OBVELIX.Tests
             Assert.Contains(StandIn.Records, r => r.Contains("SplashActivity OnResume End"));
             Assert.IsType<MainActivity>(Host.CurrentActivity);
 
-            Assert.True(Host.Tap("unitsettingButton"));
-            string next = WaitFor(Host.Screen, s => s != screen);
-            Assert.NotEqual(screen, next);
-            Assert.True(Host.Tap("statusButton"));
+            // With nothing paired the page offers the model choice and the demo, which brings the footer.
+            if (!screen.Contains("[unitsettingButton]"))
+            {
+                Assert.True(Host.Tap("デモモードを開く"), screen);
+                screen = WaitFor(Host.Screen, s => s.Contains("[unitsettingButton]"));
+            }
+            // Tests before this one may have left another page than the status page (状態) showing.
+            Assert.True(Host.Tap(Title(screen) == "状態" ? "unitsettingButton" : "statusButton"), screen);
+            string next = WaitFor(Host.Screen, s => Title(s) != Title(screen));
+            Assert.NotEqual(Title(screen), Title(next));
         }
 
         [Fact]
