@@ -183,6 +183,40 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
+        public void DemoEndButtonLeavesTheDemoForTheModelChoice()
+        {
+            var saved = AppController.GetInstance().SavedData;
+            var before = (saved.Pairing.Complete, saved.Pairing.AdapterIpAddress, saved.AppSetting.ConnectedModel);
+            PageName page = FoundationPage.nowPage;
+            try
+            {
+                Looper.MainLooper.Invoke(() => FoundationPage.reloadView(PageName.C2_SelectConnectModels));
+                Assert.True(Host.Tap("デモモードを開く"));
+                Assert.True(AppController.GetInstance().DemoEnable);
+                Assert.Equal(PageName.C2_Status, FoundationPage.nowPage);
+                Assert.True(Looper.MainLooper.Invoke(() => FoundationPageHeader.imgDemoIcon.IsVisible));
+
+                // the header's demo icon, then OK on the confirmation
+                Looper.MainLooper.Invoke(() => ((CVButton)FoundationPageHeader.imgDemoIcon.Children[0]).Command.Execute(""));
+                Assert.Contains("デモを終了します。", Host.Screen());
+                Assert.True(Host.Tap("OK"));
+                Assert.False(AppController.GetInstance().DemoEnable);
+                Assert.False(saved.Pairing.Complete);
+                Assert.Equal(0, saved.AppSetting.ConnectedModel);
+                Assert.Equal(PageName.C2_SelectConnectModels, FoundationPage.nowPage);
+                Assert.False(FoundationPage.checkDlg());
+            }
+            finally
+            {
+                saved.Pairing.DemoEnable = false;
+                (saved.Pairing.Complete, saved.Pairing.AdapterIpAddress, saved.AppSetting.ConnectedModel) = before;
+                AppController.GetInstance().SaveForPairing();
+                Host.Tap("statusButton"); // the header keeps the last title it was given
+                Looper.MainLooper.Invoke(() => FoundationPage.reloadView(page));
+            }
+        }
+
+        [Fact]
         public void UnitClockDialogChecksTheDateWithTheThemeColours()
         {
             C2_UnitClockSetting sent = null;
