@@ -20,6 +20,12 @@ namespace OBVELIX.View.CustomParts
             BindableProperty.Create(nameof(ColorID), typeof(string), typeof(CPLabel), null,
                 propertyChanged: (b, o, n) => CPUtils.ApplyColorID((CPLabel)b, (string)n));
 
+        public CPLabel()
+        {
+            // The theme's text colour until a TextColor or a ColorID is given.
+            SetDynamicResource(TextColorProperty, "PrimaryTextColor");
+        }
+
         public string TextID
         {
             get => (string)GetValue(TextIDProperty);

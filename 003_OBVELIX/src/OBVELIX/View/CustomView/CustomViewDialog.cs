@@ -85,6 +85,7 @@ namespace OBVELIX.View.CustomView
             YesCommand = new ActionNoReturnNoParams(FoundationPage.closeDialog);
             CancelCommand = new ActionNoReturnNoParams(FoundationPage.closeDialog);
 
+            SetDynamicResource(BackgroundColorProperty, "PageBackgroundColor");
             titleBar.SetDynamicResource(BackgroundColorProperty, "DialogTitleBackgroundColor");
             titleBar.Children.Add(titleLabel);
             yesButton.Command = new ActionNoReturnNoParams(() => YesCommand?.Execute(null));
