@@ -3,7 +3,6 @@ using OBVELIX.Controller;
 using OBVELIX.View.CustomView;
 using OBVELIX.View.Dialog;
 using OBVELIX.ViewModel;
-using OBVELIX.ViewModel.Command;
 using static OBVELIX.Common.Constants;
 
 namespace OBVELIX.View
@@ -108,6 +107,7 @@ namespace OBVELIX.View
 
         /// <summary>
         /// Shows the content body of the page and tells the header, the footer and the updater.
+        /// (No page of the app takes a parameter; param is passed by the D-model settings.)
         /// </summary>
         public static void reloadView(PageName page, object param)
         {
