@@ -84,6 +84,8 @@ namespace OBVELIX.View
         protected override void OnSizeAllocated(double width, double height)
         {
             base.OnSizeAllocated(width, height);
+            // The height the content bodies get between header and footer.
+            App.ContentMainHeight = height - 56 - 64;
             FoundationPageFooter.SetOrientation(width, height, 64);
         }
 
