@@ -1,7 +1,7 @@
 // Stand-in for the screen and the touch panel: Screen lists the visible texts of what the user
 // sees (the layout an activity set, else the MAUI page: the current page of the app's window, or
-// the top modal page, with the rows a list view would show, and an open dialog's texts after
-// a line naming it); Tap finds an element by its text or
+// the top modal page, laid out at the screen's size, with the rows a list view would show, and
+// an open dialog's texts after a line naming it); Tap finds an element by its text or
 // x:Name and fires what a touch on it fires (Button click/command, TapGestureRecognizer, a
 // control's Command, Switch/CheckBox/RadioButton, list row selection). Not MAUI's renderer.
 using System;
@@ -27,11 +27,7 @@ namespace Android.Runtime
         {
             if (layout != null || CurrentActivity == null) return "==== " + (layout != null ? "layout " + layout : "no activity") + " ====\n";
             var page = TopPage();
-            var shown = page;
-            while (shown is NavigationPage n) shown = n.CurrentPage;
-            // The page fills the screen, as the platform lays it out (its size handlers run).
-            var size = new Microsoft.Maui.Graphics.Rect(0, 0, StandInDevice.WidthPixels / StandInDevice.Density, StandInDevice.HeightPixels / StandInDevice.Density);
-            if (shown != null && shown.Bounds != size) shown.Layout(size);
+            var shown = LaidOut(page);
             var text = new StringBuilder("==== " + shown?.GetType().Name + " ====\n");
             foreach (var e in Visible(page))
             {
@@ -49,6 +45,7 @@ namespace Android.Runtime
         /// <summary>Touches the first visible element showing this text (or named so); false if none.</summary>
         public static bool Tap(string textOrName) => Looper.MainLooper.Invoke(() =>
         {
+            LaidOut(TopPage());
             var all = Visible(TopPage()).ToList();
             var target = all.FirstOrDefault(e => TextOf(e)?.Trim() == textOrName)
                 ?? all.FirstOrDefault(e => e.StyleId == textOrName || e.AutomationId == textOrName)
@@ -56,6 +53,37 @@ namespace Android.Runtime
                 ?? all.FirstOrDefault(e => TextOf(e)?.Contains(textOrName, StringComparison.OrdinalIgnoreCase) == true);
             return target != null && Touch(target);
         });
+
+        /// <summary>
+        /// The layout pass the platform runs: the shown page fills the screen, and every layout
+        /// arranges its children, so the views' size handlers run. Returns the shown page.
+        /// </summary>
+        static Page LaidOut(Page page)
+        {
+            var shown = page;
+            while (shown is NavigationPage n) shown = n.CurrentPage;
+            if (shown == null) return null;
+            double width = StandInDevice.WidthPixels / StandInDevice.Density, height = StandInDevice.HeightPixels / StandInDevice.Density;
+            try
+            {
+                shown.Layout(new Microsoft.Maui.Graphics.Rect(0, 0, width, height));
+                Arrange(shown, width, height);
+            }
+            catch (Exception e) { Console.Error.WriteLine("E/layout: " + e.Message); }
+            return shown;
+        }
+
+        static void Arrange(Element e, double width, double height)
+        {
+            if (e is VisualElement v && !v.IsVisible) return;
+            if (e is ICrossPlatformLayout layout)
+            {
+                layout.CrossPlatformMeasure(width, height);
+                layout.CrossPlatformArrange(new Microsoft.Maui.Graphics.Rect(0, 0, width, height));
+            }
+            foreach (var child in Children(e).OfType<VisualElement>().Where(c => c.Width > 0 && c.Height > 0).ToList())
+                Arrange(child, child.Width, child.Height);
+        }
 
         static Page TopPage()
         {
