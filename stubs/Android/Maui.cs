@@ -43,8 +43,6 @@ namespace Microsoft.Maui
 
     public class MauiAppCompatActivity : Activity
     {
-        public bool AllowFragmentRestore { get; set; }
-
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -76,8 +74,5 @@ namespace Microsoft.Maui
         {
             if (MauiApplication.Current.Window?.BackButtonClicked() != true) base.OnBackPressed();
         }
-
-        public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)
-            => base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
     }
 }
