@@ -6,7 +6,7 @@ using System.Windows.Input;
 
 using OBVELIX.Controller;
 using OBVELIX.Common;
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.Interface;
 using OBVELIX.Model.Update;
 using OBVELIX.Model.Command;
@@ -23,6 +23,7 @@ using Microsoft.Maui.Controls;
 using static Microsoft.Maui.Controls.Application;
 using static OBVELIX.View.UILanguageSwitcher;
 using Microsoft.Maui.ApplicationModel;
+using CommunityToolkit.Mvvm.Messaging;
 
 namespace OBVELIX.ViewModel
 {
@@ -83,7 +84,7 @@ namespace OBVELIX.ViewModel
                     CommonCheckStatus status = await FileSystem.GetInstance().checkFilePermission();
                     switch(status){
                     case CommonCheckStatus.FileOpePermissionOff:
-                        MessagingCenter.Send(this, "FileOpePermissionOff");
+                        WeakReferenceMessenger.Default.Send("FileOpePermissionOff");
                         break;
                     case CommonCheckStatus.Non:
                         break;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using OBVELIX.Common;
-using OBVELIX.Common.Constants;
+using static OBVELIX.Common.Constants;
 using OBVELIX.Controller;
 using OBVELIX.Model.Telegram;
 using OBVELIX.View;
@@ -126,8 +126,9 @@ namespace OBVELIX.Model.Command
                             FoundationPage.DispLoading(false, Constants.LoadingReq.NONE);
 
                             // Keeps this task in the Running state until the user stops the
-                            // search, which is what the Running check above relies on.
-                            while (!TimeoutDialogClosingFlag)
+                            // search or the search state is reset (a unit found, or continue),
+                            // which is what the Running check above relies on.
+                            while (!TimeoutDialogClosingFlag && TimeoutDialogTask != null)
                             {// ダイアログが閉じられるまで待機
                                 Task.Delay(1).Wait();
                             }
@@ -151,7 +152,7 @@ namespace OBVELIX.Model.Command
 
                     // Reached on an empty result after the user chose to stop: go back to model
                     // selection and reset all search state.
-                    InitFoundationPage.reloadView(PageName.C2_SelectConnectModels);
+                    FoundationPage.reloadView(PageName.C2_SelectConnectModels);
 
                     TimeoutDialogTask = null;
                     TimeoutDialogClosingFlag = false;
