@@ -118,8 +118,10 @@ namespace OBVELIX.Model.Telegram
                     });
                     return;
                 }
+                // Searches go to OBVELIX_SEARCH_ADDRESS when it is set (as C2_Adapter's do).
+                string search = Environment.GetEnvironmentVariable("OBVELIX_SEARCH_ADDRESS");
                 string address = sd.CastType == 0 ? Pairing.AdapterIpAddress
-                    : (Environment.GetEnvironmentVariable("OBVELIX_SEARCH_ADDRESS") ?? (sd.CastType == 1 ? "224.0.23.0" : IPAddress.Broadcast.ToString()));
+                    : !string.IsNullOrEmpty(search) ? search : (sd.CastType == 1 ? "224.0.23.0" : IPAddress.Broadcast.ToString());
                 getClient().Send(sd.Bytes, sd.Bytes.Length, new IPEndPoint(IPAddress.Parse(address), PORT));
             }
             catch (Exception ex)
