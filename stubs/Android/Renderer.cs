@@ -1,7 +1,7 @@
 // Stand-in for the screen and the touch panel: Screen lists the visible texts of what the user
 // sees (the layout an activity set, else the MAUI page: the current page of the app's window, or
 // the top modal page, laid out at the screen's size, with the rows a list view would show, and
-// an open dialog's texts after a line naming it); Tap finds an element by its text or
+// an open dialog's texts after a line naming it); Tap finds an element by its text, icon image or
 // x:Name and fires what a touch on it fires (Button click/command, TapGestureRecognizer, a
 // control's Command, Switch/CheckBox/RadioButton, list row selection). Not MAUI's renderer.
 using System;
@@ -50,6 +50,7 @@ namespace Android.Runtime
             var target = all.FirstOrDefault(e => TextOf(e)?.Trim() == textOrName)
                 ?? all.FirstOrDefault(e => e.StyleId == textOrName || e.AutomationId == textOrName)
                 ?? all.Select(e => { try { return e.FindByName(textOrName) as Element; } catch (InvalidOperationException) { return null; } }).FirstOrDefault(all.Contains)
+                ?? all.FirstOrDefault(e => Touchable(e) && Visible(e).OfType<Image>().Any(i => (i.Source as FileImageSource)?.File == textOrName))
                 ?? all.FirstOrDefault(e => TextOf(e)?.Contains(textOrName, StringComparison.OrdinalIgnoreCase) == true);
             return target != null && Touch(target);
         });

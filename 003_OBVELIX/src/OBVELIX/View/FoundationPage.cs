@@ -70,6 +70,8 @@ namespace OBVELIX.View
                     return new UnitSettingEx();
                 case PageName.C2_UnitSetting:
                     return new C2_UnitSetting();
+                case PageName.C2_History:
+                    return new C2_History();
                 case PageName.AppSetting:
                     return new AppSetting();
                 case PageName.C2_SelectConnectModels:
