@@ -90,10 +90,10 @@ namespace OBVELIX.Controller
             MCUTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, 0);
 
             // C2 Version1は、ここがfalseになるまで最初にデフォルト値の時刻が入って来ているようし、
-            // 2010年が入って来ているので、それを気にして2010年が来なくなるまで設定しないようにする。
+            // 2010年未満が入って来ているので、それを気にして2010年未満が来なくなるまで何もしない（送信しない）。
             if (mcuTimeChk.MCUTimeNow.Year < CHKVAL_MIN_YEAR)
             {
-                return true;
+                return false;
             }
 
             if (!AppController.GetInstance().SavedData.AppSetting.unitTimeUpdate.Enable)
