@@ -158,7 +158,7 @@ namespace Android.Runtime
         /// <summary>Handles the user's back key.</summary>
         public static void Back() => Looper.MainLooper.Invoke(() => CurrentActivity?.OnBackPressed());
 
-        /// <summary>The console: tap TEXT|NAME, back, home (to the background), open (back again), show, wifi on|off, quit.</summary>
+        /// <summary>The console: tap TEXT|NAME, type NAME TEXT, back, home (to the background), open (back again), show, wifi on|off, quit.</summary>
         public static void Run()
         {
             var input = new Thread(() =>
@@ -182,8 +182,9 @@ namespace Android.Runtime
                             case "home": Home(true); break;
                             case "open": Home(false); break;
                             case "tap": if (!Tap(arg)) Console.WriteLine("nothing to tap: " + arg); break;
+                            case "type": if (!Type(arg.Split(' ')[0], arg.Substring(arg.Split(' ')[0].Length).Trim())) Console.WriteLine("nothing to type in: " + arg); break;
                             case "wifi": Android.Net.Wifi.WifiManager.SetConnected(arg == "on"); break;
-                            default: Console.WriteLine("commands: tap <text or name>, back, home, open, show, wifi on|off, quit"); continue;
+                            default: Console.WriteLine("commands: tap <text or name>, type <entry name> <text>, back, home, open, show, wifi on|off, quit"); continue;
                         }
                     }
                     catch (Exception e) { Console.WriteLine(e.InnerException?.Message ?? e.Message); }

@@ -55,6 +55,14 @@ namespace Android.Runtime
             return target != null && Touch(target);
         });
 
+        /// <summary>Types text into the visible entry of this x:Name, as the keyboard would; false if none.</summary>
+        public static bool Type(string name, string text) => Looper.MainLooper.Invoke(() =>
+        {
+            var entry = Visible(TopPage()).Select(e => { try { return e.FindByName(name); } catch (InvalidOperationException) { return null; } }).OfType<InputView>().FirstOrDefault();
+            if (entry != null) entry.Text = text;
+            return entry != null;
+        });
+
         /// <summary>
         /// The layout pass the platform runs: the shown page fills the screen, and every layout
         /// arranges its children, so the views' size handlers run. Returns the shown page.

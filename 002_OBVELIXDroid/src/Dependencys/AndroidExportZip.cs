@@ -55,6 +55,7 @@ namespace OBVELIX.Droid.Dependencys
         }
         public void Export(string zipfilename)
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(zipfilename));
             zipFile?.Save(zipfilename);
         }
     }

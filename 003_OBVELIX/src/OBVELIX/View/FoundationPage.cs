@@ -74,6 +74,10 @@ namespace OBVELIX.View
                     return new C2_History();
                 case PageName.AppSetting:
                     return new AppSetting();
+                case PageName.C2_AppSetting:
+                    return new C2_AppSetting();
+                case PageName.C2_AppSoftwareInfo:
+                    return new C2_AppSoftwareInfo();
                 case PageName.C2_SelectConnectModels:
                     return new C2_SelectConnectModels();
                 case PageName.C2_SelectConnectProduct:
