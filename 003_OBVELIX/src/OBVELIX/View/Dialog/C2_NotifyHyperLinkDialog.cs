@@ -1,3 +1,4 @@
+using OBVELIX.Interface;
 using OBVELIX.View.CustomParts;
 using OBVELIX.View.CustomView;
 
@@ -5,11 +6,14 @@ namespace OBVELIX.View.Dialog
 {
     /// <summary>
     /// Notice with a link: text1, the link text, text2 and one button (all text IDs). Tapping the
-    /// link runs the link action and closes the dialog without CancelRequired; the button sets
-    /// CancelRequired and runs CancelCommand.
+    /// link runs the link action, opens the web page in the phone's browser and closes the dialog
+    /// without CancelRequired; the button sets CancelRequired and runs CancelCommand.
     /// </summary>
     public class C2_NotifyHyperLinkDialog : CustomViewDialog
     {
+        /// <summary>The files name no address for the link text's web page: a placeholder (RFC 2606).</summary>
+        public static readonly Uri LinkUri = new Uri("https://www.example.com/");
+
         public C2_NotifyHyperLinkDialog(string title, string text1, string link, string text2, string button, Action onLink)
         {
             DialogType = DialogTypes.NotifyDialog;
@@ -22,6 +26,7 @@ namespace OBVELIX.View.Dialog
             linkTap.Tapped += (s, e) =>
             {
                 onLink?.Invoke();
+                DependencyService.Get<IWebBrowserService>().Open(LinkUri);
                 CancelRequired = false;
                 FoundationPage.closeDialog();
                 CancelCommand?.Execute(null);
