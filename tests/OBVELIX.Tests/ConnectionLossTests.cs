@@ -21,8 +21,8 @@ namespace OBVELIX.Tests
     /// <summary>
     /// Losing the unit in the launched app: the poll results as the status poll hands them to
     /// ObCycleUpdate (a timeout is what a poll to the silent address returns, after some seconds),
-    /// the timeout notice, the header's connection icon, and the return through the app's own
-    /// polls of the unit stand-in (stubs/V2HUnit, 127.0.0.2:3610 on loopback).
+    /// the timeout and re-pairing notices, the header's connection icon, and the return through
+    /// the app's own polls of the unit stand-in (stubs/V2HUnit, 127.0.0.2:3610 on loopback).
     /// </summary>
     [Collection("DroidLauncher")]
     public class ConnectionLossTests
@@ -134,6 +134,24 @@ namespace OBVELIX.Tests
                 app.ModelUpdatePaused = false;
                 app.ModelUpdateTimeoutCount = 0;
                 app.AdapterConnectEnabled = state;
+            }
+        }
+
+        [Fact]
+        public void AnUnpairedAnswerAsksToPairAgainAndEndsTheTimeoutStreak()
+        {
+            var app = AppController.GetInstance();
+            try
+            {
+                app.ModelUpdateTimeoutCount = 2;
+                new StatusUpdate().notifyUpdaterObserver(false, CommonCheckStatus.PairingUnsolved);
+                Assert.Equal(0, app.ModelUpdateTimeoutCount);
+                var notice = Assert.IsType<NotifyDialog>(FoundationPage.getShowingDialog());
+                Assert.Contains("再度ペアリングをしてください", notice.BodyText);
+            }
+            finally
+            {
+                Looper.MainLooper.Invoke(FoundationPage.closeDialog);
             }
         }
 
