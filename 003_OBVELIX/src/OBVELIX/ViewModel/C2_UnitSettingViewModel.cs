@@ -51,6 +51,12 @@ namespace OBVELIX.ViewModel
         /// <summary>The setting dialog whose write is in progress (null for a toggle).</summary>
         private CustomViewDialog settingDialog;
 
+        /// <summary>Set while a new connected vehicle is written: the unit turns every timer off.</summary>
+        private bool timerOffNotice;
+
+        /// <summary>The SOC choices of the SOC pickers.</summary>
+        private static readonly List<string> SocList = Enumerable.Range(1, 10).Select(i => i * 10 + "%").ToList();
+
         public C2_UnitSettingViewModel()
         {
             Log.dlog(START_BLOCK + "C2_UnitSettingViewModel Start" + END_BLOCK);
@@ -119,7 +125,7 @@ namespace OBVELIX.ViewModel
                 C2_TimerSetting t = data.TimerSettings[i];
                 UnitSettingItem timer = Item(TYPE_TIMER + i);
                 timer.Value = t.TimerEnable ? "IDS_C2_DLGTXT_TIMER_ON" : "IDS_C2_DLGTXT_TIMER_OFF";
-                timer.Detail = string.Format("{0:D2}:{1:D2} - {2:D2}:{3:D2}", t.BeginHour, t.BeginMinute, t.EndHour, t.EndMinute);
+                timer.Detail = C2_TimerSettingDialog.Describe(t);
             }
             SetSoc(Item(TYPE_CHARGESTOP), "IDS_C2_DETAILTXT_CHARGESTOP", data.ChargeStop.ChargeStopGeneral, data.ChargeStop.ChargeStopSpecial);
             SetSoc(Item(TYPE_DISCHARGESTOP), "IDS_C2_DETAILTXT_DISCHARGESTOP", data.DischargeStop.DischargeStopGeneral, data.DischargeStop.DischargeStopSpecial);
@@ -147,8 +153,75 @@ namespace OBVELIX.ViewModel
         private void ActionChangeSetting(string type)
         {
             Log.dlog("[C2_UnitSettingViewModel] ActionChangeSetting type=" + type);
+            if (type.StartsWith(TYPE_TIMER))
+            {
+                int num = type[TYPE_TIMER.Length] - '0';
+                var timer = new C2_TimerSettingDialog((C2_TimerSettingTypes)num, Data.TimerSettings[num]);
+                timer.SettingCommand = new ActionParam<C2_TimerSetting>(s => Send(c => c.sendChangeTimerInfo((uint)timer.TimerType, s)));
+                ShowSettingDialog(timer);
+                return;
+            }
             switch (type)
             {
+                case TYPE_CHARGESTOP:
+                case TYPE_DISCHARGESTOP:
+                    bool charge = type == TYPE_CHARGESTOP;
+                    string name = charge ? "CHARGESTOP" : "DISCHARGESTOP";
+                    int general = charge ? Data.ChargeStop.ChargeStopGeneral : Data.DischargeStop.DischargeStopGeneral;
+                    int special = charge ? Data.ChargeStop.ChargeStopSpecial : Data.DischargeStop.DischargeStopSpecial;
+                    var soc = new C2_UnitSettingDialog("IDS_C2_DLGTITLETXT_" + name);
+                    soc.AddPicker("IDS_C2_DLGTXT_" + name + "_GENERAL", SocList, general + "%");
+                    soc.AddPicker("IDS_C2_DLGTXT_" + name + "_SPECIAL", SocList, special + "%");
+                    soc.SettingCommand = new ActionParam<int[]>(i =>
+                    {
+                        int g = Pick(SocList, i[0], general), s = Pick(SocList, i[1], special);
+                        // a charge stop stays above the discharge stop of the same line (1: normal, 2: the other)
+                        C2_SOCSetting other = charge ? Data.DischargeStop : Data.ChargeStop;
+                        bool bad1 = charge ? g <= other.DischargeStopGeneral : g >= other.ChargeStopGeneral;
+                        bool bad2 = charge ? s <= other.DischargeStopSpecial : s >= other.ChargeStopSpecial;
+                        if (bad1 || bad2)
+                        {
+                            soc.WarTextString = "IDS_C2_DLGERROR_" + name + (bad1 ? "1" : "2");
+                            return;
+                        }
+                        Send(c => c.sendChargeStop(new C2_SOCSetting
+                        {
+                            SocStopTypes = charge ? C2_SOCSetting.SOCStopTypes.ChargeStop : C2_SOCSetting.SOCStopTypes.DischargeStop,
+                            ChargeStopGeneral = g, ChargeStopSpecial = s, DischargeStopGeneral = g, DischargeStopSpecial = s,
+                        }));
+                    });
+                    ShowSettingDialog(soc);
+                    break;
+                case TYPE_AUTOCHARGE:
+                    var autoList = new[] { Resource.lang_id.getTextID("IDS_COM_OFF") }.Concat(SocList).ToList();
+                    var auto = new C2_UnitSettingDialog("IDS_C2_DLGTITLETXT_AUTOCHARGE", "IDS_C2_DLGTXT_AUTOCHARGE_SENTENCE");
+                    auto.AddPicker("IDS_C2_DLGTXT_AUTOCHARGE_BATTELY", autoList, Data.AutoCharge.AutoChargeEnable ? Data.AutoCharge.AutoChargeSOC + "%" : autoList[0]);
+                    auto.SettingCommand = new ActionParam<int[]>(i => Send(c => c.sendAutoCharge(new C2_AutoChargeSetting
+                    {
+                        AutoChargeEnable = i[0] < 0 ? Data.AutoCharge.AutoChargeEnable : i[0] > 0,
+                        AutoChargeSOC = i[0] > 0 ? Pick(autoList, i[0], 0) : Data.AutoCharge.AutoChargeSOC,
+                    })));
+                    ShowSettingDialog(auto);
+                    break;
+                case TYPE_BUTTONDIS:
+                    var keys = Enumerable.Range(0, 7).Select(i => Resource.lang_id.getTextID("IDS_C2_DETAILTXT_DISKEY_SENTENCE_" + i)).ToList();
+                    var buttonDis = new C2_UnitSettingDialog("IDS_C2_DLGTITLETXT_DISKEY", "IDS_C2_DLGTXT_BUTTONDIS_SENTENCE");
+                    buttonDis.AddPicker("IDS_C2_DLGTXT_BUTTONDIS", keys, keys.ElementAtOrDefault(Data.ButtonDis.ButtonDis));
+                    buttonDis.SettingCommand = new ActionParam<int[]>(i => Send(c => c.sendButtonDis(new C2_ButtonDisSetting { ButtonDis = i[0] < 0 ? Data.ButtonDis.ButtonDis : i[0] })));
+                    ShowSettingDialog(buttonDis);
+                    break;
+                case TYPE_CONNECTVEHICLE:
+                    var vehicles = Enumerable.Range(0, 10).Select(i => i.ToString()).ToList();
+                    var vehicle = new C2_UnitSettingDialog("IDS_C2_DLGTITLETXT_CONNECTVEHICLE", "IDS_C2_DLGTXT_CONNECTVEHICLE_SENTENCE1", "IDS_C2_DLGTXT_CONNECTVEHICLE_SENTENCE2");
+                    vehicle.AddPicker("IDS_C2_DLGTXT_CONNECTVEHICLE", vehicles, Data.ConnectVehicle.ConnectVehicle.ToString());
+                    vehicle.SettingCommand = new ActionParam<int[]>(i =>
+                    {
+                        int chosen = i[0] < 0 ? Data.ConnectVehicle.ConnectVehicle : i[0];
+                        timerOffNotice = chosen != Data.ConnectVehicle.ConnectVehicle;
+                        Send(c => c.sendConnectVehicle(new C2_ConnectVehicleSetting { ConnectVehicle = chosen }));
+                    });
+                    ShowSettingDialog(vehicle);
+                    break;
                 case TYPE_SURPLUSSTOP:
                     var surplus = new C2_SurplusStopDialog();
                     surplus.SurplusStopPercent = Data.Surplus.SurplusStopPercent;
@@ -185,9 +258,16 @@ namespace OBVELIX.ViewModel
             Send(c => c.sendToggleValue(param.type, param.chk));
         }
 
+        /// <summary>The number a picker's chosen item shows ("30%" -> 30), or now when none is chosen.</summary>
+        private static int Pick(List<string> items, int index, int now)
+        {
+            return index < 0 ? now : int.Parse(items[index].TrimEnd('%'));
+        }
+
         private void ShowSettingDialog(CustomViewDialog dialog)
         {
             settingDialog = dialog;
+            timerOffNotice = false;
             dialog.CancelCommand = new ActionNoReturnNoParams(() =>
             {
                 settingDialog = null;
@@ -229,6 +309,11 @@ namespace OBVELIX.ViewModel
                     {
                         settingDialog = null;
                         FoundationPage.closeDialog();
+                    }
+                    if (timerOffNotice)
+                    {
+                        timerOffNotice = false;
+                        FoundationPage.showDialog(new C2_TimerOffDialog { TitleText = "IDS_C2_DLGERROR_TIMER_OFF", BodyText = Resource.lang_id.getTextID("IDS_C2_DLGERROR_TIMER_OFF_SENTENCE") });
                     }
                     new C2_UnitSettingUpdate().update();
                 }

@@ -234,6 +234,12 @@ namespace OBVELIX.Model.Telegram
                             return false;
                         }
                     }
+                    int vehicle = TELEGRAMF7INDEX_CONNECTVEHICLE;
+                    for (int k = 0; k < 4 && edt[vehicle] != INVALID_VALUE && edt[vehicle] != properties[EPC_F7][vehicle]; k++)
+                    {
+                        // a new connected vehicle turns every timer off
+                        properties[EPC_F2][TELEGRAMF2_OFFSET1 + k * TELEGRAMF2_TIMER_BLOCKSIZE + TELEGRAMF2INDEX_ENABLE] = 0;
+                    }
                     for (int i = TELEGRAMF7INDEX_CHARGESTOPGENERAL; i < TELEGRAM_DATA_SIZE_F7; i++)
                     {
                         if (edt[i] != INVALID_VALUE && (i < year || i > year + 4))
