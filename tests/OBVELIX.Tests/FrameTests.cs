@@ -62,15 +62,15 @@ namespace OBVELIX.Tests
                 Assert.Equal(PageName.C2_AppSetting, FoundationPage.nowPage);
                 Assert.Equal(PageName.C2_AppSetting, AppController.GetInstance().Updater.curPage);
                 Assert.Equal("アプリ設定", Looper.MainLooper.Invoke(() => FoundationPageHeader.lblTitle.Text));
-                var empty = Body();
-                Assert.Equal(typeof(CustomViewContentBody), empty.GetType()); // its page is still to come
+                var appSetting = Body();
+                Assert.IsType<C2_AppSetting>(appSetting);
 
                 Assert.True(Host.Tap("unitsettingButton"));
                 Assert.Equal(PageName.C2_UnitSetting, FoundationPage.nowPage);
                 var body = Body();
                 Assert.IsType<C2_UnitSetting>(body);
                 Assert.True(body.IsActive);
-                Assert.False(empty.IsActive);
+                Assert.False(appSetting.IsActive);
 
                 setting.ConnectedModel = C2_SelectConnectModelsViewModel.CONNECTED_MODEL_D;
                 Assert.True(Host.Tap("unitsettingButton"));
