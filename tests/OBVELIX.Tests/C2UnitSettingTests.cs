@@ -228,7 +228,7 @@ namespace OBVELIX.Tests
                 WaitForScreen("---- C2_TimerOffDialog ----\n確認\nタイマーがOFFになりました。\n再設定してください。\n");
                 Assert.True(Host.Tap("閉じる"));
                 WaitForScreen("タイマー3\nOFF\n放電 火 01:30 - 05:00\n");
-                Assert.Contains("接続車両\n2\n", Host.Screen());
+                WaitForScreen("接続車両\n2\n");
 
                 Assert.True(Host.Tap("余剰電力充電停止"));
                 Looper.MainLooper.Invoke(() => ((C2_SurplusStopDialog)Dialog()).SurplusStopPercent = -2);
@@ -243,13 +243,19 @@ namespace OBVELIX.Tests
                 Assert.True(Host.Tap("設定初期化"));
                 Assert.True(Host.Tap("OK"));
                 WaitForScreen("充電停止充電率\n通常\n100%\n");
+                WaitForScreen("タイマー3\nOFF\n充電 00:00 - 00:00\n");
                 string screen = Host.Screen();
-                Assert.Contains("タイマー3\nOFF\n充電 00:00 - 00:00\n", screen);
                 Assert.Contains("プラグホルダ ボタン無効設定\n無効なボタンはありません\n", screen);
                 Assert.Contains("余剰電力充電停止\n自動\n", screen);
             }
             finally
             {
+                // the unit's first settings for the tests after this one
+                var reset = new Receiver();
+                var command = new C2_UnitSettingCommand();
+                command.addReceiverObserver(reset);
+                command.sendInit();
+                reset.Done.Wait(TimeSpan.FromSeconds(10));
                 unit::OBVELIX.Model.Telegram.DemoPackets.GetInstance().ClockOffset = TimeSpan.Zero;
                 saved.AppSetting.ConnectedModel = model;
                 Looper.MainLooper.Invoke(() => FoundationPage.reloadView(page));
