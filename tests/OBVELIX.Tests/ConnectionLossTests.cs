@@ -3,6 +3,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using Android.Net.Wifi;
 using Android.OS;
 using Android.Runtime;
 using Microsoft.Maui.Controls;
@@ -152,6 +153,26 @@ namespace OBVELIX.Tests
             finally
             {
                 Looper.MainLooper.Invoke(FoundationPage.closeDialog);
+            }
+        }
+
+        [Fact]
+        public void TheHeadersIconShowsTheWifiGoingOffAndBack()
+        {
+            var app = AppController.GetInstance();
+            var state = app.AdapterConnectEnabled;
+            try
+            {
+                app.AdapterConnectEnabled = AdapterConnectStates.Connected;
+                WifiManager.SetConnected(false);
+                Assert.True(WaitFor(() => ConnectionIcon() == "main_header_wifi_off.png"), ConnectionIcon());
+                WifiManager.SetConnected(true);
+                Assert.True(WaitFor(() => ConnectionIcon() == "main_header_wifi_on.png"), ConnectionIcon());
+            }
+            finally
+            {
+                WifiManager.SetConnected(true);
+                app.AdapterConnectEnabled = state;
             }
         }
 
