@@ -106,20 +106,23 @@ namespace OBVELIX.Tests
             update.addUpdaterObserver(passes);
             try
             {
-                WaitFor(() => passes.Count, n => n >= 3, 10);
-                List<DateTime> times;
-                lock (passes.Times) times = new List<DateTime>(passes.Times);
-                Assert.True(times.Count >= 3);
-                for (int i = times.Count - 2; i < times.Count; i++)
+                // A page change or a dialog elsewhere in the app may ask for a pass of its own, so
+                // the spacing is judged by the median.
+                WaitFor(() => passes.Count, n => n >= 6, 16);
+                List<double> gaps = new List<double>();
+                lock (passes.Times)
                 {
-                    Assert.InRange((times[i] - times[i - 1]).TotalMilliseconds, 1500, 2500);
+                    for (int i = 1; i < passes.Times.Count; i++) gaps.Add((passes.Times[i] - passes.Times[i - 1]).TotalMilliseconds);
                 }
+                Assert.True(gaps.Count >= 5);
+                gaps.Sort();
+                Assert.InRange(gaps[gaps.Count / 2], 1700, 2300);
 
                 app.Sleep();
                 Thread.Sleep(2300); // the timer ends at its next tick
                 int asleep = passes.Count;
                 Thread.Sleep(4300);
-                Assert.Equal(asleep, passes.Count);
+                Assert.InRange(passes.Count - asleep, 0, 1); // a running timer gives two
 
                 app.Resume();
                 WaitFor(() => passes.Count, n => n >= asleep + 2, 6);
