@@ -92,6 +92,30 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
+        public void TimerBlockWriteKeepsTheOtherBlocksAndInitialiseRestoresTheSettings()
+        {
+            byte[] f2 = Template(TELEGRAM_DATA_SIZE_F2);
+            int second = TELEGRAMF2_OFFSET1 + TELEGRAMF2_TIMER_BLOCKSIZE;
+            new byte[] { 1, 2, 0x7F, 6, 30, 8, 0 }.CopyTo(f2, second);
+            Assert.Equal(ESV_SET_RES, Request(ESV_SETC, new C2_PacketCommand(EPC_F2, f2)).esv);
+            byte[] f7 = Template(TELEGRAM_DATA_SIZE_F7);
+            f7[TELEGRAMF7INDEX_CHARGESTOPGENERAL] = 80;
+            Assert.Equal(ESV_SET_RES, Request(ESV_SETC, new C2_PacketCommand(EPC_F7, f7)).esv);
+
+            byte[] timers = Request(ESV_GET, new C2_PacketCommand(EPC_F2, null)).cmdList[0].edt;
+            Assert.Equal(new byte[] { 1, 2, 0x7F, 6, 30, 8, 0 }, timers[second..(second + TELEGRAMF2_TIMER_BLOCKSIZE)]);
+            Assert.Equal(0, timers[TELEGRAMF2_OFFSET1 + TELEGRAMF2INDEX_ENABLE]);
+
+            byte[] fd = Template(TELEGRAM_DATA_SIZE_FD);
+            fd[TELEGRAMFD_EXECPROC] = EXECPROC_UNKNOWN;
+            Assert.Equal(ESV_SETC_SNA, Request(ESV_SETC, new C2_PacketCommand(EPC_FD, fd)).esv);
+            fd[TELEGRAMFD_EXECPROC] = EXECPROC_CLEAR_INIT_SETTING;
+            Assert.Equal(ESV_SET_RES, Request(ESV_SETC, new C2_PacketCommand(EPC_FD, fd)).esv);
+            Assert.Equal(0, Request(ESV_GET, new C2_PacketCommand(EPC_F2, null)).cmdList[0].edt[second + TELEGRAMF2INDEX_ENABLE]);
+            Assert.Equal(100, Request(ESV_GET, new C2_PacketCommand(EPC_F7, null)).cmdList[0].edt[TELEGRAMF7INDEX_CHARGESTOPGENERAL]);
+        }
+
+        [Fact]
         public void OperationRequestsMoveTheStatus()
         {
             Operate(OPE_REQ_05);                                   // stop whatever runs

@@ -27,6 +27,8 @@ namespace OBVELIX.View
         private readonly ContentView bodyArea = new ContentView();
         private readonly Grid dialogArea = new Grid { IsVisible = false, BackgroundColor = Color.FromRgba(0, 0, 0, 0.5), Padding = new Thickness(20, 60) };
         private readonly CustomViewLoading loading = new CustomViewLoading { IsVisible = false };
+        private readonly FoundationPageHeader header = new FoundationPageHeader();
+        private readonly RowDefinition headerRow = new RowDefinition(new GridLength(56));
 
         public FoundationPage(PageName page)
         {
@@ -36,9 +38,9 @@ namespace OBVELIX.View
 
             var frame = new Grid
             {
-                RowDefinitions = { new RowDefinition(new GridLength(56)), new RowDefinition(GridLength.Star), new RowDefinition(new GridLength(64)) },
+                RowDefinitions = { headerRow, new RowDefinition(GridLength.Star), new RowDefinition(new GridLength(64)) },
             };
-            frame.Add(new FoundationPageHeader(), 0, 0);
+            frame.Add(header, 0, 0);
             frame.Add(bodyArea, 0, 1);
             frame.Add(new FoundationPageFooter(), 0, 2);
             Content = new Grid { Children = { frame, dialogArea, loading } };
@@ -129,6 +131,9 @@ namespace OBVELIX.View
             nowPage = page;
             AppController.GetInstance().Updater.curPage = page;
             FoundationPageHeader.ChangeHeader(page);
+            // The OEM status page draws its own header (state, demo end), so the frame's gives way.
+            header.IsVisible = page != PageName.C2OEM_Status;
+            headerRow.Height = header.IsVisible ? 56 : 0;
             FoundationPageFooter.selectButton();
             var body = CreateContentBody(page);
             bodyArea.Content = body;

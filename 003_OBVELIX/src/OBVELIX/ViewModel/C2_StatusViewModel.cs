@@ -60,8 +60,8 @@ namespace OBVELIX.ViewModel
         }
 
         /// <summary>
-        /// Reply to a mode change: closes the menu, then a NAK shows the NAK notice and a timeout
-        /// the timeout notice; the new state is seen on the next poll.
+        /// Reply to a mode change: closes the menu, then a NAK or a timeout shows the operation
+        /// screen's notice (operation failed); the new state is seen on the next poll.
         /// </summary>
         public void ReceiveExecute(bool isSuccess, CommonCheckStatus status, IObReceiver observer)
         {
@@ -69,7 +69,7 @@ namespace OBVELIX.ViewModel
             MainThread.BeginInvokeOnMainThread(() =>
             {
                 FoundationPage.closeDialog();
-                DisplayCommunicationErrorDialog(status);
+                DisplayCommunicationErrorDialog_OperationDialog(status);
             });
         }
 

@@ -124,7 +124,7 @@ namespace OBVELIX.Model.Telegram
                         bool set = SetProperty(prop.Key, prop.Value);
                         ok &= set;
                         answer.Add(new KeyValuePair<byte, byte[]>(prop.Key, set ? new byte[0] : prop.Value));
-                        if (set)
+                        if (set && prop.Key != EPC_F5)   // choosing the history to read changes nothing
                         {
                             AddAccessLog(prop.Key);
                         }
