@@ -24,7 +24,7 @@ namespace OBVELIX.Tests
     /// One app a process, so these run in the launcher's collection.
     /// </summary>
     [Collection("DroidLauncher")]
-    public class PairingTests
+    public class PairingTests : IDisposable
     {
         private static readonly Lazy<UdpClient> Unit = new Lazy<UdpClient>(unit::V2HUnit.Program.Start);
         private const string NOBODY = "127.0.0.5";
@@ -34,6 +34,12 @@ namespace OBVELIX.Tests
             Host.Launch(typeof(MainApplication).Assembly);
             _ = Unit.Value;
             WaitFor(() => Host.Screen().Contains("==== FoundationPage ===="));
+        }
+
+        /// <summary>The page a test ends on asks the update loop for a pass: let it run before the next test.</summary>
+        public void Dispose()
+        {
+            Thread.Sleep(300);
         }
 
         static bool WaitFor(Func<bool> done, int seconds = 15)

@@ -1,9 +1,11 @@
 using System.Windows.Input;
 using OBVELIX.Common;
 using OBVELIX.Controller;
+using OBVELIX.Interface;
 using OBVELIX.Model.Command;
 using OBVELIX.Model.Telegram;
 using OBVELIX.View;
+using OBVELIX.View.Dialog;
 using OBVELIX.ViewModel.Command;
 using OBVELIX.ViewModel.Observer;
 using static OBVELIX.Common.Constants;
@@ -23,6 +25,7 @@ namespace OBVELIX.ViewModel
         public ICommand SelectProductCommand { get; }
         public ICommand SelectPrevProductCommand { get; }
         public ICommand ReSearchCommand { get; }
+        public ICommand LinkCommand { get; }
 
         private List<C2_AdapterInfo> productList = new List<C2_AdapterInfo>();
         public List<C2_AdapterInfo> ProductList
@@ -53,6 +56,8 @@ namespace OBVELIX.ViewModel
             SelectProductCommand = new ActionParam<C2_AdapterInfo>(Pair);
             SelectPrevProductCommand = new ActionNoReturnNoParams(() => Request(true));
             ReSearchCommand = new ActionNoReturnNoParams(() => FoundationPage.reloadView(PageName.C2_SelectConnectProduct));
+            // the same web page as the link of the timeout notice
+            LinkCommand = new ActionNoReturnNoParams(() => DependencyService.Get<IWebBrowserService>().Open(C2_NotifyHyperLinkDialog.LinkUri));
         }
 
         public override void SetDummyData()
