@@ -131,8 +131,9 @@ namespace OBVELIX.View
             nowPage = page;
             AppController.GetInstance().Updater.curPage = page;
             FoundationPageHeader.ChangeHeader(page);
-            // The OEM status page draws its own header (state, demo end), so the frame's gives way.
-            header.IsVisible = page != PageName.C2OEM_Status;
+            // The OEM status page draws its own header (state, demo end) and the pairing pages their
+            // own screen titles, so the frame's header (no title for them) gives way.
+            header.IsVisible = page != PageName.C2OEM_Status && page != PageName.C2_SelectConnectModels && page != PageName.C2_SelectConnectProduct;
             headerRow.Height = header.IsVisible ? 56 : 0;
             FoundationPageFooter.selectButton();
             var body = CreateContentBody(page);
