@@ -88,6 +88,10 @@ namespace OBVELIX.Tests
                 Assert.True(setting.unitTimeUpdate.Enable);
                 Assert.True(Host.Tap("on"));        // light-out off again
                 Assert.Equal(0, (int)(window.Attributes.Flags & Android.Views.WindowManagerFlags.KeepScreenOn));
+                Host.Home(true);                     // the app sleeps: the next start reads the toggles
+                Host.Home(false);
+                var next = (AppController)Activator.CreateInstance(typeof(AppController), true);
+                Assert.True(next.SavedData.AppSetting.unitTimeUpdate.Enable);
             }
             finally
             {
@@ -99,6 +103,11 @@ namespace OBVELIX.Tests
         [Fact]
         public void ExportZipsTheUnitsDataWithItsPasswordAndHandsItToTheMailApp()
         {
+            var init = new C2JobTests.Receiver();   // a write for the unit's access log
+            var command = new C2_UnitSettingCommand();
+            command.addReceiverObserver(init);
+            command.sendInit();
+            Assert.True(init.Done.Wait(TimeSpan.FromSeconds(10)));
             int mails = MailIntents();
             Assert.True(Export());
             Assert.True(WaitFor(() => MailIntents() > mails));
@@ -116,7 +125,7 @@ namespace OBVELIX.Tests
                     return stream.ToArray();
                 }
                 Assert.Equal(C2_TelegramDefine.TELEGRAM_DATA_SIZE_FB, Read("SettingServiceData.dat").Length);
-                Assert.Contains("SET F5", Encoding.ASCII.GetString(Read("AccessLogData.txt")));
+                Assert.Contains("SET FD", Encoding.ASCII.GetString(Read("AccessLogData.txt")));
                 Assert.Contains("IP Address = 127.0.0.2", Encoding.ASCII.GetString(Read("LANData.txt")));
             }
             Assert.False(FoundationPage.checkDlg());

@@ -44,7 +44,7 @@ namespace OBVELIX.Tests
             AppController.GetInstance().SavedData.Pairing.DemoEnable = false;
         }
 
-        private class Receiver : IObReceiver
+        internal class Receiver : IObReceiver
         {
             public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
             public bool IsSuccess;

@@ -131,10 +131,14 @@ namespace OBVELIX.Controller
             Updater.ModelUpdateStart();
         }
 
+        /// <summary>
+        /// Stops the update loop and saves the settings changed since the last save (the toggles).
+        /// </summary>
         public void Sleep()
         {
             Log.dlog("[AppController] Sleep");
             Updater.ModelUpdateStop();
+            SaveForPairing();
         }
 
         public void Resume()
