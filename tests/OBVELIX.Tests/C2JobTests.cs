@@ -158,6 +158,12 @@ namespace OBVELIX.Tests
         [Fact]
         public void LogExportReadsTheUnitsHistoryAndSettings()
         {
+            // the unit forgets the history of earlier tests, so the export reads it in one request
+            var clear = new C2_Packet { tid = new byte[] { 0x7F, 0x02 }, seoj = new byte[] { 0x05, 0xFF, 0x01 }, deoj = new byte[] { 0x02, 0x7E, 0x01 }, esv = C2_TelegramDefine.ESV_SETC };
+            byte[] fd = C2_UtilityCommand.createSetExecProcBase();
+            fd[C2_TelegramDefine.TELEGRAMFD_EXECPROC] = C2_TelegramDefine.EXECPROC_CLEAR_OPE_HISTORY;
+            clear.cmdList.Add(new C2_PacketCommand(C2_TelegramDefine.EPC_FD, fd));
+            Assert.NotNull(UnitModel.GetInstance().SendReceiveProcess(default, C2_PacketUtil.GetBytes(clear)));
             // some activity for the unit's history: lock the connector, then release it
             foreach (string mode in new[] { "MODE_LOCK", "MODE_UNLOCK" })
             {

@@ -86,9 +86,10 @@ namespace OBVELIX.Tests
                 // The unit falls silent.
                 saved.Pairing.AdapterIpAddress = NOBODY;
                 Thread.Sleep(500);
+                app.ModelUpdateTimeoutCount = 0;   // not a streak that earlier tests' polls left
                 PollTimesOut();
                 PollTimesOut();
-                Assert.False(FoundationPage.checkDlg());
+                Assert.False(FoundationPage.checkDlg(), FoundationPage.getShowingDialog()?.TitleText);
                 PollTimesOut();
                 var notice = Assert.IsType<C2_NotifyHyperLinkDialog>(FoundationPage.getShowingDialog());
                 Assert.Equal("通信がありません", notice.TitleText);
