@@ -1,6 +1,7 @@
 // Stand-in for Unity's built-in components the scripts use. Art is blank: renderers, materials,
 // sprites and particles only hold what is set on them; Animator records the state played;
-// AudioSource records what plays (Host prints it); Text holds its string for the console view.
+// AudioSource records what plays (Host prints it), a play-on-awake source at its first frame;
+// Text holds its string for the console view.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -71,6 +72,9 @@ namespace UnityEngine
 		public float pitch { get; set; } = 1f;
 		public float time { get; set; }
 		public bool isPlaying { get; private set; }
+		/// <summary>Starts at the end of the source's first frame, after its scripts' Start set the volume (a copy destroyed then never plays).</summary>
+		public bool playOnAwake;
+		internal bool awakeDone;
 		public void Play()
 		{
 			isPlaying = true;
@@ -80,7 +84,12 @@ namespace UnityEngine
 			Host.Sound(line);
 		}
 		public void Stop() => isPlaying = false;
-		internal void Advance(float dt) { if (isPlaying) time += dt * pitch; }
+		internal void Advance(float dt, bool dying)
+		{
+			if (playOnAwake && !awakeDone && !dying) Play();
+			awakeDone = true;
+			if (isPlaying) time += dt * pitch;
+		}
 	}
 
 	/// <summary>A box collider (offset and size in local units); isTrigger ones do not block.</summary>

@@ -281,7 +281,8 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			RunStarts();
 			Broadcast("Update");
-			foreach (AudioSource a in Object.FindObjectsOfType(typeof(AudioSource))) a.Advance(FrameTime);
+			foreach (AudioSource a in Object.FindObjectsOfType(typeof(AudioSource)))
+				a.Advance(FrameTime, doomed.Any(d => d.due <= Time.time && (d.o == a.gameObject || d.o == a)));
 			// End of frame: destroys that are due, then scene loads and unloads.
 			foreach (var d in doomed.ToArray())
 				if (d.due <= Time.time) { doomed.Remove(d); DestroyNow(d.o); }

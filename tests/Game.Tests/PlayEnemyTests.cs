@@ -27,6 +27,20 @@ public class PlayEnemyTests
 	}
 
 	[Fact]
+	public void PlacedEnemyShootsFromItsGunAndHitsTheHero()
+	{
+		PlayRun.StartAt(120);
+		eu_hero hr = PlayRun.Hero;
+		Assert.True(PlayRun.Until(() => hr.sct == 0, 100));
+		eu_enemy scissor = PlayRun.Stage.gams[2].GetComponent<eu_enemy>();
+		scissor.transform.position = hr.nowpos + new Vector3(8, 0, 0);
+		Assert.Equal(scissor.transform.position + new Vector3(0, 0.5f, 0), scissor.gams[5].transform.position);
+		int life = hr.life;
+		scissor.gameObject.SetActive(true);
+		Assert.True(PlayRun.Until(() => hr.life < life, 900));
+	}
+
+	[Fact]
 	public void BulletSpawnerFiresAFanAndRateOneFiresEveryTick()
 	{
 		PlayRun.StartAt(120);

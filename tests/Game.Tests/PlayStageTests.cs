@@ -28,6 +28,7 @@ public class PlayStageTests
 		Assert.True(PlayRun.Until(() => sg.Suitties[0].IsOnActivated == 1, 20));
 		Assert.Equal(new Vector2(-20, -20), mc.Hero_Limit[0]);
 		Assert.True(PlayRun.Until(() => PlayRun.Hero.sct == 0, 100));
+		PlayRun.Hero.muteki = 100000; // unhurt by the first wave's shots on the way
 		GameRun.Press("right*240");
 		Assert.Equal(1, sg.Suitties[1].IsOnActivated);
 		Assert.Equal(110, mc.Hero_Limit[1].x);

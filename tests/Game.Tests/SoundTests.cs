@@ -24,4 +24,21 @@ public class SoundTests
 		Host.Frame();
 		Assert.Equal(2, AudioSource.Played.Count);
 	}
+
+	[Fact]
+	public void SceneMusicPlaysAtTheMusicVolumeAndOnceAcrossScenes()
+	{
+		GameRun.Start();
+		GameRun.God.loaded_cfg._dat.sound_msc_vol = 4;
+		Host.Frames(2);
+		Assert.Equal(new[] { "music_background_playing (volume 0.20)" }, AudioSource.Played);
+		GameRun.God.loaded_cfg._dat.sound_msc_vol = 20;
+		Host.Frame();
+		Assert.Equal(1f, GameRun.Find<AudioSource>("music_background_playing").volume);
+		// The title again: its copy of the same music removes itself and the playing one goes on.
+		Host.LoadNow("eu_title");
+		Host.Frames(2);
+		Assert.Single(AudioSource.Played);
+		Assert.Single(Host.AllObjects(), o => o.name.StartsWith("music_background"));
+	}
 }

@@ -51,17 +51,24 @@ public static class PlayScenes
 
 	static ud_soundmanager PlaySounds() => SoundManager(Enumerable.Range(0, 85).ToArray());
 
-	/// <summary>A ud_numbers display with its 14 digit sprites and, for the timer, 4 separators.</summary>
+	/// <summary>
+	/// A ud_numbers display with its 14 digit sprites and, for the timer, 4 separators; the digits
+	/// start as the scene shows 0 (ud_numbers redraws only on a change).
+	/// </summary>
 	static ud_numbers Numbers(string name, Transform parent, bool timer = false)
 	{
 		GameObject g = Obj(name, parent);
 		ud_numbers n = g.AddComponent<ud_numbers>();
 		n.timermode = timer;
-		for (int i = 0; i < 14; i++) n.suujisp[i] = Obj("digit " + i, g.transform, true, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
-		for (int i = 0; i < 4; i++) n.suujisp_timer[i] = Obj("separator " + i, g.transform, true, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 		for (int i = 0; i < 10; i++) n.suuji_texture[i] = new Sprite { name = i.ToString() };
+		for (int i = 0; i < 14; i++)
+		{
+			n.suujisp[i] = Obj("digit " + i, g.transform, i <= n.zerokeshi_keta, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+			n.suujisp[i].sprite = n.suuji_texture[0];
+			n.suujisp[i].transform.localPosition = new Vector3(-n.suujispace * i, 0, 0);
+		}
+		for (int i = 0; i < 4; i++) n.suujisp_timer[i] = Obj("separator " + i, g.transform, true, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 		for (int i = 0; i < 4; i++) n.suujicol[i] = Color.white;
-		n.allnum = -1;
 		return n;
 	}
 
@@ -301,6 +308,7 @@ public static class PlayScenes
 	static void Stage110()
 	{
 		Stage s = NewStage(-34, 120);
+		Music(110);
 		eu_stage_seigyo sg = s.sg;
 		sg.gams = new GameObject[3];
 		sg.pos_pos = new Transform[3];
@@ -339,6 +347,7 @@ public static class PlayScenes
 	static void Stage120()
 	{
 		Stage s = NewStage(-1, AfterStage120);
+		Music(120);
 		eu_stage_seigyo sg = s.sg;
 		sg.anime = new[] { Anim("go sign", sg.transform) };
 		sg.gams = new GameObject[21];
@@ -366,6 +375,7 @@ public static class PlayScenes
 	static void Stage130()
 	{
 		Stage s = NewStage(-1, AfterStage130);
+		Music(130);
 		eu_stage_seigyo sg = s.sg;
 		sg.gams = new GameObject[22];
 		sg.pos_pos = new Transform[2];

@@ -16,7 +16,8 @@ public static class TitleScenes
 	public static GameObject Obj(string name, Transform parent = null, bool active = true, params Type[] types)
 	{
 		var g = new GameObject(name, types);
-		if (parent != null) g.transform.parent = parent;
+		// A scene holds a child at its local place: at the parent's origin until the builder moves it.
+		if (parent != null) { g.transform.parent = parent; g.transform.localPosition = Vector3.zero; g.transform.localRotation = Quaternion.identity; }
 		g.SetActive(active);
 		return g;
 	}
@@ -58,6 +59,16 @@ public static class TitleScenes
 			sm.snd[i] = s.AddComponent<ud_sound>();
 		}
 		return sm;
+	}
+
+	/// <summary>The scene's music: "music_background", kept across scenes by ud_sound (korebgm 2) and started on awake (blank clip).</summary>
+	public static void Music(int kyokuid)
+	{
+		GameObject g = Obj("music_background", null, true, typeof(AudioSource));
+		g.GetComponent<AudioSource>().playOnAwake = true;
+		ud_sound m = g.AddComponent<ud_sound>();
+		m.korebgm = 2;
+		m.kyokuid = kyokuid;
 	}
 
 	/// <summary>
@@ -109,6 +120,7 @@ public static class TitleScenes
 		God();
 		MainCamera();
 		ud_soundmanager sm = SoundManager(0, 1, 2, 3, 10);
+		Music(1);
 		GameObject t = Obj("title");
 		eu_titlegamen title = t.AddComponent<eu_titlegamen>();
 		title.SoundManage = sm;
