@@ -2,8 +2,8 @@
 // the [Application] class, starts the MainLauncher activity and the activities it starts, drives
 // their lifecycle on the main Looper, delivers broadcasts, and records intents for other apps.
 // As the plainest renderer it prints the visible texts of the current page (Screen), and fires
-// what a touch on an element fires (Tap); Run reads tap/back/home/open/show/wifi/quit from the
-// console.
+// what a touch on an element fires (Tap); Run reads tap/type/pick/back/home/open/show/wifi/quit
+// from the console.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -183,8 +183,9 @@ namespace Android.Runtime
                             case "open": Home(false); break;
                             case "tap": if (!Tap(arg)) Console.WriteLine("nothing to tap: " + arg); break;
                             case "type": if (!Type(arg.Split(' ')[0], arg.Substring(arg.Split(' ')[0].Length).Trim())) Console.WriteLine("nothing to type in: " + arg); break;
+                            case "pick": if (Pick(arg) is string found) Console.WriteLine("nothing to pick: " + arg + "\n" + found); break;
                             case "wifi": Android.Net.Wifi.WifiManager.SetConnected(arg == "on"); break;
-                            default: Console.WriteLine("commands: tap <text or name>, type <entry name> <text>, back, home, open, show, wifi on|off, quit"); continue;
+                            default: Console.WriteLine("commands: tap <text or name>, type <entry name> <text>, pick <shown item> <item>, back, home, open, show, wifi on|off, quit"); continue;
                         }
                     }
                     catch (Exception e) { Console.WriteLine(e.InnerException?.Message ?? e.Message); }

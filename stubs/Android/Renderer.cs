@@ -3,7 +3,8 @@
 // the top modal page, laid out at the screen's size, with the rows a list view would show, and
 // an open dialog's texts after a line naming it); Tap finds an element by its text, icon image or
 // x:Name and fires what a touch on it fires (Button click/command, TapGestureRecognizer, a
-// control's Command, Switch/CheckBox/RadioButton, list row selection). Not MAUI's renderer.
+// control's Command, Switch/CheckBox/RadioButton, list row selection); Pick chooses in a
+// picker's list. Not MAUI's renderer.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,7 +35,7 @@ namespace Android.Runtime
                 // An open dialog (the app's dialogs are views named *Dialog laid over the page).
                 if (e.GetType().Name.EndsWith("Dialog")) text.AppendLine("---- " + e.GetType().Name + " ----");
                 string s = TextOf(e);
-                if (!string.IsNullOrWhiteSpace(s)) text.AppendLine(e is Label || e is TextCell ? s : "[" + s + "]");
+                if (!string.IsNullOrWhiteSpace(s) || e is Picker) text.AppendLine(e is Label || e is TextCell ? s : "[" + s + "]");
                 // A touchable icon with no text of its own shows by its x:Name or image.
                 else if (Touchable(e) && !Visible(e).Any(d => !string.IsNullOrWhiteSpace(TextOf(d))))
                     text.AppendLine("[" + (e.StyleId ?? Visible(e).OfType<Image>().Select(i => (i.Source as FileImageSource)?.File).FirstOrDefault(f => f != null) ?? e.GetType().Name) + "]");
@@ -61,6 +62,27 @@ namespace Android.Runtime
             var entry = Visible(TopPage()).Select(e => { try { return e.FindByName(name); } catch (InvalidOperationException) { return null; } }).OfType<InputView>().FirstOrDefault();
             if (entry != null) entry.Text = text;
             return entry != null;
+        });
+
+        /// <summary>
+        /// Chooses in a picker's list, as a touch on it and a choice would: the first visible picker
+        /// showing the words before the item (none: a picker showing nothing) is set to the item
+        /// (words may hold spaces, so each split is tried). Null when done, else the visible pickers
+        /// with their items.
+        /// </summary>
+        public static string Pick(string shownAndItem) => Looper.MainLooper.Invoke(() =>
+        {
+            LaidOut(TopPage());
+            var pickers = Visible(TopPage()).OfType<Picker>().ToList();
+            List<string> Items(Picker p) => p.ItemsSource?.Cast<object>().Select(i => i?.ToString()).ToList() ?? new List<string>();
+            string[] words = shownAndItem.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < words.Length; i++)
+            {
+                var picker = pickers.FirstOrDefault(p => (p.SelectedItem?.ToString() ?? "") == string.Join(" ", words.Take(i)));
+                int index = picker == null ? -1 : Items(picker).IndexOf(string.Join(" ", words.Skip(i)));
+                if (index >= 0) { picker.SelectedIndex = index; return null; }
+            }
+            return pickers.Count == 0 ? "no picker shown" : string.Join("\n", pickers.Select(p => "[" + p.SelectedItem + "]: " + string.Join(" ", Items(p))));
         });
 
         /// <summary>
