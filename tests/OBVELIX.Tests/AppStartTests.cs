@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
-using Android.OS;
 using Android.Runtime;
-using Microsoft.Maui.Controls;
 using OBVELIX.Controller;
 using OBVELIX.DataModel;
 using OBVELIX.Droid;
 using OBVELIX.Model.Storage;
 using OBVELIX.Model.Update;
-using OBVELIX.View;
 using OBVELIX.ViewModel.Observer;
 using Xunit;
 using static OBVELIX.Common.Constants;
@@ -51,17 +48,6 @@ namespace OBVELIX.Tests
                 lock (Times) Times.Add(DateTime.UtcNow);
             }
             public int Count { get { lock (Times) return Times.Count; } }
-        }
-
-        [Fact]
-        public void StartShowsFoundationPageWithAPageTheUpdaterPolls()
-        {
-            FoundationPage page = WaitFor(() => Looper.MainLooper.Invoke(() => (Application.Current?.MainPage as NavigationPage)?.CurrentPage as FoundationPage), p => p != null);
-            Assert.NotNull(page);
-            // Which page comes first (status or first pairing) is the page's rule; the updater
-            // polls the page shown.
-            Assert.NotEqual(PageName.Non, FoundationPage.nowPage);
-            Assert.Equal(FoundationPage.nowPage, AppController.GetInstance().Updater.curPage);
         }
 
         [Fact]

@@ -68,6 +68,7 @@ namespace OBVELIX.Tests
             {
                 Assert.True(Host.Tap("Ver" + Host.VersionName));
             }
+            Assert.True(C2_AdapterSender.GetInstance().SkipUpdateCommandSend);   // polling is held back while the export reads the unit
             return WaitFor(() => !C2_AdapterSender.GetInstance().SkipUpdateCommandSend, 30);
         }
 
@@ -125,6 +126,9 @@ namespace OBVELIX.Tests
                     return stream.ToArray();
                 }
                 Assert.Equal(C2_TelegramDefine.TELEGRAM_DATA_SIZE_FB, Read("SettingServiceData.dat").Length);
+                Assert.Equal(C2_TelegramDefine.TELEGRAM_DATA_SIZE_FA, Read("SettingFactoryData.dat").Length);
+                int events = Read("EventHistoryData.dat").Length;   // one 224-byte block a history read
+                Assert.True(events > 0 && events % 224 == 0, events.ToString());
                 Assert.Contains("SET FD", Encoding.ASCII.GetString(Read("AccessLogData.txt")));
                 Assert.Contains("IP Address = 127.0.0.2", Encoding.ASCII.GetString(Read("LANData.txt")));
             }

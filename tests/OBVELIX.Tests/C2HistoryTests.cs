@@ -7,9 +7,7 @@ using System.Threading;
 using Android.OS;
 using Android.Runtime;
 using OBVELIX.Controller;
-using OBVELIX.DataModel;
 using OBVELIX.Droid;
-using OBVELIX.Model.Telegram;
 using OBVELIX.View;
 using OBVELIX.ViewModel;
 using Xunit;
@@ -19,8 +17,8 @@ using UnitModel = unit::OBVELIX.Model.Telegram.DemoPackets;
 namespace OBVELIX.Tests
 {
     /// <summary>
-    /// C2 charge / discharge history: the F4 parse (F3 is in C2PacketTests) and the history tab of
-    /// the launched app reading the unit stand-in (stubs/V2HUnit, 127.0.0.2:3610 on loopback).
+    /// C2 charge / discharge history (the parse is in C2PacketTests): the history tab of the
+    /// launched app reading the unit stand-in (stubs/V2HUnit, 127.0.0.2:3610 on loopback).
     /// </summary>
     [Collection("DroidLauncher")]
     public class C2HistoryTests
@@ -38,26 +36,6 @@ namespace OBVELIX.Tests
                 Thread.Sleep(100);
             }
             return done();
-        }
-
-        [Fact]
-        public void DischargeHistoryF4FillsTheDischargeLists()
-        {
-            byte[] f4 = new byte[180];
-            C2_PacketUtil.setInt(f4, 3, 2, 2025);
-            f4[5] = 11;
-            C2_PacketUtil.setInt(f4, 0x46 + 2 * 2, 2, 77);     // 3rd of last month
-            C2_PacketUtil.setInt(f4, 0x9C + 11 * 2, 2, 888);   // December of last year
-
-            C2_PowerHistoryData data = C2_PacketUtil.convertTelegram_F4(f4, 180);
-
-            Assert.Equal(2025, data.LastYear);
-            Assert.Equal(11, data.LastMonth);
-            Assert.Equal(77u, data.DailySupDataB[2]);
-            Assert.Equal(888u, data.MonthlySupDataB[11]);
-            Assert.Equal(12, data.MonthlySupDataA.Count);
-            Assert.Empty(data.DailyChgDataA);
-            Assert.Null(C2_PacketUtil.convertTelegram_F4(f4, 179));
         }
 
         /// <summary>

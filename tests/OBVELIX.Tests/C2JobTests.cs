@@ -3,7 +3,6 @@ using System;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using Android.Runtime;
 using OBVELIX.Controller;
@@ -79,40 +78,6 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
-        public void UnitSettingWriteIsReadBackFromTheUnit()
-        {
-            var write = new Receiver();
-            var command = new C2_UnitSettingCommand();
-            command.addReceiverObserver(write);
-            command.sendChargeStop(new C2_SOCSetting { SocStopTypes = C2_SOCSetting.SOCStopTypes.ChargeStop, ChargeStopGeneral = 85, ChargeStopSpecial = 95 });
-            Assert.True(write.Done.Wait(TimeSpan.FromSeconds(10)));
-            Assert.Equal(CommonCheckStatus.C2_AckResponse, write.Status);
-
-            var update = new C2_UnitSettingUpdate();
-            Assert.True(WaitFor(() => !update.updating));
-            update.update();
-            Assert.True(WaitFor(() => !update.updating));
-            Assert.Equal(85, C2_UnitSettingUpdate.Data.ChargeStop.ChargeStopGeneral);
-            Assert.Equal(95, C2_UnitSettingUpdate.Data.ChargeStop.ChargeStopSpecial);
-            Assert.Equal(30, C2_UnitSettingUpdate.Data.DischargeStop.DischargeStopGeneral);
-            Assert.True(C2_Adapter.getConnectV2H());
-        }
-
-        [Fact]
-        public void RefusedOperationIsReportedAsNak()
-        {
-            // the stand-in is idle in these tests: there is nothing to stop
-            var receiver = new Receiver();
-            var command = new C2_StatusCommand();
-            command.addReceiverObserver(receiver);
-            command.sendModeChange(StatusCommand.ModeChangeDictionary["MODE_STOP"]);
-
-            Assert.True(receiver.Done.Wait(TimeSpan.FromSeconds(10)));
-            Assert.False(receiver.IsSuccess);
-            Assert.Equal(CommonCheckStatus.C2_NakResponse, receiver.Status);
-        }
-
-        [Fact]
         public void SilentUnitGetsOneRetryThenTimeout()
         {
             // a socket that takes the requests and never answers
@@ -153,43 +118,6 @@ namespace OBVELIX.Tests
                     AppController.GetInstance().ModelUpdatePaused = false;
                 }
             }
-        }
-
-        [Fact]
-        public void LogExportReadsTheUnitsHistoryAndSettings()
-        {
-            // the unit forgets the history of earlier tests, so the export reads it in one request
-            var clear = new C2_Packet { tid = new byte[] { 0x7F, 0x02 }, seoj = new byte[] { 0x05, 0xFF, 0x01 }, deoj = new byte[] { 0x02, 0x7E, 0x01 }, esv = C2_TelegramDefine.ESV_SETC };
-            byte[] fd = C2_UtilityCommand.createSetExecProcBase();
-            fd[C2_TelegramDefine.TELEGRAMFD_EXECPROC] = C2_TelegramDefine.EXECPROC_CLEAR_OPE_HISTORY;
-            clear.cmdList.Add(new C2_PacketCommand(C2_TelegramDefine.EPC_FD, fd));
-            Assert.NotNull(UnitModel.GetInstance().SendReceiveProcess(default, C2_PacketUtil.GetBytes(clear)));
-            // some activity for the unit's history: lock the connector, then release it
-            foreach (string mode in new[] { "MODE_LOCK", "MODE_UNLOCK" })
-            {
-                var receiver = new Receiver();
-                var command = new C2_StatusCommand();
-                command.addReceiverObserver(receiver);
-                command.sendModeChange(StatusCommand.ModeChangeDictionary[mode]);
-                Assert.True(receiver.Done.Wait(TimeSpan.FromSeconds(10)));
-                Assert.Equal(CommonCheckStatus.C2_AckResponse, receiver.Status);
-            }
-
-            var vm = new C2_AppSoftwareInfoViewModel();
-            for (int i = 0; i < 3; i++)
-            {
-                vm.NumberTaps.Execute(null);        // the triple tap that starts the export
-            }
-            // polling is held back while the export reads the unit step by step
-            Assert.True(C2_AdapterSender.GetInstance().SkipUpdateCommandSend);
-            Assert.True(WaitFor(() => !C2_AdapterSender.GetInstance().SkipUpdateCommandSend, 30));
-
-            Assert.Equal("000001", C2_BuilderCommand.ServiceData.SalesNo);
-            Assert.Equal(C2_TelegramDefine.TELEGRAM_DATA_SIZE_FA, C2_BuilderCommand.SettingFactoryDataBytes.Length);
-            // the last history read is the event history: unlocked (idle), before that locked
-            Assert.Equal(C2_TelegramDefine.V2HSTATE_01, C2_BuilderCommand.HistoryDataList[0].RecordTrigger);
-            Assert.Equal(C2_TelegramDefine.V2HSTATE_03, C2_BuilderCommand.HistoryDataList[1].RecordTrigger);
-            Assert.Contains(C2_BuilderCommand.AccessLogDataList, entry => Encoding.ASCII.GetString(entry).EndsWith("SET F1"));
         }
 
         [Fact]

@@ -128,6 +128,8 @@ namespace OBVELIX.Tests
             f3[2] = 3;
             C2_PacketUtil.setInt(f3, 0x08 + 4 * 2, 2, 123);    // 5th of this month
             C2_PacketUtil.setInt(f3, 0x84 + 2 * 2, 2, 456);    // March of this year
+            C2_PacketUtil.setInt(f3, 0x46 + 2 * 2, 2, 77);     // 3rd of last month
+            C2_PacketUtil.setInt(f3, 0x9C + 11 * 2, 2, 888);   // December of last year
 
             C2_PowerHistoryData data = C2_PacketUtil.convertTelegram_F3(f3, 180);
 
@@ -136,6 +138,9 @@ namespace OBVELIX.Tests
             Assert.Equal(123u, data.DailyChgDataA[4]);
             Assert.Equal(456u, data.MonthlyChgDataA[2]);
             Assert.Empty(data.DailySupDataA);
+            Assert.Equal(77u, data.DailyChgDataB[2]);
+            Assert.Equal(888u, data.MonthlyChgDataB[11]);
+            Assert.Null(C2_PacketUtil.convertTelegram_F3(f3, 179));
         }
     }
 }

@@ -26,8 +26,8 @@ namespace OBVELIX.Tests
     /// <summary>
     /// C2 unit settings in the launched app: the bytes of each write, the unit-setting tab's
     /// dialogs writing to the unit stand-in (stubs/V2HUnit, 127.0.0.2:3610) and reading back, their
-    /// checks, and the notice of a refused write. (F7/F2 parse: C2PacketTests.) The launcher cannot
-    /// open a picker's list, so the pickers are set here as a choice in the list would set them.
+    /// checks, and the notice of a refused write. (F7/F2 parse: C2PacketTests.) The pickers are set
+    /// here by index, as a choice in the list would set them.
     /// </summary>
     [Collection("DroidLauncher")]
     public class C2UnitSettingTests
@@ -297,6 +297,7 @@ namespace OBVELIX.Tests
             using (var unit = new RecordingUnit(0x51))
             {
                 AppController.GetInstance().ModelUpdatePaused = true;
+                Thread.Sleep(500);   // the page's timer read (F2 after F7) ends at the stand-in, not unanswered ahead of the writes
                 saved.Pairing.AdapterIpAddress = "127.0.0.7";
                 try
                 {

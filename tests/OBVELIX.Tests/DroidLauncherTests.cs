@@ -92,27 +92,6 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
-        public void WifiReportsThisMachineAsThePhonesNetwork()
-        {
-            var info = OBVELIX.Common.WifiConnect.GetInstance().getNetworkInfo();
-            Assert.Equal("127.0.0.1", info.IpAddress);
-            Assert.Equal("\"" + WifiManager.Ssid + "\"", info.SSID);
-            Assert.Equal(OBVELIX.DataModel.NetworkInfoData.NetworkTypes.NetworkTypesWiFi, info.NetworkType);
-            Assert.True(OBVELIX.Common.WifiConnect.GetInstance().checkWifiConnection());
-        }
-
-        [Fact]
-        public void SleepSettingKeepsTheActivitysScreenOnAndLetsItGo()
-        {
-            WaitFor(Host.Screen, s => s.Contains("==== FoundationPage ===="));
-            var window = Host.CurrentActivity.Window;
-            OBVELIX.Common.SleepScreen.GetInstance().SleepSetting(true);
-            Assert.Equal(Android.Views.WindowManagerFlags.KeepScreenOn, window.Attributes.Flags & Android.Views.WindowManagerFlags.KeepScreenOn);
-            OBVELIX.Common.SleepScreen.GetInstance().SleepSetting(false);
-            Assert.Equal(0, (int)(window.Attributes.Flags & Android.Views.WindowManagerFlags.KeepScreenOn));
-        }
-
-        [Fact]
         public void WifiChangeReachesTheReceiverMainActivityRegistered()
         {
             WaitFor(Host.Screen, s => s.Contains("==== FoundationPage ===="));

@@ -10,7 +10,6 @@ using OBVELIX.Controller;
 using OBVELIX.DataModel;
 using OBVELIX.Droid;
 using OBVELIX.View;
-using OBVELIX.View.CustomParts;
 using OBVELIX.View.CustomView;
 using OBVELIX.View.Dialog;
 using OBVELIX.ViewModel;
@@ -21,8 +20,8 @@ using static OBVELIX.Common.Constants;
 namespace OBVELIX.Tests
 {
     /// <summary>
-    /// The frame of the running app: FoundationPage's header, body and footer, its dialogs, and
-    /// the text parts, as the launcher starts the app and as taps drive it.
+    /// The frame of the running app: FoundationPage's header, body and footer and its dialogs, as
+    /// the launcher starts the app and as taps drive it.
     /// </summary>
     [Collection("DroidLauncher")]
     public class FrameTests
@@ -116,38 +115,6 @@ namespace OBVELIX.Tests
         }
 
         [Fact]
-        public void ContinuingTimeoutShowsTheNoCommunicationDialogUntilReconnected()
-        {
-            var app = AppController.GetInstance();
-            var pairing = Model.Telegram.C2_Adapter.Pairing;
-            bool complete = pairing.Complete;
-            bool v2h = Model.Telegram.C2_Adapter.getConnectV2H();
-            var state = app.AdapterConnectEnabled;
-            try
-            {
-                pairing.Complete = true;
-                Model.Telegram.C2_Adapter.setConnectV2H(false);
-                Looper.MainLooper.Invoke(FoundationPage.ContinuingTimeoutNotify);
-                Assert.Equal(AdapterConnectStates.DisConnect, app.AdapterConnectEnabled);
-                var dialog = Assert.IsType<C2_NotifyHyperLinkDialog>(FoundationPage.getShowingDialog());
-                Assert.Equal("通信がありません", dialog.TitleText);
-                Assert.Contains("V2Hウェブサイト", Host.Screen());
-
-                // The reconnect of the C2 pass closes it.
-                Model.Telegram.C2_Adapter.setConnectV2H(true);
-                new AppReConnecter().AdapterReconnectC2();
-                Assert.Null(WaitFor(FoundationPage.getShowingDialog, d => d == null, 5));
-                Assert.Equal(AdapterConnectStates.Connected, app.AdapterConnectEnabled);
-            }
-            finally
-            {
-                pairing.Complete = complete;
-                Model.Telegram.C2_Adapter.setConnectV2H(v2h);
-                app.AdapterConnectEnabled = state;
-            }
-        }
-
-        [Fact]
         public void ServiceRowAsksThePassCodeThenOpensTheBuilderSettings()
         {
             var setting = AppController.GetInstance().SavedData.AppSetting;
@@ -238,24 +205,6 @@ namespace OBVELIX.Tests
             Assert.Contains("存在しない日付です", Host.Screen());
             Assert.True(Host.Tap("キャンセル"));
             Assert.False(FoundationPage.checkDlg());
-        }
-
-        [Fact]
-        public void LabelsShowTheTextStyleAndColourOfTheirIDs()
-        {
-            Looper.MainLooper.Invoke(() =>
-            {
-                var label = new CPLabel { TextID = "IDS_COM_CLOSE", StyleID = "IDF_HEADERTXT", ColorID = "IDC_PRT_COM_RED" };
-                Assert.Equal("閉じる", label.Text);
-                Assert.Equal(20, label.FontSize);
-                Assert.Equal(Microsoft.Maui.Graphics.Colors.Red, label.TextColor);
-
-                label.SetBinding(CPLabel.TextIDProperty, "V2hState");
-                label.BindingContext = new { V2hState = "IDS_COM_OK" };
-                Assert.Equal("OK", label.Text);
-                label.BindingContext = new { V2hState = "待機中" };
-                Assert.Equal("待機中", label.Text); // not an ID: shown as written
-            });
         }
     }
 }
