@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using Android.Runtime;
@@ -11,6 +10,7 @@ using OBVELIX.Model.Storage;
 using OBVELIX.Model.Update;
 using OBVELIX.ViewModel.Observer;
 using Xunit;
+using static OBVELIX.Tests.Waiting;
 using static OBVELIX.Common.Constants;
 
 namespace OBVELIX.Tests
@@ -25,18 +25,6 @@ namespace OBVELIX.Tests
         public AppStartTests()
         {
             Host.Launch(typeof(MainApplication).Assembly);
-        }
-
-        private static T WaitFor<T>(Func<T> read, Func<T, bool> done, int seconds = 20)
-        {
-            var clock = Stopwatch.StartNew();
-            T value = read();
-            while (!done(value) && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(100);
-                value = read();
-            }
-            return value;
         }
 
         /// <summary>Times of the passes of the update loop (ConnectSettingUpdate runs in each).</summary>

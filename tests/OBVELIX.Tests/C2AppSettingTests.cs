@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -19,6 +18,7 @@ using OBVELIX.Model.Telegram;
 using OBVELIX.Resource;
 using OBVELIX.View;
 using Xunit;
+using static OBVELIX.Tests.Waiting;
 using static OBVELIX.Common.Constants;
 
 namespace OBVELIX.Tests
@@ -40,16 +40,6 @@ namespace OBVELIX.Tests
             AppController.GetInstance().SavedData.Pairing.AdapterIpAddress = "127.0.0.2";
             AppController.GetInstance().SavedData.Pairing.DemoEnable = false;
             Looper.MainLooper.Invoke(FoundationPage.closeDialog);
-        }
-
-        private static bool WaitFor(Func<bool> done, int seconds = 20)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(100);
-            }
-            return done();
         }
 
         private static void Show(PageName page)

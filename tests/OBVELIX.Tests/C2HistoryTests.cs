@@ -1,9 +1,7 @@
 extern alias unit;
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Reflection;
-using System.Threading;
 using Android.OS;
 using Android.Runtime;
 using OBVELIX.Controller;
@@ -11,6 +9,7 @@ using OBVELIX.Droid;
 using OBVELIX.View;
 using OBVELIX.ViewModel;
 using Xunit;
+using static OBVELIX.Tests.Waiting;
 using static OBVELIX.Common.Constants;
 using UnitModel = unit::OBVELIX.Model.Telegram.DemoPackets;
 
@@ -26,16 +25,6 @@ namespace OBVELIX.Tests
         static C2HistoryTests()
         {
             unit::V2HUnit.Program.Start();
-        }
-
-        private static bool WaitFor(Func<bool> done, int seconds = 20)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(100);
-            }
-            return done();
         }
 
         /// <summary>

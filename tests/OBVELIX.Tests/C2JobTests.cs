@@ -1,6 +1,5 @@
 extern alias unit;
 using System;
-using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -14,6 +13,7 @@ using OBVELIX.Model.Update;
 using OBVELIX.ViewModel;
 using OBVELIX.ViewModel.Observer;
 using Xunit;
+using static OBVELIX.Tests.Waiting;
 using static OBVELIX.Common.Constants;
 using UnitModel = unit::OBVELIX.Model.Telegram.DemoPackets;
 
@@ -55,16 +55,6 @@ namespace OBVELIX.Tests
                 Status = status;
                 Done.Set();
             }
-        }
-
-        private static bool WaitFor(Func<bool> done, int seconds = 20)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(100);
-            }
-            return done();
         }
 
         private static StatusData PollStatus()

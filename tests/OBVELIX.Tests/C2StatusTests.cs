@@ -1,8 +1,6 @@
 extern alias unit;
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Android.OS;
 using Android.Runtime;
 using Microsoft.Maui;
@@ -15,6 +13,7 @@ using OBVELIX.View;
 using OBVELIX.View.CustomView;
 using OBVELIX.ViewModel;
 using Xunit;
+using static OBVELIX.Tests.Waiting;
 using static OBVELIX.Common.Constants;
 using static OBVELIX.Model.Telegram.C2_TelegramDefine;
 using UnitModel = unit::OBVELIX.Model.Telegram.DemoPackets;
@@ -41,16 +40,6 @@ namespace OBVELIX.Tests
             Host.Launch(typeof(MainApplication).Assembly);
             Assert.True(WaitFor(() => Host.Screen().Contains("==== FoundationPage ====")));
             Looper.MainLooper.Invoke(FoundationPage.closeDialog);
-        }
-
-        private static bool WaitFor(Func<bool> done, int seconds = 20)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(100);
-            }
-            return done();
         }
 
         /// <summary>Brings the stand-in to idle (stop, then unlock), whatever earlier tests left.</summary>

@@ -1,7 +1,6 @@
 extern alias unit;
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -12,13 +11,13 @@ using OBVELIX.Controller;
 using OBVELIX.DataModel;
 using OBVELIX.Droid;
 using OBVELIX.Model.Command;
-using OBVELIX.Model.Telegram;
 using OBVELIX.View;
 using OBVELIX.View.CustomView;
 using OBVELIX.View.Dialog;
 using OBVELIX.ViewModel;
 using OBVELIX.ViewModel.Observer;
 using Xunit;
+using static OBVELIX.Tests.Waiting;
 using static OBVELIX.Common.Constants;
 
 namespace OBVELIX.Tests
@@ -46,16 +45,6 @@ namespace OBVELIX.Tests
             saved = AppController.GetInstance().SavedData;
             saved.Pairing.AdapterIpAddress = "127.0.0.2";
             saved.Pairing.DemoEnable = false;
-        }
-
-        private static bool WaitFor(Func<bool> done, int seconds = 20)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(100);
-            }
-            return done();
         }
 
         private class Receiver : IObReceiver

@@ -1,5 +1,4 @@
 extern alias unit;
-using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
@@ -15,6 +14,7 @@ using OBVELIX.View;
 using OBVELIX.View.Dialog;
 using OBVELIX.ViewModel;
 using Xunit;
+using static OBVELIX.Tests.Waiting;
 using static OBVELIX.Common.Constants;
 
 namespace OBVELIX.Tests
@@ -41,16 +41,6 @@ namespace OBVELIX.Tests
             Host.Launch(typeof(MainApplication).Assembly);
             Assert.True(WaitFor(() => Host.Screen().Contains("==== FoundationPage ====")));
             Looper.MainLooper.Invoke(FoundationPage.closeDialog);
-        }
-
-        private static bool WaitFor(Func<bool> done, int seconds = 20)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(100);
-            }
-            return done();
         }
 
         /// <summary>The image the header's connection icon shows.</summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Threading;
 using Android.Runtime;
 using OBVELIX.Controller;
@@ -12,6 +11,7 @@ using OBVELIX.View;
 using OBVELIX.ViewModel;
 using OBVELIX.ViewModel.Observer;
 using Xunit;
+using static OBVELIX.Tests.Waiting;
 using static OBVELIX.Common.Constants;
 
 namespace OBVELIX.Tests
@@ -82,16 +82,6 @@ namespace OBVELIX.Tests
                 Status = status;
                 Done.Set();
             }
-        }
-
-        private static bool WaitFor(Func<bool> done, int seconds = 20)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(100);
-            }
-            return done();
         }
 
         private static StatusData PollStatus()

@@ -7,6 +7,7 @@ using Android.Net.Wifi;
 using Android.Runtime;
 using OBVELIX.Droid;
 using Xunit;
+using static OBVELIX.Tests.Waiting;
 
 namespace OBVELIX.Tests
 {
@@ -30,6 +31,25 @@ namespace OBVELIX.Tests
         }
     }
 
+    /// <summary>Waits for the launched app, which runs on its own threads.</summary>
+    internal static class Waiting
+    {
+        /// <summary>Reads until done says yes or the time is up; the last value read.</summary>
+        public static T WaitFor<T>(Func<T> read, Func<T, bool> done, int seconds = 20)
+        {
+            var clock = Stopwatch.StartNew();
+            T value = read();
+            while (!done(value) && clock.Elapsed.TotalSeconds < seconds)
+            {
+                Thread.Sleep(100);
+                value = read();
+            }
+            return value;
+        }
+
+        public static bool WaitFor(Func<bool> done, int seconds = 20) => WaitFor(done, d => d, seconds);
+    }
+
     /// <summary>
     /// The app as the launcher starts it: MainApplication, SplashActivity, then MainActivity with
     /// App.CreateApp's page. One app per process, so these tests share it.
@@ -40,18 +60,6 @@ namespace OBVELIX.Tests
         public DroidLauncherTests()
         {
             Host.Launch(typeof(MainApplication).Assembly);
-        }
-
-        static T WaitFor<T>(Func<T> read, Func<T, bool> done, int seconds = 20)
-        {
-            var clock = Stopwatch.StartNew();
-            T value = read();
-            while (!done(value) && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(100);
-                value = read();
-            }
-            return value;
         }
 
         /// <summary>The header's title, the first text under the page line.</summary>

@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Android.OS;
 using Android.Runtime;
 using Microsoft.Maui;
@@ -15,6 +13,7 @@ using OBVELIX.View.Dialog;
 using OBVELIX.ViewModel;
 using OBVELIX.ViewModel.Command;
 using Xunit;
+using static OBVELIX.Tests.Waiting;
 using static OBVELIX.Common.Constants;
 
 namespace OBVELIX.Tests
@@ -31,18 +30,6 @@ namespace OBVELIX.Tests
             Host.Launch(typeof(MainApplication).Assembly);
             WaitFor(() => Looper.MainLooper.Invoke(() => (Application.Current?.MainPage as NavigationPage)?.CurrentPage as FoundationPage), p => p != null);
             Looper.MainLooper.Invoke(FoundationPage.closeDialog);
-        }
-
-        private static T WaitFor<T>(Func<T> read, Func<T, bool> done, int seconds = 20)
-        {
-            var clock = Stopwatch.StartNew();
-            T value = read();
-            while (!done(value) && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(50);
-                value = read();
-            }
-            return value;
         }
 
         private static CustomViewContentBody Body() => Looper.MainLooper.Invoke(() =>

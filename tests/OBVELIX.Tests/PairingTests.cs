@@ -1,6 +1,5 @@
 extern alias unit;
 using System;
-using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -14,6 +13,7 @@ using OBVELIX.ViewModel;
 using OBVELIX.View.CustomView;
 using OBVELIX.View.Dialog;
 using Xunit;
+using static OBVELIX.Tests.Waiting;
 using static OBVELIX.Common.Constants;
 
 namespace OBVELIX.Tests
@@ -40,16 +40,6 @@ namespace OBVELIX.Tests
         public void Dispose()
         {
             Thread.Sleep(300);
-        }
-
-        static bool WaitFor(Func<bool> done, int seconds = 15)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds)
-            {
-                Thread.Sleep(100);
-            }
-            return done();
         }
 
         /// <summary>
