@@ -110,6 +110,8 @@ namespace OBVELIX.Tests
                      (0x10, new byte[] { 25, 6, 30 }), (0x11, PacketUtil.setUint(new byte[2], 0, 2, 13 * 60 + 45)));
             Packet res = Exchange(TelegramType.TType_CMD21_UnitSettingUpdate, CMD_21, (0x10, null));
             Assert.Equal(new DateTime(2025, 6, 30, 13, 45, 0), UnitSettingUpdate.ParseUnitSetting(res).McuSysDate);
+            res = Exchange(TelegramType.TType_CMD21_TimeUpdate, CMD_21, (0x11, null));     // the time sync's read
+            Assert.Equal(13 * 60 + 45, (int)PacketUtil.getUint(res.cmdList[1].dat, 0, 2));
         }
 
         [Fact]

@@ -63,7 +63,7 @@ namespace OBVELIX.Tests
             }
         }
 
-        /// <summary>A unit on 127.0.0.3 that answers every request with this ESV and model name.</summary>
+        /// <summary>A unit on 127.0.0.3 that answers every request with this ESV and model name (null: no model).</summary>
         private static UdpClient Answerer(byte esv, string model)
         {
             var socket = new UdpClient();
@@ -83,7 +83,7 @@ namespace OBVELIX.Tests
                         }
                         var packet = new C2_Packet { tid = new[] { request[2], request[3] }, seoj = new byte[] { 0x02, 0x7E, 0x01 }, deoj = new[] { request[4], request[5], request[6] }, esv = esv };
                         packet.cmdList.Add(new C2_PacketCommand(0x8A, new byte[] { 0x00, 0x00, 0xEB }));
-                        packet.cmdList.Add(new C2_PacketCommand(0x8C, Encoding.ASCII.GetBytes(model)));
+                        if (model != null) packet.cmdList.Add(new C2_PacketCommand(0x8C, Encoding.ASCII.GetBytes(model)));
                         packet.cmdList.Add(new C2_PacketCommand(0x8D, Encoding.ASCII.GetBytes("OTHER-0001")));
                         byte[] reply = C2_PacketUtil.GetBytes(packet);
                         socket.Send(reply, reply.Length, from);
@@ -206,6 +206,27 @@ namespace OBVELIX.Tests
             using (Answerer(0x52, "VSG3-666CN7 "))
             {
                 Assert.IsType<NotifyDialog>(PreviousUnitNotice("127.0.0.3"));
+            }
+        }
+
+        [Fact]
+        public void PreviousUnitAnsweringWithoutItsModelIsNotFound()
+        {
+            var pairing = AppController.GetInstance().SavedData.Pairing;
+            string saved = pairing.AdapterIpAddress;
+            using (Answerer(0x72, null))
+            {
+                try
+                {
+                    pairing.AdapterIpAddress = "127.0.0.3";
+                    var model = new C2_SelectConnectProductViewModel();
+                    model.SelectPrevProductCommand.Execute(null);
+                    Assert.True(WaitFor(() => model.IsNotFound, 10));
+                }
+                finally
+                {
+                    pairing.AdapterIpAddress = saved;
+                }
             }
         }
 

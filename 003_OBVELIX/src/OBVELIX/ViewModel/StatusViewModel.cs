@@ -104,10 +104,8 @@ namespace OBVELIX.ViewModel
             {
                 CommandMessage = message;
             }
-
-            // Overwrites any message set from checkStatus above, so the user only sees the
-            // completed or failed text; the status-derived message survives only in the log.
-            if (isSuccess)
+            // The completed or failed text is shown only where checkStatus gave no explanation.
+            else if (isSuccess)
             {
                 CommandMessage = "モード変更が完了しました。";
             }

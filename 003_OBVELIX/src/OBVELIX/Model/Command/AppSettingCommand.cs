@@ -11,10 +11,11 @@ namespace OBVELIX.Model.Command
     class AppSettingCommand : RequestResponseModelBase
     {
         /// <summary>
-        /// Rebuilt by each send call; the response handlers use whichever command was sent last, so
-        /// sending both requests at once makes one handler retry the other's command.
+        /// The pairing delete's retry; the status request has its own, so each handler retries its
+        /// own command.
         /// </summary>
         private RetryCommand recmd;
+        private RetryCommand recmdStatus;
 
         /// <summary>
         /// iOS初期設定アプリペアリング削除コマンド送信処理
@@ -69,7 +70,7 @@ namespace OBVELIX.Model.Command
             Common.Log.dlog("[AppSettingCommand] sendGetStatus");
 
             // パケットパラメータ設定
-            recmd = new RetryCommand(OBVELIX.Model.Telegram.TelegramDefine.TelegramType.TType_CMDF4_SendGetStatus,
+            recmdStatus = new RetryCommand(OBVELIX.Model.Telegram.TelegramDefine.TelegramType.TType_CMDF4_SendGetStatus,
                                 0xF4, 
                                 null,
                                 new Telegram.ResponseHandler(response2),
@@ -257,7 +258,7 @@ namespace OBVELIX.Model.Command
             if (timeOutFlg)
             {
                 // リトライの実行が可能な場合は
-                if (recmd.RetryChkAndSend())
+                if (recmdStatus.RetryChkAndSend())
                 {
                     // リトライコマンドを送信
                     retry = true;

@@ -167,7 +167,8 @@ namespace OBVELIX.Model.Command
 
                 TimeoutDialogTask = null;
                 TimeoutDialogClosingFlag = false;
-                SearchRunning = false;
+                // The search stays running through the connection check; CheckConnectC2Model ends it.
+                SearchRunning = true;
 
                 checkConnectAdapter();
             }
@@ -409,8 +410,8 @@ namespace OBVELIX.Model.Command
             }
 
             // The model string includes a trailing space and is compared exactly. An info whose
-            // maker or model property never arrived would have a null field here.
-            if (info.maker_code.Equals("235") && info.product_code.Equals("VSG3-666CN7 "))
+            // maker or model property never arrived has a null field here and is not added.
+            if ("235".Equals(info.maker_code) && "VSG3-666CN7 ".Equals(info.product_code))
             {
                 AdapterC2InfoList.Add(info);
             }

@@ -18,9 +18,7 @@ namespace OBVELIX.Model.Demo
             // TimeDemo reads the clock and main state that StatusDemo keeps, so both replies stay
             // consistent.
             byte[] mcuday = [(byte)(StatusDemo.McuTime.Year - 2000), (byte)StatusDemo.McuTime.Month, (byte)StatusDemo.McuTime.Day];
-            // 30 minutes are added without wrapping. For example, 23:45 gives 1425, which is past
-            // the 1439 minutes in a day.
-            byte[] mcutime = PacketUtil.setUint(new byte[2], 0, 2, StatusDemo.McuTime.Hour * 60 + (StatusDemo.McuTime.Minute+30));
+            byte[] mcutime = PacketUtil.setUint(new byte[2], 0, 2, StatusDemo.McuTime.Hour * 60 + StatusDemo.McuTime.Minute);
             // getMainState advances the shared state machine by one step.
             byte[] mainstate = [(byte)StatusDemo.getMainState()];                                                            //メイン状態
 

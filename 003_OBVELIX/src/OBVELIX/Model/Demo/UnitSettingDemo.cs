@@ -68,6 +68,8 @@ namespace OBVELIX.Model.Demo
         /// <returns></returns>
         public static Packet CreateTimerChangeData(Packet sendPacket)
         {
+            // Defaults first, so a first write is not overwritten by them.
+            Update();
             foreach (PacketCommand cmd in sendPacket.cmdList)
             {
                 // Empty commands are skipped, so setTimerConfig is never handed an empty payload.
@@ -103,6 +105,7 @@ namespace OBVELIX.Model.Demo
         /// <returns></returns>
         public static Packet CreateUpperLowerChangeData(Packet sendPacket)
         {
+            Update();
             foreach (PacketCommand cmd in sendPacket.cmdList)
             {
                 if(cmd.len == 0) continue;

@@ -32,7 +32,7 @@ namespace OBVELIX.Model.Storage
             {
                 // Each row repeats the header layout: timestamp, then the detail body for that
                 // record.
-                strWriteData += info.RecordDateTime.ToString("yyyy/MM/dd HH:mm:ss") + ", " + OperationHistoryUpdate.GetDetailHistoryForCSVBODY(info) + "\n";
+                strWriteData += info.RecordDateTime.ToString("yyyy/MM/dd HH:mm:ss") + "," + OperationHistoryUpdate.GetDetailHistoryForCSVBODY(info) + "\n";
             }
             FileWrite("EvpsController", "ope_his_data.csv", strWriteData, writeResponse);
         }

@@ -223,7 +223,7 @@ namespace OBVELIX.Model.Telegram
             {
                 Log.dlog(true, "[C2_Adapter] SendAdapterConnect Enqueue. CastType:" + CastType.ToString());
                 // Cast type 0 is unicast, 1 is multicast and 2 is broadcast. A null ipAddress
-                // falls back to the paired adapter IP on the first send.
+                // falls back to the paired adapter IP on every send.
                 sendQueue.Enqueue(new SendData(TType, CastType, timeoutCount, retryCount, sendTid, bytes, handler, ipAddress));
             }
         }
@@ -310,8 +310,12 @@ namespace OBVELIX.Model.Telegram
         {
             // The list and the dictionary key share the same sendTid array. The Dictionary
             // compares byte[] keys by reference, so lookups must use that same array instance.
-            currentDataList.Add(data);
-            timerTaskList.Add(data.sendTid, startTimeOutCheckTask(data, data.TimeoutCount, data.RetryCount));
+            // Both are changed from the sender, receive and timeout threads, each under the list's lock.
+            lock (currentDataList)
+            {
+                currentDataList.Add(data);
+                timerTaskList.Add(data.sendTid, startTimeOutCheckTask(data, data.TimeoutCount, data.RetryCount));
+            }
         }
         //================================================================
         //【Method】Udp通信処理タイムアウト検索用タスク処理
@@ -345,15 +349,15 @@ namespace OBVELIX.Model.Telegram
                         Log.dlog(true, "[C2_Adapter] startTimeOutCheckTask Run() Delay.. count=" + count.ToString());
                     }
                     Task.Delay(100).Wait();
-                    // currentDataList is read here without a lock, while the sender and receive
-                    // paths change it on other threads.
+                    // The count is read here without the lock; only the log line below depends on it.
                     if (checkSendTid != null && currentDataList.Count() != 0)
                     {
                         Log.dlog(true, "[C2_Adapter] startTimeOutCheckTask Run() checkSendTid=" + Util.convertHexString(checkSendTid.ToArray()));
                     }
                     // If the entry is gone, another path already finished this TID (for example
                     // endTimeOutCheckTask after a reply), so the loop just ends.
-                    var currentData = currentDataList.Find(a => checkSendTid.SequenceEqual(a.sendTid));
+                    SendData currentData;
+                    lock (currentDataList) currentData = currentDataList.Find(a => checkSendTid.SequenceEqual(a.sendTid));
                     //Tid毎のレスポンス処理
                     if (currentData == null)
                     {
@@ -368,8 +372,8 @@ namespace OBVELIX.Model.Telegram
                     {
                         // 受信したので終了
                         Log.dlog(true, "[C2_Adapter] startTimeOutCheckTask Run() EndOfNextTid.");
-                        currentDataList.Remove(currentData);
-                        timerTaskList.Remove(currentData.sendTid);
+                        lock (currentDataList) currentDataList.Remove(currentData);
+                        lock (currentDataList) timerTaskList.Remove(currentData.sendTid);
                         break;
                     }
                     // 受信していないので処理継続
@@ -386,7 +390,7 @@ namespace OBVELIX.Model.Telegram
                         Log.dlog("[Send][Retry] Tid=" + Util.convertHexString(currentData.sendTid));
                         // リトライ回数内なので再送する
                         stopSocketListen(currentData.Casttype);
-                        SendCoreRetry(currentData.Casttype, currentData.encryptionByte);
+                        SendCoreRetry(currentData.Casttype, currentData.encryptionByte, currentData.ipAddress);
                         retry++;
                         count = 0;
                     }
@@ -407,8 +411,8 @@ namespace OBVELIX.Model.Telegram
                         if (currentData.handler != null)
                             currentData.handler(null);
                         Log.dlog(true, "[C2_Adapter] startTimeOutCheckTask Run() EndOfTimeOut.");
-                        currentDataList.Remove(currentData);
-                        timerTaskList.Remove(currentData.sendTid);
+                        lock (currentDataList) currentDataList.Remove(currentData);
+                        lock (currentDataList) timerTaskList.Remove(currentData.sendTid);
                         break;
                     }
                 }
@@ -448,10 +452,11 @@ namespace OBVELIX.Model.Telegram
                         else
                         {
                             // タスク終了済み
-                            var currentData = currentDataList.Find(a => a.sendTid.SequenceEqual(tid));
+                            SendData currentData;
+                            lock (currentDataList) currentData = currentDataList.Find(a => a.sendTid.SequenceEqual(tid));
                             if (currentData != null)
                             {
-                                currentDataList.Remove(currentData);
+                                lock (currentDataList) currentDataList.Remove(currentData);
                             }
                             break;
                         }
@@ -486,8 +491,8 @@ namespace OBVELIX.Model.Telegram
 
                 Log.dlog("[C2_Adapter] ReceiveCallback IP=" + ip);
 
-                // Datagrams from this device's own IP are dropped and receiving is not re-armed.
-                // Broadcast and multicast sends can loop back to the sender.
+                // Datagrams from this device's own IP are dropped and receiving goes on: broadcast
+                // and multicast sends can loop back to the sender ahead of the replies.
                 if (myIpAddressStr.CompareTo(ip) != 0)
                 {
                     if (receiveCallback != null)
@@ -499,7 +504,7 @@ namespace OBVELIX.Model.Telegram
                 else
                 {
                     Log.dlog("[C2_Adapter] ReceiveCallback IP=" + ip + ", ignore IP.");
-                    isContinue = false;
+                    isContinue = true;
                 }
 
                 // Receiving goes on only if the callback asks for it. Each BeginReceive gets
@@ -585,13 +590,12 @@ namespace OBVELIX.Model.Telegram
         //【Argument】(I)送信種別
         //          (I)送信電文バイトデータ
         //================================================================
-        private void SendCoreRetry(int Casttype, byte[] bytes)
+        private void SendCoreRetry(int Casttype, byte[] bytes, string ipAddress)
         {
             try
             {
-                // Retries always use the paired adapter IP. Any explicit ipAddress given to
-                // SendAdapterConnect is not used on a resend.
-                string sendAddress = Pairing.AdapterIpAddress;
+                // As in SendCore, an explicit target IP wins over the paired adapter address.
+                string sendAddress = ipAddress ?? Pairing.AdapterIpAddress;
                 switch (Casttype)
                 {
                     case 0:        // ユニキャスト送信

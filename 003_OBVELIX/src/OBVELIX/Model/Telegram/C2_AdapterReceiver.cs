@@ -116,7 +116,8 @@ namespace OBVELIX.Model.Telegram
                 return isSuccess; // notice problem
             }
             // 送受信Tid一致チェック
-            SendData sendedData = currentDataList.Find(a => a.sendTid.SequenceEqual(receivePacket.tid));
+            SendData sendedData;
+            lock (currentDataList) sendedData = currentDataList.Find(a => a.sendTid.SequenceEqual(receivePacket.tid));
             // Replies are accepted only for a TID still in flight. Late or unknown replies are
             // ignored.
             if (sendedData == null || !sendedData.sendTid.SequenceEqual(receivePacket.tid))

@@ -51,15 +51,14 @@ namespace OBVELIX.Model.Update
         }
         private void localUpdate()
         {
-            // The first call builds a fresh object. Later calls reuse the current Data instance,
-            // so its fields change in place while they are being filled.
+            // Every call builds a fresh object, so Data is replaced only once it is filled.
             if (tmpData == null)
             {
                 tmpData = new ConnectSettingData();
             }
             else
             {
-                tmpData = Data;
+                tmpData = new ConnectSettingData();
             }
 
             //Wi-Fi情報

@@ -101,6 +101,8 @@ namespace OBVELIX.View.CustomParts
 
         private void OnTapped()
         {
+            // A disabled row takes no tap, also on the margin and the separator the overlay leaves.
+            if (!CellEnable) return;
             // Event listeners run before the command, which gets a null parameter and runs without
             // a CanExecute check.
             Tapped?.Invoke(this, EventArgs.Empty);

@@ -101,16 +101,18 @@ public partial class C2_PassCodeDialog : CustomViewDialog
     private C2_BuilderSettingData.AuthorityType GetAuthority()
     {
         C2_BuilderSettingData.AuthorityType ret = C2_BuilderSettingData.AuthorityType.AUTHORITY_TYPE_NONE;
+        // The app holds only the SHA-256 of each pass code, not the codes themselves.
+        string hash = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(PassCode)));
 
-        if (PassCode.Equals("1477"))
+        if (hash.Equals("E5CE886C0B0869006DC9A2DA28FCD4F1F291F4A90835B75EDB74587B66E5ACC9"))
         {
             ret = C2_BuilderSettingData.AuthorityType.AUTHORITY_TYPE_BUILDER;
         }
-        else if (PassCode.Equals("2580"))
+        else if (hash.Equals("ED946F65D2C785D90E827C5FFD879CE3B49C68D4C88013074176A7E73BC58BCF"))
         {
             ret = C2_BuilderSettingData.AuthorityType.AUTHORITY_TYPE_SERVICE;
         }
-        else if (PassCode.Equals("3699"))
+        else if (hash.Equals("44DB4E7DD7D675378FCE1F9272C0FE44D428B75EB16101D53B88155A39D4AAF8"))
         {
             ret = C2_BuilderSettingData.AuthorityType.AUTHORITY_TYPE_FACTORY;
         }

@@ -78,8 +78,9 @@ namespace OBVELIX.View.Dialog
         public InProgressDialog(CustomViewLoading loading)
         {
             InitializeComponent();
-            // Replaces the field reference only; the spinner created from XAML stays in the
-            // layout, so CVLoading returns an instance that may not be the one displayed.
+            // The given spinner takes the XAML one's place in the layout, so CVLoading returns
+            // the one displayed.
+            ((Grid)bodyLoading.Parent).Children[0] = loading;
             bodyLoading = loading;
         }
         #endregion
