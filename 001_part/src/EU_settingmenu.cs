@@ -701,11 +701,11 @@ public class eu_settingmenu : MonoBehaviour
                 slpgams(5);
                 incre+=1;
             }
-            // Cancel leaves this page only when the cursor is below the bindings (index 9 or
+            // Cancel leaves this page only when the cursor is below the bindings (index 8 or
             // more). On a binding row, cancel is presumably left to the key-binding calls below.
             if(Kcancel==1||Kmenu==1)
             {
-                if(i_control>8)
+                if(i_control>7)
                 {
                     snd_cancel();
                     movesct(pSetting_General);

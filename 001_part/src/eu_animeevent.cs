@@ -11,13 +11,13 @@ public class eu_animeevent : MonoBehaviour {
 	public ud_basic bas;
 	// Use this for initialization
 	void Start () {
-		hr = GameObject.Find("hero").GetComponent<eu_hero>();
+		hr = GameObject.Find("hero")?.GetComponent<eu_hero>();
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		// Looks up the hero again each frame while missing, since it can load after this object.
-		if(hr == null){hr = GameObject.Find("hero").GetComponent<eu_hero>();}
+		if(hr == null){hr = GameObject.Find("hero")?.GetComponent<eu_hero>();}
 	}
 
 	#region like animation event

@@ -298,8 +298,9 @@ public class eu_enemy : ud_basic {
 		// Score is added only on the first frame of deadtimer, so it is counted once per kill.
 		if (deadtimer == 1) {
 			int soten = this.soten;
-			// Overkill bonus: a soten of 100 becomes 600 when life ended below 100.
-			if (life < 100) {
+			// Overkill bonus: a soten of 100 becomes 600 when the last hits took life more than 100
+			// below zero.
+			if (life < -100) {
 				soten += 500;
 			}
 			sg.mainc.AddScore (soten);
@@ -581,7 +582,7 @@ public class eu_enemy : ud_basic {
 			if (grd >= 40 && grd < 45) {
 				MoveXtoFlip (3);
 			}
-			MoveXtoFlip (0);
+			else { MoveXtoFlip (0); }
 			movesct (pNormal, 90);
 		}
 		if (sct == pAttack_2_a) {

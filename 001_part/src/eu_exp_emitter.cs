@@ -69,7 +69,7 @@ public class eu_exp_emitter : MonoBehaviour
 		if(exp_main==null) return;
 		// Emits on frames 1, 1+rate, 1+2*rate... so with rate 5 that is frames 1, 6, 11; a rate of
 		// 1 or less emits every frame, since grd%1 is never 1.
-		if(grd%rate==1 || rate <= 1){
+		if(rate <= 1 || grd%rate==1){
 			if(grd<=emit_enable){
 				if(sndnumber>=0){
 					plsnd(sndnumber);

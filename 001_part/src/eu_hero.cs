@@ -327,7 +327,7 @@ public class eu_hero : ud_basic
 			if(grd>6){
 				if(fire && Col_Ring.iscollided>0)
 					movesct(pAttack_Claw);
-				if(dodge)
+				if(dodge && Dash_Remains>0)
 					movesct(pAvoid);
 			}
 			movesct(0,24);

@@ -15,10 +15,10 @@ public class eu_herocaller : MonoBehaviour {
 	{
         GameObject.Destroy(testcamera);
         Scene exscene = SceneManager.GetSceneByName(heroscene);
-        // UnloadSceneAsync has not finished yet, so the scene still counts as loaded below and no
-        // new copy is added this time.
+        // UnloadSceneAsync has not finished yet, so the scene still counts as loaded below; a copy
+        // just unloaded is replaced all the same.
         if (exscene.isLoaded) { SceneManager.UnloadSceneAsync(heroscene); }
-        if (SceneManager.GetSceneByName(heroscene).isLoaded == false) {
+        if (exscene.isLoaded || SceneManager.GetSceneByName(heroscene).isLoaded == false) {
             heroscene = heroscene;
             SceneManager.LoadScene(heroscene, LoadSceneMode.Additive);
         }

@@ -289,10 +289,10 @@ SceneManager.LoadScene(str);
 }
 }
 /// <summary>
-/// Only ids 0-99 are scanned, so stages with ids of 100 or more are never unloaded here.
+/// Ids 0-999 are scanned, which covers every stage id determinestagename knows.
 /// </summary>
 void UnloadAllStage(){
-for(int i=0;i<100;i++){
+for(int i=0;i<1000;i++){
 string str=string.Empty;
 str=determinestagename(i);
 if(str==string.Empty){

@@ -46,10 +46,10 @@ GameObject GAM_localcontrol=GameObject.Find("localcontrol");
 if(GAM_localcontrol!=null){
 sg=GAM_localcontrol.GetComponent<eu_stage_seigyo>();
 }
-if(sprren!=null && ApplyKeyColor){
+if(sprren!=null && ApplyKeyColor && sg!=null){
 float ddd=0.1f;
 ddd=Random.Range(-ddd,ddd);
-// Needs a localcontrol object holding eu_stage_seigyo when the key colour is applied.
+// The key colour comes from the localcontrol object's eu_stage_seigyo, when there is one.
 sprren.color=sg.KeyColor_Stage+new Color(ddd,ddd,ddd,1f);
 }
 }

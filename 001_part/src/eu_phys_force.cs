@@ -36,7 +36,7 @@ GameObject GAM_localcontrol=GameObject.Find("localcontrol");
 if(GAM_localcontrol!=null){
 sg=GAM_localcontrol.GetComponent<eu_stage_seigyo>();
 }
-if(sprren!=null && ApplyKeyColor){
+if(sprren!=null && ApplyKeyColor && sg!=null){
 float ddd=0.1f;
 ddd=Random.Range(-ddd,ddd);
 sprren.color=sg.KeyColor_Stage+new Color(ddd,ddd,ddd,1f);
@@ -45,10 +45,10 @@ sprren.color=sg.KeyColor_Stage+new Color(ddd,ddd,ddd,1f);
 void FixedUpdate(){
 // This damps runaway speed, but only the horizontal speed is checked. Only spin in the positive
 // direction is damped.
-if(Mathf.Abs(phyy.velocity.x)>15f){
+if(phyy!=null && Mathf.Abs(phyy.velocity.x)>15f){
 phyy.velocity*=0.9f;
 }
-if(phyy.angularVelocity>40f){
+if(phyy!=null && phyy.angularVelocity>40f){
 phyy.angularVelocity*=0.9f;
 }
 kabehit--;

@@ -36,10 +36,11 @@ public class eu_textfader : MonoBehaviour {
 	{
 		txtren = GetComponent<Text> ();
 
-		grd = 0;ban = 0;
+		grd = 0;ban = 0;twocolumn = -1;
 
-		// Takes the text typed into the component as the source and clears the display.
-		txt_moto = txtren.text;
+		// Takes the text typed into the component as the source and clears the display; a reveal
+		// cut short by a disable keeps its source unless the text was changed meanwhile.
+		if (!drawok || txtren.text != pasttext) { txt_moto = txtren.text; }
 
 		//改行文字で分かれたテクストを作る
 		char[] delimiterChars = {'\n'}; 
@@ -90,6 +91,7 @@ public class eu_textfader : MonoBehaviour {
 			}
 
 			txtren.text = tmp;
+			pasttext = tmp;
 			if(ban >= txt_moto.Length){
 				drawok = false;
 			}

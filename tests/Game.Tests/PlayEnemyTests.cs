@@ -11,6 +11,8 @@ public class PlayEnemyTests
 		eu_enemy army = PlayRun.Stage.gams[0].GetComponent<eu_enemy>();
 		Assert.True(PlayRun.Until(() => PlayRun.Hero.sct == 0, 100));
 		army.transform.position = PlayRun.Hero.nowpos + new Vector3(8, 0, 0);
+		// A burst with rate 0 lets out an explosion every tick.
+		army.DeathEffect[0].GetComponent<eu_exp_emitter>().rate = 0;
 		bool debris = false, explosion = false;
 		Host.Type("right");
 		Host.Type("z*60");
@@ -22,8 +24,9 @@ public class PlayEnemyTests
 		}, 600);
 		Assert.True(army == null);
 		Assert.True(debris && explosion);
-		// 100 for the kill, 500 more because life ended below 100.
-		Assert.Equal(600, GameRun.God.now_score);
+		// 100 for the kill; the last shot took life to -100, no overkill.
+		Assert.Equal(100, GameRun.God.now_score);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

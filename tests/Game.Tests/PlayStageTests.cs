@@ -15,7 +15,7 @@ public class PlayStageTests
 			"wait 1000", "z*200", "wait 900", "pos hero")));
 		Assert.Equal(120, GameRun.God.nowstage);
 		Assert.Contains("stage120", Host.LoadedScenes);
-		Assert.True(GameRun.God.now_score >= 1500);
+		Assert.True(GameRun.God.now_score >= 1000);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -70,7 +70,7 @@ public class PlayStageTests
 		Assert.True(sg.pos_parts[5] == null);
 		Host.Frames(100);
 		Assert.Equal("in", PlayRun.Main.anime[8].state);
-		Assert.Equal(50000 + 1500, GameRun.God.now_score);
+		Assert.Equal(50000 + 1000, GameRun.God.now_score);
 		Assert.Equal(50000, PlayRun.Main.nums_result_score_sml.allnum);
 		Assert.True(PlayRun.Until(() => GameObject.Find("mini result") == null, 300));
 		Assert.True(PlayRun.Until(() => sg.sct == 11, 100));

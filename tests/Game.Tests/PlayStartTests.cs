@@ -22,5 +22,11 @@ public class PlayStartTests
 		Assert.Equal(-22f, PlayRun.Main.Trs_Camera_Parent.position.y);
 		Assert.True(GameObject.Find("torso") == null);
 		Assert.Equal("fadein", GameRun.State("fader"));
+		// Woken while the hero scene is loaded, a caller puts a fresh copy in its place.
+		eu_hero hr = PlayRun.Hero;
+		new GameObject("herocaller").AddComponent<eu_herocaller>();
+		Host.Frames(2);
+		Assert.Contains("heroes", Host.LoadedScenes);
+		Assert.NotSame(hr, PlayRun.Hero);
 	}
 }

@@ -25,6 +25,22 @@ public class PlayStoryTests
 		Assert.Equal("in", GameRun.State("bubble 2"));
 	}
 
+	[Fact]
+	public void TypewriterTextKeepsItsTextWhenDisabledMidReveal()
+	{
+		GameRun.Start();
+		var g = new GameObject("caption", typeof(UnityEngine.UI.Text));
+		var t = g.GetComponent<UnityEngine.UI.Text>();
+		t.text = "abcd\nef";
+		g.AddComponent<eu_textfader>();
+		Host.Frames(4);
+		Assert.Equal("ab\n", t.text);
+		g.SetActive(false);
+		g.SetActive(true);
+		Host.Frames(20);
+		Assert.Equal("abcd\nef", t.text);
+	}
+
 	static void Load(string scene, int stage)
 	{
 		GameRun.Start(scene: "eu_play");
