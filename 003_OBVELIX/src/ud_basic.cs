@@ -67,8 +67,8 @@ public class ud_basic : MonoBehaviour {
     //---信頼のCharacterController2DKitさん
     public Prime31.CharacterController2D chrcon;
            /// <summary>
-           /// Set once run() first sees chrcon assigned; it is never cleared, so destroying chrcon
-           /// later (SleepStandCol) leaves it true and run() still calls chrcon.move.
+           /// Set while run() sees chrcon assigned; cleared once chrcon is gone (SleepStandCol), so
+           /// run() then moves the object directly.
            /// </summary>
            bool chrconisokay;
 
@@ -207,6 +207,7 @@ public class ud_basic : MonoBehaviour {
                 chrconisokay = true;
             }
         }
+        else { chrconisokay = false; }
 
         //---基本カウントを動かす
         cnt++;

@@ -44,7 +44,9 @@ public class ud_bullet : MonoBehaviour
             // through the screen check.
             if (lifetime == 0)
             {
+                // Gone: it neither moves nor takes the screen check, which would disappear it again.
                 disappear();
+                return;
             }
         }
         //---前に進む

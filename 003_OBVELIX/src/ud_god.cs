@@ -381,6 +381,8 @@ public class ud_god : MonoBehaviour {
 
 			if ( Input.GetAxisRaw("Horizontal") != 0 ) { gokiso = false; }
 			if ( Input.GetAxisRaw("Vertical") != 0 ) { gokiso = false; }
+			// Keys that type no key name (Shift, function keys, Space, Enter) are refused too.
+			if ( Input.inputString.Length != 1 || Input.inputString[0] <= ' ' ) { gokiso = false; }
 
 			// The listed keys are accepted even when they also move an axis. They override the
 			// refusal above.

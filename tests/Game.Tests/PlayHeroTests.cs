@@ -20,6 +20,10 @@ public class PlayHeroTests
 		Assert.True(hr.nowpos.y > y + 2);
 		Assert.True(PlayRun.Until(() => hr.IsOnGround > 0, 200));
 		Assert.Equal(y, hr.nowpos.y, 2);
+		// Without its stand collider the hero moves directly, through the floor.
+		hr.SleepStandCol();
+		Host.Frames(10);
+		Assert.True(hr.nowpos.y < y - 1);
 	}
 
 	[Fact]

@@ -43,7 +43,7 @@ public class SettingsMenuTests
 		OpenCustomize();
 		GameRun.Press("up", "up", "up", "z");
 		Assert.Equal("Attack", Cursor("controls page"));
-		GameRun.Press("k");
+		GameRun.Press("k", "shift", "f1");
 		Assert.Equal("k", GameRun.God.loaded_cfg._dat.keyzstr[0]);
 		GameRun.Press("down", "down", "down", "down", "down", "p");
 		Assert.Equal("Pause menu", Cursor("controls page"));
