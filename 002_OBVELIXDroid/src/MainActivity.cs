@@ -35,19 +35,14 @@ namespace OBVELIX.Droid
             //ステータスバーの色をブラックに変更
             this.Window.SetStatusBarColor(Android.Graphics.Color.Black);
 
-            // Runs only once per process: isInitialized is static, so a recreated activity still
-            // updates the status bar but skips the service wiring and the CreateApp call.
-            if (isInitialized == true) return;
-            isInitialized = true;
-
             // Wifi接続寄りの変更を通知したいのでcurrent置いておく。
             AndroidWifiConnect.mainActivity = this;
             // The services hold this activity and its application context in static fields, so
             // these must be set before CreateApp, which may call into them.
             AndroidWifiConnect.appContext = this.ApplicationContext;
-            // The Wi-Fi service is the receiver OnResume registers: created now, it hands itself
-            // to this activity (SetWiFiConnect) before the first resume.
-            Microsoft.Maui.Controls.DependencyService.Get<OBVELIX.Interface.IWifiConnect>();
+            // The Wi-Fi service is the receiver OnResume registers: created on the first call, it is
+            // handed to this activity (SetWiFiConnect) before its first resume.
+            SetWiFiConnect((AndroidWifiConnect)Microsoft.Maui.Controls.DependencyService.Get<OBVELIX.Interface.IWifiConnect>());
 
             AndroidFileSystem.mainActivity = this;
             AndroidFileSystem.appContext = this.ApplicationContext;
@@ -60,6 +55,11 @@ namespace OBVELIX.Droid
             AndroidEnvInfo.actvity = this;
 
             AndroidCommonWidget.appContext = this.ApplicationContext;
+
+            // Runs only once per process: isInitialized is static, so a recreated activity still
+            // updates the status bar and points the services at itself but skips the CreateApp call.
+            if (isInitialized == true) return;
+            isInitialized = true;
 
             // Width and height go to CreateApp in density-independent units, e.g. 1080 px at
             // density 2.625 gives 411.

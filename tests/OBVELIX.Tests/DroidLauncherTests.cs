@@ -103,6 +103,15 @@ namespace OBVELIX.Tests
         public void WifiChangeReachesTheReceiverMainActivityRegistered()
         {
             WaitFor(Host.Screen, s => s.Contains("==== FoundationPage ===="));
+            // As after back and a reopen in the same process: a new MainActivity, the first destroyed.
+            var first = Host.CurrentActivity;
+            Android.App.Application.Context.StartActivity(new Android.Content.Intent(Android.App.Application.Context, typeof(MainActivity)));
+            var second = WaitFor(() => Host.CurrentActivity, a => a != first);
+            first.Finish();
+            Assert.IsType<MainActivity>(second);
+            Assert.Same(second, AndroidWifiConnect.mainActivity);
+            Assert.Same(second, AndroidSleepScreen.actvity);
+
             int before = StandIn.Records.Count(r => r.Contains("[AndroidWifiConnect] OnReceive()"));
             WifiManager.SetConnected(false);
             WifiManager.SetConnected(true);
