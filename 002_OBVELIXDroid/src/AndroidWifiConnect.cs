@@ -806,11 +806,15 @@ namespace OBVELIX.Droid
             }
 
             scanResults = wifiManager.ScanResults;
-            if (scanResults != null && scanResults.Count > 0)
+            // The scan result of the connected network, whose SSID the system reports in quotes.
+            ScanResult connected = null;
+            foreach (ScanResult result in scanResults ?? new List<ScanResult>())
             {
-                // Only the first scan result is checked, whatever its SSID is, so the outcome
-                // depends on the order of the list.
-                if ((int)(getSecurity(scanResults[0])) == (int)SecurityType.SECURITY_NONE)
+                if (("\"" + result.Ssid + "\"").Equals(wifiManager.ConnectionInfo.SSID)) connected = result;
+            }
+            if (connected != null)
+            {
+                if ((int)(getSecurity(connected)) == (int)SecurityType.SECURITY_NONE)
                 {
                     ret = Constants.CommonCheckStatus.WiFiIllegulaErrorSecurityNone;
                 }
@@ -821,7 +825,8 @@ namespace OBVELIX.Droid
             }
             else
             {
-                // An empty or missing scan list is treated as success.
+                // An empty or missing scan list, or one without the connected network, is treated
+                // as success.
                 ret = Constants.CommonCheckStatus.NoError;
             }
 

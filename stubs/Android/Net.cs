@@ -109,8 +109,10 @@ namespace Android.Net.Wifi
             ? new WifiInfo { SupplicantState = SupplicantState.Completed, IpAddress = 0x0100007F, SSID = "\"" + Ssid + "\"" }
             : new WifiInfo { SupplicantState = SupplicantState.Disconnected, IpAddress = 0, SSID = "<unknown ssid>" };
 
+        /// <summary>An open neighbour's access point is in range too, ahead of the joined network's.</summary>
         public IList<ScanResult> ScanResults => new List<ScanResult>
         {
+            new ScanResult { Ssid = "NEIGHBOUR-FREE", Bssid = "02:00:00:00:00:02", Level = -70, Frequency = 2437, Capabilities = "[ESS]" },
             new ScanResult { Ssid = Ssid, Bssid = Bssid, Level = -40, Frequency = 2412, Capabilities = "[WPA2-PSK-CCMP][ESS]" },
         };
 

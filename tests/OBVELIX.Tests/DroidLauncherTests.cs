@@ -117,6 +117,9 @@ namespace OBVELIX.Tests
             WifiManager.SetConnected(true);
             int after = WaitFor(() => StandIn.Records.Count(r => r.Contains("[AndroidWifiConnect] OnReceive()")), n => n >= before + 2);
             Assert.Equal(before + 2, after);
+            // The joined network is secured; an open neighbour's access point comes first in the scan.
+            var wifi = (AndroidWifiConnect)Microsoft.Maui.Controls.DependencyService.Get<OBVELIX.Interface.IWifiConnect>();
+            Assert.Equal(OBVELIX.Common.Constants.CommonCheckStatus.NoError, wifi.getNetworkSecurity());
         }
     }
 }
