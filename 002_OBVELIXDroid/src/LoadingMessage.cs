@@ -25,9 +25,9 @@ namespace OBVELIX.Droid
 		/// <param name="message">メッセージ</param>
 		public void Show(String message)
 		{
-			// The dialog is built on the application context, not an activity. Each Show makes a
-			// new dialog, and a dialog shown earlier is not dismissed.
-			progress = new ProgressDialog(Application.Context);
+			// The dialog is built on the current activity, whose window it shows in. Each Show makes
+			// a new dialog, and a dialog shown earlier is not dismissed.
+			progress = new ProgressDialog(Microsoft.Maui.ApplicationModel.Platform.CurrentActivity);
 			progress.Indeterminate = true;
 			progress.SetProgressStyle(ProgressDialogStyle.Spinner);
 			progress.SetCancelable(false);

@@ -92,12 +92,18 @@ namespace Android.App
     public class ProgressDialog
     {
         string message;
-        public ProgressDialog(Context context) { }
+        readonly Context context;
+        public ProgressDialog(Context context) { this.context = context; }
         public bool Indeterminate { get; set; }
         public void SetProgressStyle(ProgressDialogStyle style) { }
         public void SetCancelable(bool flag) { }
         public void SetMessage(string message) { this.message = message; }
-        public void Show() => StandIn.Record("progress dialog shown: " + message);
+        /// <summary>As on Android (WindowManager.BadTokenException), a dialog needs an activity's window.</summary>
+        public void Show()
+        {
+            if (!(context is Activity)) throw new InvalidOperationException("Unable to add window -- token null is not valid; is your activity running?");
+            StandIn.Record("progress dialog shown: " + message);
+        }
         public void Dismiss() => StandIn.Record("progress dialog dismissed");
     }
 }

@@ -121,5 +121,16 @@ namespace OBVELIX.Tests
             var wifi = (AndroidWifiConnect)Microsoft.Maui.Controls.DependencyService.Get<OBVELIX.Interface.IWifiConnect>();
             Assert.Equal(OBVELIX.Common.Constants.CommonCheckStatus.NoError, wifi.getNetworkSecurity());
         }
+
+        [Fact]
+        public void LoadingMessageShowsOverTheCurrentActivity()
+        {
+            WaitFor(Host.Screen, s => s.Contains("==== FoundationPage ===="));
+            var loading = new LoadingMessage();
+            loading.Show("読み込み中");
+            Assert.True(loading.IsShow);
+            loading.Hide();
+            Assert.Contains(StandIn.Records, r => r.Contains("progress dialog shown: 読み込み中"));
+        }
     }
 }
