@@ -19,6 +19,10 @@ namespace OBVELIX.Droid
         /// Delay in milliseconds before MainActivity is opened.
         /// </summary>
         static int SPLASH_TIME = 500;
+        /// <summary>
+        /// Posts the delayed start; OnPause drops it, and the next OnResume posts it again.
+        /// </summary>
+        readonly Handler handler = new Handler();
 
         /// <summary>
         /// This overload is only called for activities that persist across restarts; an ordinary
@@ -40,11 +44,17 @@ namespace OBVELIX.Droid
             base.OnResume();
 
             // The layout is set and the timer started in OnResume, so each resume posts a new
-            // delayed start of MainActivity.
+            // delayed start of MainActivity, and OnPause drops the one not yet run.
             SetContentView(Resource.Layout.SilentGame);
             // Handler() with no argument uses the current thread's looper, here the UI thread.
-            new Handler().PostDelayed(SimulateStartup, SPLASH_TIME);
+            handler.PostDelayed(SimulateStartup, SPLASH_TIME);
             AndroidLog.initLog("------------------------------ SplashActivity OnResume End ------------------------------");
+        }
+
+        protected override void OnPause()
+        {
+            base.OnPause();
+            handler.RemoveCallbacksAndMessages(null);
         }
 
         private void SimulateStartup()

@@ -1,5 +1,5 @@
 // Stand-in for Android's main thread: Android.OS.Looper (the main looper that runs posted work in
-// time order on one thread) and Android.OS.Handler (posts to it). Not Android's code.
+// time order on one thread) and Android.OS.Handler (posts to it, drops what it posted). Not Android's code.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -81,6 +81,9 @@ namespace Android.OS
 
     public class Handler
     {
-        public bool PostDelayed(Action action, long delayMillis) { Looper.MainLooper.Post(action, delayMillis); return true; }
+        int removed;
+        public bool PostDelayed(Action action, long delayMillis) { int posted = removed; Looper.MainLooper.Post(() => { if (posted == removed) action(); }, delayMillis); return true; }
+        /// <summary>Drops what this handler posted and has not run (the head passes no token).</summary>
+        public void RemoveCallbacksAndMessages(object token) => removed++;
     }
 }
