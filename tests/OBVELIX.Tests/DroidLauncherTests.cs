@@ -103,11 +103,34 @@ namespace OBVELIX.Tests
         public void WifiChangeReachesTheReceiverMainActivityRegistered()
         {
             WaitFor(Host.Screen, s => s.Contains("==== FoundationPage ===="));
+            // As after back and a reopen in the same process: a new MainActivity, the first destroyed.
+            var first = Host.CurrentActivity;
+            Android.App.Application.Context.StartActivity(new Android.Content.Intent(Android.App.Application.Context, typeof(MainActivity)));
+            var second = WaitFor(() => Host.CurrentActivity, a => a != first);
+            first.Finish();
+            Assert.IsType<MainActivity>(second);
+            Assert.Same(second, AndroidWifiConnect.mainActivity);
+            Assert.Same(second, AndroidSleepScreen.actvity);
+
             int before = StandIn.Records.Count(r => r.Contains("[AndroidWifiConnect] OnReceive()"));
             WifiManager.SetConnected(false);
             WifiManager.SetConnected(true);
             int after = WaitFor(() => StandIn.Records.Count(r => r.Contains("[AndroidWifiConnect] OnReceive()")), n => n >= before + 2);
             Assert.Equal(before + 2, after);
+            // The joined network is secured; an open neighbour's access point comes first in the scan.
+            var wifi = (AndroidWifiConnect)Microsoft.Maui.Controls.DependencyService.Get<OBVELIX.Interface.IWifiConnect>();
+            Assert.Equal(OBVELIX.Common.Constants.CommonCheckStatus.NoError, wifi.getNetworkSecurity());
+        }
+
+        [Fact]
+        public void LoadingMessageShowsOverTheCurrentActivity()
+        {
+            WaitFor(Host.Screen, s => s.Contains("==== FoundationPage ===="));
+            var loading = new LoadingMessage();
+            loading.Show("読み込み中");
+            Assert.True(loading.IsShow);
+            loading.Hide();
+            Assert.Contains(StandIn.Records, r => r.Contains("progress dialog shown: 読み込み中"));
         }
     }
 }
