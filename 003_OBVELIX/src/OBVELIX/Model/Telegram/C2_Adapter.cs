@@ -372,8 +372,11 @@ namespace OBVELIX.Model.Telegram
                     {
                         // 受信したので終了
                         Log.dlog(true, "[C2_Adapter] startTimeOutCheckTask Run() EndOfNextTid.");
-                        lock (currentDataList) currentDataList.Remove(currentData);
-                        lock (currentDataList) timerTaskList.Remove(currentData.sendTid);
+                        lock (currentDataList)
+                        {
+                            currentDataList.Remove(currentData);
+                            timerTaskList.Remove(currentData.sendTid);
+                        }
                         break;
                     }
                     // 受信していないので処理継続
@@ -411,8 +414,11 @@ namespace OBVELIX.Model.Telegram
                         if (currentData.handler != null)
                             currentData.handler(null);
                         Log.dlog(true, "[C2_Adapter] startTimeOutCheckTask Run() EndOfTimeOut.");
-                        lock (currentDataList) currentDataList.Remove(currentData);
-                        lock (currentDataList) timerTaskList.Remove(currentData.sendTid);
+                        lock (currentDataList)
+                        {
+                            currentDataList.Remove(currentData);
+                            timerTaskList.Remove(currentData.sendTid);
+                        }
                         break;
                     }
                 }

@@ -52,14 +52,7 @@ namespace OBVELIX.Model.Update
         private void localUpdate()
         {
             // Every call builds a fresh object, so Data is replaced only once it is filled.
-            if (tmpData == null)
-            {
-                tmpData = new ConnectSettingData();
-            }
-            else
-            {
-                tmpData = new ConnectSettingData();
-            }
+            tmpData = new ConnectSettingData();
 
             //Wi-Fi情報
             tmpData.NetworkInfo = WifiConnect.GetInstance().getNetworkInfo();
