@@ -66,8 +66,7 @@ namespace OBVELIX.Droid
             {
                 // Gives the app-specific external directory, which needs no storage permission.
                 // GetExternalFilesDir returns null when storage is not mounted.
-                var path = appContext.GetExternalFilesDir(null).AbsolutePath;
-                return path;
+                return appContext.GetExternalFilesDir(null).AbsolutePath;
             }
             else
             {

@@ -231,7 +231,7 @@ namespace OBVELIX.Droid
 
             // Reads the cached results of the last system scan. No new scan is started here.
             IList<ScanResult> curScanResults = wifiManager.ScanResults;
-            ScanResult minLevelResult = null;
+            ScanResult maxLevelResult = null;
             Log.dlog("[AndroidWifiConnect][startScan] ***** APスキャン結果" + curScanResults.Count + "件 *****");
             foreach (ScanResult wrslt in curScanResults)
             {
@@ -242,11 +242,10 @@ namespace OBVELIX.Droid
                     + ", Capabilities=" + wrslt.Capabilities);
                 if (wrslt.Ssid.Equals(ssid))
                 {
-                    // Despite the name, this keeps the strongest match. Level is in dBm, so -40
-                    // replaces -70.
-                    if (minLevelResult == null || minLevelResult.Level < wrslt.Level)
+                    // Keeps the strongest match. Level is in dBm, so -40 replaces -70.
+                    if (maxLevelResult == null || maxLevelResult.Level < wrslt.Level)
                     {
-                        if (minLevelResult == null)
+                        if (maxLevelResult == null)
                         {
                             Log.dlog("[AndroidWifiConnect][startScan] ***** Hit *****");
                         }
@@ -254,12 +253,12 @@ namespace OBVELIX.Droid
                         {
                             Log.dlog("[AndroidWifiConnect][startScan] ***** Hit, Update to higher Level *****");
                         }
-                        minLevelResult = wrslt;
+                        maxLevelResult = wrslt;
                         bssid = wrslt.Bssid;
                     }
                 }
             }
-            if (minLevelResult == null)
+            if (maxLevelResult == null)
             {
                 return Constants.CommonCheckStatus.WifiNotFound;
             }
@@ -487,8 +486,7 @@ namespace OBVELIX.Droid
                         {
                             if (i == 0)
                             {
-                                bool b = false;
-                                b = wifiManager.DisableNetwork(wc.NetworkId);
+                                bool b = wifiManager.DisableNetwork(wc.NetworkId);
                                 Log.dlog("[AndroidWifiConnect][disableWiFiNetwork] ret=" + b.ToString()
                                     + ", NetworkId=" + wc.NetworkId
                                     + ", Ssid=" + wc.Ssid
@@ -614,10 +612,9 @@ namespace OBVELIX.Droid
                         // **************************************************
                         // 最初の一回だけ接続を試みる
                         // **************************************************
-                        bool b = false;
                         // The true argument asks the system to disable all other profiles while it
                         // connects to this one.
-                        b = wifiManager.EnableNetwork(networkId, true);
+                        bool b = wifiManager.EnableNetwork(networkId, true);
                         Log.dlog("[AndroidWifiConnect][enableWiFiNetwork] cnt=" + cnt.ToString() + ", ret=" + b.ToString());
                         wifiManager.Reconnect();
                     }
@@ -814,7 +811,7 @@ namespace OBVELIX.Droid
             }
             if (connected != null)
             {
-                if ((int)(getSecurity(connected)) == (int)SecurityType.SECURITY_NONE)
+                if (getSecurity(connected) == SecurityType.SECURITY_NONE)
                 {
                     ret = Constants.CommonCheckStatus.WiFiIllegulaErrorSecurityNone;
                 }

@@ -6,7 +6,6 @@ using Android.OS;
 using AndroidX.Core.App;
 using OBVELIX.Common;
 using OBVELIX.Droid.Dependencys;
-using static Android.Print.PrintAttributes;
 
 namespace OBVELIX.Droid
 {

@@ -135,11 +135,6 @@ namespace Android.Media
     }
 }
 
-namespace Android.Print
-{
-    public class PrintAttributes { }
-}
-
 namespace Android.Runtime
 {
     public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
