@@ -100,7 +100,7 @@ public class eu_enemy : ud_basic {
 		seearchessentials ();
 		// Per-instance random offset in 0..99 so enemies of the same type do not turn, walk or
 		// attack in sync.
-		kosei = Random.Range (0, pAttack_1);
+		kosei = Random.Range (0, 100);
 		// Remembers the section the enemy was born in; Destroyold only culls enemies once the
 		// stage has moved past it.
 		bornsct = sg.sct;
@@ -185,7 +185,7 @@ public class eu_enemy : ud_basic {
 	void Wagamama_Kime(){
 		wagamama_grd--;
 		if (wagamama_grd < 0) {
-			wagamama = Random.Range (0, pAttack_1);
+			wagamama = Random.Range (0, 100);
 			wagamama_grd = 30 + Random.Range (0, 30);
 		}
 	}
@@ -389,7 +389,7 @@ public class eu_enemy : ud_basic {
 			if (grd % 6 == 1 && grd<360) {
 				// Effect index 2..9; slots 0 and 1 are kept for the final explosion and the large
 				// effect.
-				int ko = Random.Range (2, pChakuti);
+				int ko = Random.Range (2, 10);
 				DeathEffect_pos [1].localPosition = new Vector3 (Random.Range (-ExpPosHaba, ExpPosHaba), Random.Range (-ExpPosHaba, ExpPosHaba), 0);
 				emit_Deatheff (ko, 1, false);
 			}
@@ -512,7 +512,7 @@ public class eu_enemy : ud_basic {
 	void EN_Cani_Soldier(){
 		if (sct == 0) {
 			//しゃかみこみ移動
-			FliptoHero (45 + kosei/pChakuti);
+			FliptoHero (45 + kosei/10);
 			if (wagamama <= 20) {
 				MoveXtoFlip (0);
 			}	// mattoshiteru
@@ -576,7 +576,7 @@ public class eu_enemy : ud_basic {
 			if (grd == 1) { 
 				anime[0].Play ("wrench");
 			}
-			if (grd < pChakuti) {
+			if (grd < 10) {
 				FliptoHero (15);
 			}
 			if (grd >= 40 && grd < 45) {
@@ -628,7 +628,7 @@ public class eu_enemy : ud_basic {
 	void EN_Cani_Ball(){
 		if (sct == 0) {
 			//しゃかみこみ移動
-			FliptoHero (45 + kosei/pChakuti);
+			FliptoHero (45 + kosei/10);
 			if (wagamama <= 20) {
 				MoveXtoFlip (0);
 			}	// mattoshiteru
@@ -649,7 +649,7 @@ public class eu_enemy : ud_basic {
 			EN_ALL_ground_Kihon_Anim ();
 
 			// Forced attack after 400 to 499 frames of roaming even without a mood trigger.
-			movesct (pAttack_1, pAttack_4 + kosei);
+			movesct (pAttack_1, 400 + kosei);
 		}
 		if (sct == pAttack_1) {
 			if (grd == 1) { anime[0].Play ("attack_pre"); }
@@ -717,7 +717,7 @@ public class eu_enemy : ud_basic {
 		}
 		// Grace of 100 frames before off-screen removal, so projectiles spawned just off-screen
 		// survive.
-		if (grd > pAttack_1) {
+		if (grd > 100) {
 			if (sg.mainc.IsPosOnScreen (nowpos) == false) {
 				DestroyOya (false);
 			}
@@ -738,7 +738,7 @@ public class eu_enemy : ud_basic {
 		if (sct == pKilled) {
 			DestroyOya (true);
 		}
-		if (grd > pAttack_1) {
+		if (grd > 100) {
 			if (sg.mainc.IsPosOnScreen (nowpos) == false) {
 				DestroyOya (false);
 			}
@@ -765,7 +765,7 @@ public class eu_enemy : ud_basic {
 		if (sct == pKilled) {
 			DestroyOya (true);
 		}
-		if (grd > pAttack_1) {
+		if (grd > 100) {
 			if (sg.mainc.IsPosOnScreen (nowpos) == false) {
 				DestroyOya (false);
 			}
@@ -777,7 +777,7 @@ public class eu_enemy : ud_basic {
 		if (sct == 0) {
 			//しゃかみこみ移動
 			bool nexatk = false;
-			FliptoHero (45 + kosei/pChakuti);
+			FliptoHero (45 + kosei/10);
 			if (wagamama <= 20) {
 				MoveXtoFlip (0);
 			}	// mattoshiteru
@@ -800,7 +800,7 @@ public class eu_enemy : ud_basic {
 				if (Mathf.Abs (selfmove.x) <= 0.1f) { anime[0].Play ("stop"); }
 			}
 			// 長い間移動していると、攻撃モードへ。
-			if (grd >= pAttack_4 + kosei) {
+			if (grd >= 400 + kosei) {
 				nexatk = true;
 			}
 			if (nexatk) {
@@ -877,7 +877,7 @@ public class eu_enemy : ud_basic {
 				if (Mathf.Abs (selfmove.x) > 0.1f) { anime[0].Play ("walk"); }
 				if (Mathf.Abs (selfmove.x) <= 0.1f) { anime[0].Play ("stop"); }
 			}
-			movesct (pAttack_1, pAttack_4 + kosei);
+			movesct (pAttack_1, 400 + kosei);
 		}
 		if (sct == pAttack_3) {
 			if (grd == 1) {
@@ -911,7 +911,7 @@ public class eu_enemy : ud_basic {
 				MoveXtoFlip (spd * 3);
 			}
 			// The attack chains straight into the missile volley after 100 frames.
-			movesct (pAttack_2,pAttack_1);
+			movesct (pAttack_2,100);
 		}
 		if (sct == pAttack_2) {
 			if (grd == 1) {
@@ -927,14 +927,14 @@ public class eu_enemy : ud_basic {
 				anime[0].Play ("missile_shoot", 0, 0);
 				for (int i = 0; i < 6; i++) {
 					// Six precision shots from emitter points 10 to 15.
-					emitblt_precision (5, pChakuti + i);
+					emitblt_precision (5, 10 + i);
 				}
 				plsnd_ez (4);
 			}
 			if (grd == 15) {
 				anime[0].Play ("missile_shoot", 0, 0);
 				for (int i = 0; i < 6; i++) {
-					emitblt_precision (5, pChakuti + i);
+					emitblt_precision (5, 10 + i);
 				}
 				plsnd_ez (4);
 			}
@@ -949,7 +949,7 @@ public class eu_enemy : ud_basic {
 		}
 		if (sct == pDeath_Bounce) {
 			if (cnt % 6 == 1) {
-				emitblt (Random.Range (pChakuti, 15), 0);
+				emitblt (Random.Range (10, 15), 0);
 			}
 			if (grd == 1) {
 				anime[0].Play ("dead");
@@ -1145,7 +1145,7 @@ public class eu_enemy : ud_basic {
 			}
 			if (grd % 3 == 1) {
 				float px = 16f;
-				int ko = Random.Range (2, pChakuti);
+				int ko = Random.Range (2, 10);
 				DeathEffect_pos [1].localPosition = new Vector3 (Random.Range (-px, px), Random.Range (-px, px), 0);
 				emit_Deatheff (ko, 1);
 				sg.mainc.CameraQuake (15, 0.2f);
@@ -1184,7 +1184,7 @@ public class eu_enemy : ud_basic {
 				if (Mathf.Abs (selfmove.x) <= 0.1f) { anime [0].SetInteger ("stat", 0); }
 			}
 
-			FliptoHero (45 + kosei/pChakuti);
+			FliptoHero (45 + kosei/10);
 			// Range 1000 is an always-true catch-all, so the boss walks by default, then closer
 			// ranges override.
 			if (IsHeroClose2Me_X (1000)) {
@@ -1303,7 +1303,7 @@ public class eu_enemy : ud_basic {
 		float dawari = 10f;
 		// ugoki kime
 		if (sa_HerotoMe.x < -dawari+5) {
-			movesct (pChakuti);			// left forward
+			movesct (10);			// left forward
 		}
 		if (sa_HerotoMe.x > -dawari-5) {
 			movesct (11);		// right forward
@@ -1319,7 +1319,7 @@ public class eu_enemy : ud_basic {
 				EN_Boss_Quartz_forward_or_sagaru ();
 			}
 		}
-		if (sct == pChakuti) {
+		if (sct == 10) {
 			if (grd == 1) { base.anime_play_1st (0, "walk",1); }		// forwa
 			MoveXtoFlip (spd);
 			// The walk pauses in frames 60 to 120 and 180 to 240; the back-off state moves only
@@ -1341,12 +1341,12 @@ public class eu_enemy : ud_basic {
 				EN_Boss_Quartz_forward_or_sagaru ();
 			}
 		}
-		if (sct == pNormal || sct == 11 || sct == pChakuti) {
+		if (sct == pNormal || sct == 11 || sct == 10) {
 			bool att = false;
 			if (sct == pNormal) {
 				att = true;
 			}
-			if (sct == 11 || sct == pChakuti) {
+			if (sct == 11 || sct == 10) {
 				if (grd > 240) {
 					att = true;
 				}
@@ -1370,13 +1370,13 @@ public class eu_enemy : ud_basic {
 		// 6 のレーザーもアリ
 		if (sct == pNormal) {			// じっとする
 			sg.StartCountBossBonus (this, 10800);
-			if (grd == pChakuti) {
+			if (grd == 10) {
 				slpgams (4);
 				slpgams (5);
 				wakegams (6);
 				sg.mainc.CameraQuake (120, 0.5f);
 			}
-			movesct (1, pAttack_3);
+			movesct (1, 300);
 		}
 
 
@@ -1422,7 +1422,7 @@ public class eu_enemy : ud_basic {
 				plsnd_ez (9);
 				sg.mainc.CameraQuake (30, 0.2f);
 			}
-			movesct (1, pAttack_4);
+			movesct (1, 400);
 		}
 		if (sct == pAttack_2) {
 			if (grd == 1) {

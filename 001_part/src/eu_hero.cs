@@ -284,21 +284,21 @@ public class eu_hero : ud_basic
 				if(godde.jikitype == 0 && Shot_Triggering%4==1){
 					pos_pos[1].localPosition = randxy(0.4f);
 					if(Shot_PowerUpGrd==0){
-						emitblt(0,pChakuti);
-						emitblt(1,pChakuti);
+						emitblt(0,10);
+						emitblt(1,10);
 						plsnd_ez(15);
 					}
 					if(Shot_PowerUpGrd>0){
-						emitblt(2,pChakuti);
-						emitblt(3,pChakuti);
+						emitblt(2,10);
+						emitblt(3,10);
 						plsnd_ez(16);
 					}
 				}
 				if(godde.jikitype == 1 && Shot_Triggering%12==5){
 					pos_pos[1].localPosition = randxy(0.4f);
 					emitblt(4,9);
-					emitblt(4,pChakuti);
-					emitblt(5,pChakuti);
+					emitblt(4,10);
+					emitblt(5,10);
 					plsnd_ez(14);
 				}
 			}
@@ -306,8 +306,7 @@ public class eu_hero : ud_basic
 		}
 		if(sct==pAttack_Claw){
 			if(grd==1){
-				// pChakuti is used here as a sound number, which is 10.
-				plsnd_ez(pChakuti);
+				plsnd_ez(10);
 				if(patban==0) anplay( 0,"slash1",true);
 				if(patban==1) anplay( 0,"slash2",true);
 				if(patban==2) anplay( 0,"slash3",true);
@@ -556,8 +555,7 @@ public class eu_hero : ud_basic
 			anime_play(3,"goton");
 			plsnd_ez(35);
 		}
-		// pChakuti here means frame 10 of the box cutscene.
-		if(grd==pChakuti){
+		if(grd==10){
 			anime_play(3,"bakuha");
 		}
 		if(grd==40){
