@@ -107,7 +107,7 @@ public class eu_enemy : ud_basic {
 		firstlife = life;
 		// Spawn-state enemies run their behaviour once here so frame-one setup happens before the
 		// first FixedUpdate.
-		if (sct == -1) {
+		if (sct == pSpawn) {
 			EN_ALL_FuriWake ();
 		}
 	}
@@ -510,7 +510,7 @@ public class eu_enemy : ud_basic {
 
 
 	void EN_Cani_Soldier(){
-		if (sct == 0) {
+		if (sct == pNormal) {
 			//しゃかみこみ移動
 			FliptoHero (45 + kosei/10);
 			if (wagamama <= 20) {
@@ -626,7 +626,7 @@ public class eu_enemy : ud_basic {
 
 	}
 	void EN_Cani_Ball(){
-		if (sct == 0) {
+		if (sct == pNormal) {
 			//しゃかみこみ移動
 			FliptoHero (45 + kosei/10);
 			if (wagamama <= 20) {
@@ -774,7 +774,7 @@ public class eu_enemy : ud_basic {
 	}
 
 	void EN_Scissorhead(){
-		if (sct == 0) {
+		if (sct == pNormal) {
 			//しゃかみこみ移動
 			bool nexatk = false;
 			FliptoHero (45 + kosei/10);
@@ -852,7 +852,7 @@ public class eu_enemy : ud_basic {
 	}
 	int patternInc;
 	void EN_Boss_SYLVIA(){
-		if (sct == -1) {			// 出現前
+		if (sct == pSpawn) {			// 出現前
 			if (grd == 1) {
 				// 10800 frames is 3 minutes at 60 fps for the bonus count.
 				sg.StartCountBossBonus (this, 10800);
@@ -860,7 +860,7 @@ public class eu_enemy : ud_basic {
 			}
 			movesct (pNormal, 170);
 		}
-		if (sct == 0) {
+		if (sct == pNormal) {
 			FliptoHero (30);
 			if (wagamama <= 30) {
 				MoveXtoFlip (0);
@@ -989,7 +989,7 @@ public class eu_enemy : ud_basic {
 
 
 	void EN_FLy(){
-		if (sct == 0) {
+		if (sct == pNormal) {
 			FliptoHero (30);
 			if (grd == 1) {
 				anime[1].speed = Random.Range (0.9f, 1.2f);
@@ -1060,7 +1060,7 @@ public class eu_enemy : ud_basic {
 	void EN_Kumo(){
 		float nobi = 4;		// nobehaba
 		float sp = spd;
-		if (sct == -1) {			// new
+		if (sct == pSpawn) {			// new
 			pos_parts [2].rotation = Quaternion.Euler (0, 0, Random.Range (0.0f, 360.0f));
 			// Right after the random heading, sct 0..3 is a random wander: 1 turns left, 2 turns
 			// right, 3 stands still, each for 20 to 53 frames.
@@ -1132,7 +1132,7 @@ public class eu_enemy : ud_basic {
 
 	// tutorial mansion 
 	void EN_Boss_Tutorial_mansion(){
-		if (sct == 0) {
+		if (sct == pNormal) {
 			// The mansion dies once gams[1] has been destroyed; it has no life-based death.
 			if (gams [1] == null) {
 				movesct (1000);
@@ -1157,7 +1157,7 @@ public class eu_enemy : ud_basic {
 	// chuboss
 
 	void EN_ChuBoss_Big(){
-		if (sct == -1) {
+		if (sct == pSpawn) {
 			sg.StartCountBossBonus (this, 10800);
 			if (grd == 1) { 
 				gravity_now = gravity_jump;

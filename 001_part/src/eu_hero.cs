@@ -95,7 +95,7 @@ public class eu_hero : ud_basic
 	}
 	public void set_Normal(){
 		Demoing_Intro_none();
-		movesct(0);
+		movesct(pNormal_);
 	}
 	public void set_Invisible(){
 		movesct(pInvisible);
@@ -233,7 +233,7 @@ public class eu_hero : ud_basic
 		if(Col_Ring.iscollided==0){
 			Ring_Col_Sound = false;
 			anime[1].SetBool("detect",false);}
-		if(sct==0){
+		if(sct==pNormal_){
 			if(IsOnGround>0) Dash_Remains = 1;
 			if(Fire_Started==0) anime[1].Play("in");
 			if(Fire_Started>0){
@@ -329,7 +329,7 @@ public class eu_hero : ud_basic
 				if(dodge && Dash_Remains>0)
 					movesct(pAvoid);
 			}
-			movesct(0,24);
+			movesct(pNormal_,24);
 		}
 		if(sct==pAvoid){
 			Furimuki_Lever();
@@ -348,7 +348,7 @@ public class eu_hero : ud_basic
 			// Stops falling during the dodge, and upward speed is kept.
 			if(gravity_now<0) gravity_now = 0;
 			Shot_PowerUpGrd=0;
-			movesct(0,15);
+			movesct(pNormal_,15);
 		}
 		if(sct>pDamaged){
 			anime[1].Play("out");
@@ -366,7 +366,7 @@ public class eu_hero : ud_basic
 			// checks.
 			if(grd==30){
 				muteki = 180;
-				movesct(0);
+				movesct(pNormal_);
 			}
 		}
 	}
@@ -464,7 +464,7 @@ public class eu_hero : ud_basic
 				// The push body is turned back on in the first frame of each live state.
 				pushhantei.simulated = true;
 			}
-			if(sct==0){
+			if(sct==pNormal_){
 				Control_Normal();
 				Animation_Normal();
 			}
@@ -513,7 +513,7 @@ public class eu_hero : ud_basic
 			gravity_now = gravity_jump;
 		}
 		if(IsOnGround==1) {
-			movesct(0);
+			movesct(pNormal_);
 		}
 	}
 
@@ -541,7 +541,7 @@ public class eu_hero : ud_basic
 		}
 
 		if(grd==430){
-			movesct(0);
+			movesct(pNormal_);
 		}
 	}
 
@@ -569,7 +569,7 @@ public class eu_hero : ud_basic
 		}
 
 		if(grd==70){
-			movesct(0);
+			movesct(pNormal_);
 		}
 	}
 

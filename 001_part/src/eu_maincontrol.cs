@@ -150,7 +150,7 @@ public void EnterCutscene(){
 movesct(pCutscene);
 }
 public void ExitCutscene(){
-movesct(0);
+movesct(pNormal);
 }
 public void ShowSHI(){
 wakegams(9);
@@ -406,7 +406,7 @@ movesct_inc(60);
 }
 if(sct==pResult_Mini_hake+1){
 slpgams(11);
-movesct(0);
+movesct(pNormal);
 }
 if(sct==pGemEmit){
 wakegams(13);

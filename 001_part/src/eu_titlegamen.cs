@@ -72,7 +72,7 @@ public class eu_titlegamen : ud_basic
 		if (sct == 1) {
 			if (grd == 1) {anime_play (0, "darken");}
 			if (grd == 1) {plsnd_ez (0);}
-			movesct(10,5);
+			movesct(pEntrance,5);
 		}
 
 
@@ -81,7 +81,7 @@ public class eu_titlegamen : ud_basic
 
 
 
-		if (sct == 10) {
+		if (sct == pEntrance) {
 			UI_all_pos = 50;
 			if (grd == 1) {
 				for (int opl = 0; opl < 3; opl++) {anime_play (10 + opl, "none");}
@@ -189,7 +189,7 @@ public class eu_titlegamen : ud_basic
 				if (godde.key_cancel == 1) {
 					plsnd_ez(1);
 					Activaettelp(-1);
-					movesct(10,0);
+					movesct(pEntrance,0);
 				}
 				
 			}
@@ -218,14 +218,14 @@ public class eu_titlegamen : ud_basic
 
 		Vector3 targy = new Vector3 (-UI_all_pos, 0, 0);
 		Vector3 soa = targy - pos_pos [0].localPosition;
-		// Closes 16% of the gap to the target each tick, an eased slide; the 0.016 stands in for
+		// Closes 16% of the gap to the target each tick, an eased slide; td (0.016) stands in for
 		// frame time.
-		pos_pos [0].localPosition += soa * 10 * 0.016f;
+		pos_pos [0].localPosition += soa * 10 * td;
 
 
 		targy = new Vector3 (0, -UI_stage_pos, 0);
 		soa = targy - pos_pos [5].localPosition;
-		pos_pos [5].localPosition += soa * 10 * 0.016f;
+		pos_pos [5].localPosition += soa * 10 * td;
 	}
 
 
