@@ -32,8 +32,7 @@ public class eu_spawner : MonoBehaviour
     // Update is called once per frame
     void FixedUpdate()
     {
-       bool serach= SearchEssentials();
-       if(serach==false)
+       if(SearchEssentials()==false)
        {
         return;
        }

@@ -156,7 +156,7 @@ public class eu_enemy : ud_basic {
 	/// </summary>
 	void emithahen(int ko, bool furimuki = false){
 		sg.mainc.EmitPar_Blood (DeathEffect_pos [0], 60, 0);
-		GameObject obj = (GameObject)Instantiate(hahens [ko], transform.position, Quaternion.identity);
+		GameObject obj = Instantiate(hahens [ko], transform.position, Quaternion.identity);
 		// The debris object removes itself after one second.
 		Destroy (obj, 1.0f);
 	}
@@ -698,12 +698,10 @@ public class eu_enemy : ud_basic {
 
 
 	void EN_missile(){
-		float power = 1.0f;
-		float hei = 1.0f;
 		// The speed and turn strength are set by the local position of pos_pos[5] in the prefab,
 		// for example x 0.5 gives 10 units per second.
-		power = 20 * pos_pos [5].localPosition.x;
-		hei = 5 * pos_pos [5].localPosition.y;
+		float power = 20 * pos_pos [5].localPosition.x;
+		float hei = 5 * pos_pos [5].localPosition.y;
 		turn2pos (pos_parts [0], hr.nowpos, hei);
 		// Movement uses a fixed 0.016 step, since this runs in FixedUpdate; it is not scaled by
 		// the real physics step.
@@ -727,9 +725,8 @@ public class eu_enemy : ud_basic {
 
 
 	void EN_driller(){
-		float power = 1.0f;
+		float power = spd;
 		float hei = 0.0f;
-		power = spd;
 		turn2pos (pos_parts [0], hr.nowpos, hei);
 		transform.Translate (new Vector3 (power * _td, 0, 0));
 		if (kabehit) {
@@ -750,8 +747,7 @@ public class eu_enemy : ud_basic {
 			spd *= Random.Range (0.9f, 1.2f);
 			gravity_add *= Random.Range (0.9f, 1.1f);
 		}
-		float power = 1.0f;
-		power = spd;
+		float power = spd;
 		transform.Translate (new Vector3 (power * _td, 0, 0));
 		// gravity off
 		gravity_now += gravity_add * _td;
@@ -1414,7 +1410,7 @@ public class eu_enemy : ud_basic {
 				anime[0].SetTrigger ("gokuruma");
 				// The spawned object is reused across attacks and only created when missing.
 				if (gams [12] == null) {
-					gams [12] = 	(GameObject)Instantiate (gams [15], pos_pos [7]);
+					gams [12] = 	Instantiate (gams [15], pos_pos [7]);
 				}
 				gams [12].transform.localPosition = Vector3.zero;
 			}

@@ -26,10 +26,9 @@ public class eu_gem : MonoBehaviour
 		if(grd<100) return;
 		// didgotyet stays at 1 afterwards, so GotGem is called only once.
 		if(didgotyet==0){
-			float arief = 99999f;
-			arief = (hr.nowpos - transform.position).sqrMagnitude;
+			float sqrdist = (hr.nowpos - transform.position).sqrMagnitude;
 			// 6 is a squared distance, so pickup happens within about 2.45 units of the hero.
-			if(arief<6f){
+			if(sqrdist<6f){
 				hr.mainc.GotGem();
 				hr.gams[15] = gameObject;
 				didgotyet = 1;

@@ -246,8 +246,7 @@ public class eu_hero : ud_basic
 					plsnd(3,transform);
 				}
 			}
-			float lev = 0f;
-			lev = godde.LeverDir_float_ALL;
+			float lev = godde.LeverDir_float_ALL;
 			if(godde.keyRight_ALL==0 && godde.KeyUp_ALL==0){
 				if(!isleft) lev = 0;
 				if(isleft) lev = 180f;

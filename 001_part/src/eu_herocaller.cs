@@ -19,7 +19,6 @@ public class eu_herocaller : MonoBehaviour {
         // just unloaded is replaced all the same.
         if (exscene.isLoaded) { SceneManager.UnloadSceneAsync(heroscene); }
         if (exscene.isLoaded || SceneManager.GetSceneByName(heroscene).isLoaded == false) {
-            heroscene = heroscene;
             SceneManager.LoadScene(heroscene, LoadSceneMode.Additive);
         }
 	}

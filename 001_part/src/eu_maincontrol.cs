@@ -175,8 +175,7 @@ Camera_Limit[1].y=pos_tmp.y;
 pos_pos[1].position = pos_tmp;
 }
 public void EmitPar_Blood(Transform Traans,int num=10,int collr=0){
-ParticleSystem Par_o;
-Par_o = Blood_Green;
+ParticleSystem Par_o = Blood_Green;
 if(collr==1){
 Par_o = Blood_Red;
 }
@@ -293,8 +292,7 @@ SceneManager.LoadScene(str);
 /// </summary>
 void UnloadAllStage(){
 for(int i=0;i<1000;i++){
-string str=string.Empty;
-str=determinestagename(i);
+string str=determinestagename(i);
 if(str==string.Empty){
 continue;
 }
@@ -304,8 +302,7 @@ SceneManager.UnloadScene(SceneManager.GetSceneByName(str));
 }
 }
 void LoadStage(int num=0){
-string str=string.Empty;
-str=determinestagename(num);
+string str=determinestagename(num);
 if(str==string.Empty){
 return;
 }
@@ -332,8 +329,7 @@ pos_parts[10].localScale=new Vector3(gaugebai_lerp,1,1);
 void Count_the_Enemies(){
 if(cnt%40==1){
 Number_of_Enemy=0;
-eu_enemy[] ene_s;
-ene_s = FindObjectsOfType(typeof(eu_enemy)) as eu_enemy[];
+eu_enemy[] ene_s = FindObjectsOfType(typeof(eu_enemy)) as eu_enemy[];
 foreach(eu_enemy eaa in ene_s){
 if(eaa.deadtimer>0){
  continue;
@@ -348,8 +344,7 @@ Number_of_Enemy++;
 }
 if(cnt%45==1){
 Number_of_Spawners=0;
-eu_spawner[] spawn_s;
-spawn_s = FindObjectsOfType(typeof(eu_spawner)) as eu_spawner[];
+eu_spawner[] spawn_s = FindObjectsOfType(typeof(eu_spawner)) as eu_spawner[];
 foreach(eu_spawner eaa in spawn_s){
 Number_of_Spawners++;
 }
@@ -449,7 +444,7 @@ if(!camerazone_calced){
 return(false);
 }
 Camera_Get_Main();
-Vector2 Cameraposxy=(Vector2)Camera_tmp.position;
+Vector2 Cameraposxy=Camera_tmp.position;
 // The view box is widened by 10% so objects near the edge still count as visible.
 Vector2 Camera_Sizexy = Camera_Siz *1.10f;
 if(posit.x > Cameraposxy.x - Camera_Sizexy.x && posit.x < Cameraposxy.x + Camera_Sizexy.x && posit.y > Cameraposxy.y - Camera_Sizexy.y && posit.y < Cameraposxy.y + Camera_Sizexy.y){
@@ -488,8 +483,7 @@ if(hr.Camera_FollowState == 0){
 Vector3 targetpos=hr.nowpos;
 targetpos.x = Mathf.Clamp(targetpos.x, Camera_Limit[0].x, Camera_Limit[1].x);
 targetpos.y = Mathf.Clamp(targetpos.y, Camera_Limit[0].y, Camera_Limit[1].y);
-Vector3 campos = Vector3.zero;
-campos=Trs_Camera_Parent.position;
+Vector3 campos=Trs_Camera_Parent.position;
 campos+=(targetpos-campos)*0.150f;
 Trs_Camera_Parent.position=campos;
 }
