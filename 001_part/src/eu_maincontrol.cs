@@ -439,7 +439,7 @@ Camera_tmp=Camera.main.transform;
 }
 }
 public bool IsPosOnScreen(Vector3 posit){
-bool cantalk=false;
+bool inside=false;
 if(!camerazone_calced){
 return(false);
 }
@@ -448,19 +448,19 @@ Vector2 Cameraposxy=Camera_tmp.position;
 // The view box is widened by 10% so objects near the edge still count as visible.
 Vector2 Camera_Sizexy = Camera_Siz *1.10f;
 if(posit.x > Cameraposxy.x - Camera_Sizexy.x && posit.x < Cameraposxy.x + Camera_Sizexy.x && posit.y > Cameraposxy.y - Camera_Sizexy.y && posit.y < Cameraposxy.y + Camera_Sizexy.y){
-cantalk=true;
+inside=true;
 }
-return(cantalk);
+return(inside);
 }
 public bool IsPosOnHeroLimit(Vector3 posit){
 if(!camerazone_calced){
 return(false);
 }
-bool cantalk=false;
+bool inside=false;
 if(posit.x >= Hero_Limit[0].x && posit.x <= Hero_Limit[1].x && posit.y >= Hero_Limit[0].y && posit.y <= Hero_Limit[1].y){
-cantalk=true;
+inside=true;
 }
-return(cantalk);
+return(inside);
 }
 /// <summary>
 /// The camera centre is kept one view-size inside the hero limit. If the area is smaller than the

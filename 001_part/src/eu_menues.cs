@@ -84,7 +84,7 @@ btns[i].btn_scan();
 /// Selection wraps at both ends, and KeyUp_ALL 1 moves up.
 /// </summary>
 private void search_Btns_Key(){
-int btnmin=btns.Length-1;
+int btnmax=btns.Length-1;
 if(btns_recent_number<0){
 btns_recent_number=0;
 }
@@ -92,13 +92,13 @@ if(mainc.godde.KeyUp_ALL==1){
 btns_recent_number--;
 Snd_decide_hover();
 if(btns_recent_number<0){
-btns_recent_number=btnmin;
+btns_recent_number=btnmax;
 }
 }
 if(mainc.godde.KeyUp_ALL==-1){
 btns_recent_number++;
 Snd_decide_hover();
-if(btns_recent_number>btnmin){
+if(btns_recent_number>btnmax){
 btns_recent_number=0;
 }
 }

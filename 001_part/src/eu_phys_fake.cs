@@ -12,7 +12,7 @@ public bool xvec_rand=false;
 public Vector2 firstvec=new Vector2(8,16);
 float grav_now=3f;
 const float _td=0.016f;
-int kabehit=200;
+int lifetime=200;
 bool tenmetsu=false;
 void Start(){
 phyy=gameObject.GetComponent<Rigidbody2D>();
@@ -58,8 +58,8 @@ grav_now-=0.56f*bai;
 Vector3 movv=new Vector3(firstvec.x,grav_now,0);
 movv*=_td;
 transform.Translate(movv);
-kabehit--;
-if(kabehit<-100){
+lifetime--;
+if(lifetime<-100){
 Destroy(gameObject);
 }
 }

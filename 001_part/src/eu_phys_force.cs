@@ -8,7 +8,7 @@ Collider2D coll;
 public Vector2 velo=new Vector2(1,1);
 public bool ApplyKeyColor=true;
 public float bai=1f;
-int kabehit=200;
+int lifetime=200;
 bool tenmetsu=false;
 public bool FadeOut=true;
 public bool bytimeDestroy=true;
@@ -23,7 +23,7 @@ phyy.velocity=velo_s*bai;
 }
 // The lifetime is randomised so debris does not all fade at once. Fading starts at 0 and the
 // object is destroyed at -100.
-kabehit=Random.Range(100,200);
+lifetime=Random.Range(100,200);
 transform.parent=null;
 }
 void OnCollisionEnter2D(Collision2D aite){
@@ -51,13 +51,13 @@ phyy.velocity*=0.9f;
 if(phyy!=null && phyy.angularVelocity>40f){
 phyy.angularVelocity*=0.9f;
 }
-kabehit--;
-if(FadeOut && kabehit<0 && sprren!=null){
+lifetime--;
+if(FadeOut && lifetime<0 && sprren!=null){
 Color ccc=sprren.color;
 ccc.a*=0.96f;
 sprren.color=ccc;
 }
-if(bytimeDestroy && kabehit<-100){
+if(bytimeDestroy && lifetime<-100){
 Destroy(gameObject);
 }
 }
