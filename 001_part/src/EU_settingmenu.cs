@@ -961,30 +961,30 @@ public class eu_settingmenu : MonoBehaviour
             texxx[0].text=moji;
         }
         // A shared yes/no confirm screen. backset is the section to return to on no or cancel, and
-        // preeet is the section to go to on yes. Both resets go back to their own page.
+        // nextset is the section to go to on yes. Both resets go back to their own page.
         if(sct==pPause_Restartcon||sct==pPause_Quitcon||sct==pSetting_Control_Resetcon||sct==pSetting_General_Resetcon)
         {
-            int preeet=pStart_;
+            int nextset=pStart_;
             int backset=pStart_;
             if(sct==pPause_Restartcon)
             {
                 backset=pPause;
-                preeet=pProceed_ReChapter;
+                nextset=pProceed_ReChapter;
             }
             if(sct==pPause_Quitcon)
             {
                 backset=pPause;
-                preeet=pProceed_Quit;
+                nextset=pProceed_Quit;
             }
             if(sct==pSetting_General_Resetcon)
             {
                 backset=pSetting_General;
-                preeet=pSetting_General;
+                nextset=pSetting_General;
             }
             if(sct==pSetting_Control_Resetcon)
             {
                 backset=pSetting_Control;
-                preeet=pSetting_Control;
+                nextset=pSetting_Control;
             }
             if(incre==0)
             {
@@ -1049,7 +1049,7 @@ public class eu_settingmenu : MonoBehaviour
                         godde.loaded_cfg._dat.keyzstr[8]="x";
                         godde.loaded_cfg._dat.Lever_Sensitivity=4;
                     }
-                    movesct(preeet);
+                    movesct(nextset);
                     return;
                 }
                 else if(i_Pause_con==1)

@@ -45,12 +45,12 @@ public class eu_spawner : MonoBehaviour
 
     bool SearchEssentials()
     {
-        bool da=false;
+        bool ready=false;
         if(hr!=null)
         {
-            da=true;
+            ready=true;
         }
-        if(da==true)
+        if(ready==true)
         {
             return true;
         }
@@ -58,9 +58,9 @@ public class eu_spawner : MonoBehaviour
         if(sg!=null&&hr==null)
         {
             hr=sg.mainc.hr;
-            da=true;
+            ready=true;
         }
-        return da;
+        return ready;
     }
     void run()
     {

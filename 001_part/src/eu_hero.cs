@@ -75,9 +75,9 @@ public class eu_hero : ud_basic
 		mainc.Hero_Limit[1] = new Vector2(99990,99990);
 		mainc.Camera_Limit[0] = new Vector2(-99990,-99990);
 		mainc.Camera_Limit[1] = new Vector2(99990,99990);
-		Vector3 frredheer = trsssss.position;
-		gams[0].transform.position = frredheer;
-		gams[1].transform.position = frredheer;
+		Vector3 pos_tmp = trsssss.position;
+		gams[0].transform.position = pos_tmp;
+		gams[1].transform.position = pos_tmp;
 	}
 
 	public void set_Demo_Heli(){
@@ -492,11 +492,11 @@ public class eu_hero : ud_basic
 	}
 
 	void ichichousei_Hero(){
-		Vector3 urere = gams[0].transform.position;
+		Vector3 pos_tmp = gams[0].transform.position;
 		float toheru = 2f;
-		urere.x = Mathf.Clamp(urere.x,mainc.Hero_Limit[0].x+toheru,mainc.Hero_Limit[1].x-toheru);
-		urere.y = Mathf.Clamp(urere.y,mainc.Hero_Limit[0].y,mainc.Hero_Limit[1].y);
-		gams[0].transform.position = urere;
+		pos_tmp.x = Mathf.Clamp(pos_tmp.x,mainc.Hero_Limit[0].x+toheru,mainc.Hero_Limit[1].x-toheru);
+		pos_tmp.y = Mathf.Clamp(pos_tmp.y,mainc.Hero_Limit[0].y,mainc.Hero_Limit[1].y);
+		gams[0].transform.position = pos_tmp;
 	}
 
 	void Demoing_Intro_none(){

@@ -205,12 +205,12 @@ public class eu_story : ud_basic {
 
 	private bool DecidebuttonDeNext(int suuji,int grade = 0)
 	{
-		bool haa= false;
+		bool decided= false;
 		if (godde.key_decide ==1) {
 			movesct (suuji,grade);
-			haa = true;
+			decided = true;
 		}
-		return haa;
+		return decided;
 	}
 
 
