@@ -253,10 +253,9 @@ public class ud_basic : MonoBehaviour {
         if (forcedmove.sqrMagnitude <= 0.05f) { forcedmove = Vector3.zero; }
         if (kasanarimove.sqrMagnitude <= 0.005f) { kasanarimove = Vector3.zero; }
 
-        Vector3 backspd = Vector3.zero;
         // Knockback is multiplied by nokezori_kyori, so forcedmove holds only a direction and this
         // field sets the distance.
-        backspd = selfmove + kasanarimove + (forcedmove * nokezori_kyori);
+        Vector3 backspd = selfmove + kasanarimove + (forcedmove * nokezori_kyori);
 
 
         if (gravity_enabled) {
@@ -434,13 +433,11 @@ public class ud_basic : MonoBehaviour {
     public Vector3 randxy(float haba = 1.0f) {
 
         // Each component is uniform in [-haba, haba], so results can be negative.
-        Vector3 rtval = new Vector3(Random.Range(-haba, haba), Random.Range(-haba, haba), 0);
-        return rtval;
+        return new Vector3(Random.Range(-haba, haba), Random.Range(-haba, haba), 0);
     }
     public Vector3 randx_and_y(float haba = 1.0f, float haba2 = 1.0f) {
 
-        Vector3 rtval = new Vector3(Random.Range(-haba, haba), Random.Range(-haba2, haba2), 0);
-        return rtval;
+        return new Vector3(Random.Range(-haba, haba), Random.Range(-haba2, haba2), 0);
     }//返す結果は負の値にもなるので注
 
 

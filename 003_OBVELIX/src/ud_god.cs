@@ -762,16 +762,14 @@ public class ud_god : MonoBehaviour {
 	private string UTF8ByteArrayToString(byte[] characters) {
 		
 		UTF8Encoding encoding = new UTF8Encoding();
-		string constructedString = encoding.GetString(characters);
-		return (constructedString);
+		return encoding.GetString(characters);
 		
 	}
 
 	private byte[] StringToUTF8ByteArray(string pXmlString) {
 		
 		UTF8Encoding encoding = new UTF8Encoding();
-		byte[] byteArray = encoding.GetBytes(pXmlString);
-		return byteArray;
+		return encoding.GetBytes(pXmlString);
 		
 	}
 
@@ -781,14 +779,12 @@ public class ud_god : MonoBehaviour {
 	/// </summary>
 	private string SerializeObject_cfg(object pObject) {
 		
-		string XmlizedString = null;
 		MemoryStream memoryStream = new MemoryStream();
 		XmlSerializer xs = new XmlSerializer(typeof(Configs));
 		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
 		xs.Serialize(xmlTextWriter, pObject);
 		memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
-		XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
-		return XmlizedString;
+		return UTF8ByteArrayToString(memoryStream.ToArray());
 	}
 
 	/// <summary>
@@ -805,14 +801,12 @@ public class ud_god : MonoBehaviour {
 
 	private string SerializeObject_ach(object pObject) {
 		
-		string XmlizedString = null;
 		MemoryStream memoryStream = new MemoryStream();
 		XmlSerializer xs = new XmlSerializer(typeof(Achieves));
 		XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
 		xs.Serialize(xmlTextWriter, pObject);
 		memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
-		XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
-		return XmlizedString;
+		return UTF8ByteArrayToString(memoryStream.ToArray());
 	}
 
 	private object DeserializeObject_ach(string pXmlizedString) {

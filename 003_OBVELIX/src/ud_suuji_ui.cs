@@ -23,9 +23,8 @@ public class ud_suuji_ui : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		int grd = allnum;
-        int zu = 0;
         // Shifts right by the digit count times spacing, unless the number is left-aligned.
-        zu = (grd.ToString().Length * spacing);
+        int zu = (grd.ToString().Length * spacing);
         if (IsLeftAlign) {zu = 0;}
         rct.anchoredPosition = new Vector2(zu,0);
 
@@ -34,8 +33,7 @@ public class ud_suuji_ui : MonoBehaviour {
 		// "005".
 		for(int a=0;a<3;a++){
 			int b = grd % 1000;
-			string c = string.Empty;
-			c = b.ToString();
+			string c = b.ToString();
 			if(grd >= 1000){
 				if(b < 10){ c = "00" + b.ToString(); }
 				else if(b < 100){ c = "0" + b.ToString(); }
