@@ -57,7 +57,7 @@ public class ud_bulletspawner : MonoBehaviour {
     //---二点間を結ぶ角度をZ軸で返す。二点の位置と、回転ベース(引数はゾロ目だが違う)
     float getZdir(Vector3 me, Vector3 you) {
 
-        Vector2 er = (Vector2)(you - me);  //自分から見た相手
+        Vector2 er = you - me;  //自分から見た相手
         Vector2 er2 = new Vector2(er.x, er.y);
         Vector2 bas = new Vector2(1, 0);
 
@@ -165,7 +165,7 @@ public class ud_bulletspawner : MonoBehaviour {
         }
         retval.z += plusrol;
         Quaternion quet = Quaternion.Euler(retval);
-        GameObject basbul = (GameObject)Instantiate(bullettype[0], pos, quet);
+        GameObject basbul = Instantiate(bullettype[0], pos, quet);
         ud_bullet basbulcmp = basbul.GetComponent<ud_bullet>();
         if (basbulcmp != null) {
             // Overrides the bullet's own speed with this spawner's speeed.

@@ -539,7 +539,7 @@ public class ud_god : MonoBehaviour {
 		Vector3 get_screen_size = new Vector3( 640, 480, 0.0f );
 
 		if (Camera.main == null) { return; }
-		get_screen_size = new Vector3( (float)Camera.main.pixelWidth, (float)Camera.main.pixelHeight, 0.0f );
+		get_screen_size = new Vector3( Camera.main.pixelWidth, Camera.main.pixelHeight, 0.0f );
 
 		Gamen_Pixel_Size = get_screen_size;
 	}
