@@ -353,12 +353,12 @@ public class ud_god : MonoBehaviour {
 		Vector3 subPos = you - me;
 		Vector2 gethoge = new Vector2 (subPos.x, subPos.y);
 		Vector2 cont = new Vector2 (1, 0);
-		float getdist = Vector2.Angle (gethoge,cont);
+		float zret = Vector2.Angle (gethoge,cont);
 		if (Vector3.Cross(gethoge, cont).z > 0)
 		{
-			getdist = 360 - getdist;
+			zret = 360 - zret;
 		}
-		return getdist;
+		return zret;
 	}
 
 	/// <summary>

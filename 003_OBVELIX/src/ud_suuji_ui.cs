@@ -22,9 +22,9 @@ public class ud_suuji_ui : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		int grd = allnum;
+		int remaining = allnum;
         // Shifts right by the digit count times spacing, unless the number is left-aligned.
-        int zu = (grd.ToString().Length * spacing);
+        int zu = (remaining.ToString().Length * spacing);
         if (IsLeftAlign) {zu = 0;}
         rct.anchoredPosition = new Vector2(zu,0);
 
@@ -32,16 +32,16 @@ public class ud_suuji_ui : MonoBehaviour {
 		// group. Groups below a higher group are zero-padded; for example, 1005 gives "1" and
 		// "005".
 		for(int a=0;a<3;a++){
-			int b = grd % 1000;
+			int b = remaining % 1000;
 			string c = b.ToString();
-			if(grd >= 1000){
+			if(remaining >= 1000){
 				if(b < 10){ c = "00" + b.ToString(); }
 				else if(b < 100){ c = "0" + b.ToString(); }
 			}
 			// Upper groups that are zero are left blank instead of showing 0.
-			if(grd < 1000){ if(b == 0){ if(a > 0){ c = string.Empty; } } }
+			if(remaining < 1000){ if(b == 0){ if(a > 0){ c = string.Empty; } } }
 			txtmsh[a].text = c;
-			grd /= 1000;
+			remaining /= 1000;
 		}
 	}
 }
