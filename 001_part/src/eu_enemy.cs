@@ -100,14 +100,14 @@ public class eu_enemy : ud_basic {
 		seearchessentials ();
 		// Per-instance random offset in 0..99 so enemies of the same type do not turn, walk or
 		// attack in sync.
-		kosei = Random.Range (0, pAttack_1);
+		kosei = Random.Range (0, 100);
 		// Remembers the section the enemy was born in; Destroyold only culls enemies once the
 		// stage has moved past it.
 		bornsct = sg.sct;
 		firstlife = life;
 		// Spawn-state enemies run their behaviour once here so frame-one setup happens before the
 		// first FixedUpdate.
-		if (sct == -1) {
+		if (sct == pSpawn) {
 			EN_ALL_FuriWake ();
 		}
 	}
@@ -156,7 +156,7 @@ public class eu_enemy : ud_basic {
 	/// </summary>
 	void emithahen(int ko, bool furimuki = false){
 		sg.mainc.EmitPar_Blood (DeathEffect_pos [0], 60, 0);
-		GameObject obj = (GameObject)Instantiate(hahens [ko], transform.position, Quaternion.identity);
+		GameObject obj = Instantiate(hahens [ko], transform.position, Quaternion.identity);
 		// The debris object removes itself after one second.
 		Destroy (obj, 1.0f);
 	}
@@ -185,7 +185,7 @@ public class eu_enemy : ud_basic {
 	void Wagamama_Kime(){
 		wagamama_grd--;
 		if (wagamama_grd < 0) {
-			wagamama = Random.Range (0, pAttack_1);
+			wagamama = Random.Range (0, 100);
 			wagamama_grd = 30 + Random.Range (0, 30);
 		}
 	}
@@ -389,7 +389,7 @@ public class eu_enemy : ud_basic {
 			if (grd % 6 == 1 && grd<360) {
 				// Effect index 2..9; slots 0 and 1 are kept for the final explosion and the large
 				// effect.
-				int ko = Random.Range (2, pChakuti);
+				int ko = Random.Range (2, 10);
 				DeathEffect_pos [1].localPosition = new Vector3 (Random.Range (-ExpPosHaba, ExpPosHaba), Random.Range (-ExpPosHaba, ExpPosHaba), 0);
 				emit_Deatheff (ko, 1, false);
 			}
@@ -510,9 +510,9 @@ public class eu_enemy : ud_basic {
 
 
 	void EN_Cani_Soldier(){
-		if (sct == 0) {
+		if (sct == pNormal) {
 			//しゃかみこみ移動
-			FliptoHero (45 + kosei/pChakuti);
+			FliptoHero (45 + kosei/10);
 			if (wagamama <= 20) {
 				MoveXtoFlip (0);
 			}	// mattoshiteru
@@ -576,7 +576,7 @@ public class eu_enemy : ud_basic {
 			if (grd == 1) { 
 				anime[0].Play ("wrench");
 			}
-			if (grd < pChakuti) {
+			if (grd < 10) {
 				FliptoHero (15);
 			}
 			if (grd >= 40 && grd < 45) {
@@ -626,9 +626,9 @@ public class eu_enemy : ud_basic {
 
 	}
 	void EN_Cani_Ball(){
-		if (sct == 0) {
+		if (sct == pNormal) {
 			//しゃかみこみ移動
-			FliptoHero (45 + kosei/pChakuti);
+			FliptoHero (45 + kosei/10);
 			if (wagamama <= 20) {
 				MoveXtoFlip (0);
 			}	// mattoshiteru
@@ -649,7 +649,7 @@ public class eu_enemy : ud_basic {
 			EN_ALL_ground_Kihon_Anim ();
 
 			// Forced attack after 400 to 499 frames of roaming even without a mood trigger.
-			movesct (pAttack_1, pAttack_4 + kosei);
+			movesct (pAttack_1, 400 + kosei);
 		}
 		if (sct == pAttack_1) {
 			if (grd == 1) { anime[0].Play ("attack_pre"); }
@@ -698,12 +698,10 @@ public class eu_enemy : ud_basic {
 
 
 	void EN_missile(){
-		float power = 1.0f;
-		float hei = 1.0f;
 		// The speed and turn strength are set by the local position of pos_pos[5] in the prefab,
 		// for example x 0.5 gives 10 units per second.
-		power = 20 * pos_pos [5].localPosition.x;
-		hei = 5 * pos_pos [5].localPosition.y;
+		float power = 20 * pos_pos [5].localPosition.x;
+		float hei = 5 * pos_pos [5].localPosition.y;
 		turn2pos (pos_parts [0], hr.nowpos, hei);
 		// Movement uses a fixed 0.016 step, since this runs in FixedUpdate; it is not scaled by
 		// the real physics step.
@@ -717,7 +715,7 @@ public class eu_enemy : ud_basic {
 		}
 		// Grace of 100 frames before off-screen removal, so projectiles spawned just off-screen
 		// survive.
-		if (grd > pAttack_1) {
+		if (grd > 100) {
 			if (sg.mainc.IsPosOnScreen (nowpos) == false) {
 				DestroyOya (false);
 			}
@@ -727,9 +725,8 @@ public class eu_enemy : ud_basic {
 
 
 	void EN_driller(){
-		float power = 1.0f;
+		float power = spd;
 		float hei = 0.0f;
-		power = spd;
 		turn2pos (pos_parts [0], hr.nowpos, hei);
 		transform.Translate (new Vector3 (power * _td, 0, 0));
 		if (kabehit) {
@@ -738,7 +735,7 @@ public class eu_enemy : ud_basic {
 		if (sct == pKilled) {
 			DestroyOya (true);
 		}
-		if (grd > pAttack_1) {
+		if (grd > 100) {
 			if (sg.mainc.IsPosOnScreen (nowpos) == false) {
 				DestroyOya (false);
 			}
@@ -750,8 +747,7 @@ public class eu_enemy : ud_basic {
 			spd *= Random.Range (0.9f, 1.2f);
 			gravity_add *= Random.Range (0.9f, 1.1f);
 		}
-		float power = 1.0f;
-		power = spd;
+		float power = spd;
 		transform.Translate (new Vector3 (power * _td, 0, 0));
 		// gravity off
 		gravity_now += gravity_add * _td;
@@ -765,7 +761,7 @@ public class eu_enemy : ud_basic {
 		if (sct == pKilled) {
 			DestroyOya (true);
 		}
-		if (grd > pAttack_1) {
+		if (grd > 100) {
 			if (sg.mainc.IsPosOnScreen (nowpos) == false) {
 				DestroyOya (false);
 			}
@@ -774,10 +770,10 @@ public class eu_enemy : ud_basic {
 	}
 
 	void EN_Scissorhead(){
-		if (sct == 0) {
+		if (sct == pNormal) {
 			//しゃかみこみ移動
 			bool nexatk = false;
-			FliptoHero (45 + kosei/pChakuti);
+			FliptoHero (45 + kosei/10);
 			if (wagamama <= 20) {
 				MoveXtoFlip (0);
 			}	// mattoshiteru
@@ -800,7 +796,7 @@ public class eu_enemy : ud_basic {
 				if (Mathf.Abs (selfmove.x) <= 0.1f) { anime[0].Play ("stop"); }
 			}
 			// 長い間移動していると、攻撃モードへ。
-			if (grd >= pAttack_4 + kosei) {
+			if (grd >= 400 + kosei) {
 				nexatk = true;
 			}
 			if (nexatk) {
@@ -852,7 +848,7 @@ public class eu_enemy : ud_basic {
 	}
 	int patternInc;
 	void EN_Boss_SYLVIA(){
-		if (sct == -1) {			// 出現前
+		if (sct == pSpawn) {			// 出現前
 			if (grd == 1) {
 				// 10800 frames is 3 minutes at 60 fps for the bonus count.
 				sg.StartCountBossBonus (this, 10800);
@@ -860,7 +856,7 @@ public class eu_enemy : ud_basic {
 			}
 			movesct (pNormal, 170);
 		}
-		if (sct == 0) {
+		if (sct == pNormal) {
 			FliptoHero (30);
 			if (wagamama <= 30) {
 				MoveXtoFlip (0);
@@ -877,7 +873,7 @@ public class eu_enemy : ud_basic {
 				if (Mathf.Abs (selfmove.x) > 0.1f) { anime[0].Play ("walk"); }
 				if (Mathf.Abs (selfmove.x) <= 0.1f) { anime[0].Play ("stop"); }
 			}
-			movesct (pAttack_1, pAttack_4 + kosei);
+			movesct (pAttack_1, 400 + kosei);
 		}
 		if (sct == pAttack_3) {
 			if (grd == 1) {
@@ -911,7 +907,7 @@ public class eu_enemy : ud_basic {
 				MoveXtoFlip (spd * 3);
 			}
 			// The attack chains straight into the missile volley after 100 frames.
-			movesct (pAttack_2,pAttack_1);
+			movesct (pAttack_2,100);
 		}
 		if (sct == pAttack_2) {
 			if (grd == 1) {
@@ -927,14 +923,14 @@ public class eu_enemy : ud_basic {
 				anime[0].Play ("missile_shoot", 0, 0);
 				for (int i = 0; i < 6; i++) {
 					// Six precision shots from emitter points 10 to 15.
-					emitblt_precision (5, pChakuti + i);
+					emitblt_precision (5, 10 + i);
 				}
 				plsnd_ez (4);
 			}
 			if (grd == 15) {
 				anime[0].Play ("missile_shoot", 0, 0);
 				for (int i = 0; i < 6; i++) {
-					emitblt_precision (5, pChakuti + i);
+					emitblt_precision (5, 10 + i);
 				}
 				plsnd_ez (4);
 			}
@@ -949,7 +945,7 @@ public class eu_enemy : ud_basic {
 		}
 		if (sct == pDeath_Bounce) {
 			if (cnt % 6 == 1) {
-				emitblt (Random.Range (pChakuti, 15), 0);
+				emitblt (Random.Range (10, 15), 0);
 			}
 			if (grd == 1) {
 				anime[0].Play ("dead");
@@ -989,7 +985,7 @@ public class eu_enemy : ud_basic {
 
 
 	void EN_FLy(){
-		if (sct == 0) {
+		if (sct == pNormal) {
 			FliptoHero (30);
 			if (grd == 1) {
 				anime[1].speed = Random.Range (0.9f, 1.2f);
@@ -1060,7 +1056,7 @@ public class eu_enemy : ud_basic {
 	void EN_Kumo(){
 		float nobi = 4;		// nobehaba
 		float sp = spd;
-		if (sct == -1) {			// new
+		if (sct == pSpawn) {			// new
 			pos_parts [2].rotation = Quaternion.Euler (0, 0, Random.Range (0.0f, 360.0f));
 			// Right after the random heading, sct 0..3 is a random wander: 1 turns left, 2 turns
 			// right, 3 stands still, each for 20 to 53 frames.
@@ -1132,7 +1128,7 @@ public class eu_enemy : ud_basic {
 
 	// tutorial mansion 
 	void EN_Boss_Tutorial_mansion(){
-		if (sct == 0) {
+		if (sct == pNormal) {
 			// The mansion dies once gams[1] has been destroyed; it has no life-based death.
 			if (gams [1] == null) {
 				movesct (1000);
@@ -1145,7 +1141,7 @@ public class eu_enemy : ud_basic {
 			}
 			if (grd % 3 == 1) {
 				float px = 16f;
-				int ko = Random.Range (2, pChakuti);
+				int ko = Random.Range (2, 10);
 				DeathEffect_pos [1].localPosition = new Vector3 (Random.Range (-px, px), Random.Range (-px, px), 0);
 				emit_Deatheff (ko, 1);
 				sg.mainc.CameraQuake (15, 0.2f);
@@ -1157,7 +1153,7 @@ public class eu_enemy : ud_basic {
 	// chuboss
 
 	void EN_ChuBoss_Big(){
-		if (sct == -1) {
+		if (sct == pSpawn) {
 			sg.StartCountBossBonus (this, 10800);
 			if (grd == 1) { 
 				gravity_now = gravity_jump;
@@ -1184,7 +1180,7 @@ public class eu_enemy : ud_basic {
 				if (Mathf.Abs (selfmove.x) <= 0.1f) { anime [0].SetInteger ("stat", 0); }
 			}
 
-			FliptoHero (45 + kosei/pChakuti);
+			FliptoHero (45 + kosei/10);
 			// Range 1000 is an always-true catch-all, so the boss walks by default, then closer
 			// ranges override.
 			if (IsHeroClose2Me_X (1000)) {
@@ -1303,7 +1299,7 @@ public class eu_enemy : ud_basic {
 		float dawari = 10f;
 		// ugoki kime
 		if (sa_HerotoMe.x < -dawari+5) {
-			movesct (pChakuti);			// left forward
+			movesct (10);			// left forward
 		}
 		if (sa_HerotoMe.x > -dawari-5) {
 			movesct (11);		// right forward
@@ -1319,7 +1315,7 @@ public class eu_enemy : ud_basic {
 				EN_Boss_Quartz_forward_or_sagaru ();
 			}
 		}
-		if (sct == pChakuti) {
+		if (sct == 10) {
 			if (grd == 1) { base.anime_play_1st (0, "walk",1); }		// forwa
 			MoveXtoFlip (spd);
 			// The walk pauses in frames 60 to 120 and 180 to 240; the back-off state moves only
@@ -1341,12 +1337,12 @@ public class eu_enemy : ud_basic {
 				EN_Boss_Quartz_forward_or_sagaru ();
 			}
 		}
-		if (sct == pNormal || sct == 11 || sct == pChakuti) {
+		if (sct == pNormal || sct == 11 || sct == 10) {
 			bool att = false;
 			if (sct == pNormal) {
 				att = true;
 			}
-			if (sct == 11 || sct == pChakuti) {
+			if (sct == 11 || sct == 10) {
 				if (grd > 240) {
 					att = true;
 				}
@@ -1370,13 +1366,13 @@ public class eu_enemy : ud_basic {
 		// 6 のレーザーもアリ
 		if (sct == pNormal) {			// じっとする
 			sg.StartCountBossBonus (this, 10800);
-			if (grd == pChakuti) {
+			if (grd == 10) {
 				slpgams (4);
 				slpgams (5);
 				wakegams (6);
 				sg.mainc.CameraQuake (120, 0.5f);
 			}
-			movesct (1, pAttack_3);
+			movesct (1, 300);
 		}
 
 
@@ -1414,7 +1410,7 @@ public class eu_enemy : ud_basic {
 				anime[0].SetTrigger ("gokuruma");
 				// The spawned object is reused across attacks and only created when missing.
 				if (gams [12] == null) {
-					gams [12] = 	(GameObject)Instantiate (gams [15], pos_pos [7]);
+					gams [12] = 	Instantiate (gams [15], pos_pos [7]);
 				}
 				gams [12].transform.localPosition = Vector3.zero;
 			}
@@ -1422,7 +1418,7 @@ public class eu_enemy : ud_basic {
 				plsnd_ez (9);
 				sg.mainc.CameraQuake (30, 0.2f);
 			}
-			movesct (1, pAttack_4);
+			movesct (1, 400);
 		}
 		if (sct == pAttack_2) {
 			if (grd == 1) {

@@ -75,9 +75,9 @@ public class eu_hero : ud_basic
 		mainc.Hero_Limit[1] = new Vector2(99990,99990);
 		mainc.Camera_Limit[0] = new Vector2(-99990,-99990);
 		mainc.Camera_Limit[1] = new Vector2(99990,99990);
-		Vector3 frredheer = trsssss.position;
-		gams[0].transform.position = frredheer;
-		gams[1].transform.position = frredheer;
+		Vector3 pos_tmp = trsssss.position;
+		gams[0].transform.position = pos_tmp;
+		gams[1].transform.position = pos_tmp;
 	}
 
 	public void set_Demo_Heli(){
@@ -95,7 +95,7 @@ public class eu_hero : ud_basic
 	}
 	public void set_Normal(){
 		Demoing_Intro_none();
-		movesct(0);
+		movesct(pNormal_);
 	}
 	public void set_Invisible(){
 		movesct(pInvisible);
@@ -233,7 +233,7 @@ public class eu_hero : ud_basic
 		if(Col_Ring.iscollided==0){
 			Ring_Col_Sound = false;
 			anime[1].SetBool("detect",false);}
-		if(sct==0){
+		if(sct==pNormal_){
 			if(IsOnGround>0) Dash_Remains = 1;
 			if(Fire_Started==0) anime[1].Play("in");
 			if(Fire_Started>0){
@@ -246,8 +246,7 @@ public class eu_hero : ud_basic
 					plsnd(3,transform);
 				}
 			}
-			float lev = 0f;
-			lev = godde.LeverDir_float_ALL;
+			float lev = godde.LeverDir_float_ALL;
 			if(godde.keyRight_ALL==0 && godde.KeyUp_ALL==0){
 				if(!isleft) lev = 0;
 				if(isleft) lev = 180f;
@@ -284,21 +283,21 @@ public class eu_hero : ud_basic
 				if(godde.jikitype == 0 && Shot_Triggering%4==1){
 					pos_pos[1].localPosition = randxy(0.4f);
 					if(Shot_PowerUpGrd==0){
-						emitblt(0,pChakuti);
-						emitblt(1,pChakuti);
+						emitblt(0,10);
+						emitblt(1,10);
 						plsnd_ez(15);
 					}
 					if(Shot_PowerUpGrd>0){
-						emitblt(2,pChakuti);
-						emitblt(3,pChakuti);
+						emitblt(2,10);
+						emitblt(3,10);
 						plsnd_ez(16);
 					}
 				}
 				if(godde.jikitype == 1 && Shot_Triggering%12==5){
 					pos_pos[1].localPosition = randxy(0.4f);
 					emitblt(4,9);
-					emitblt(4,pChakuti);
-					emitblt(5,pChakuti);
+					emitblt(4,10);
+					emitblt(5,10);
 					plsnd_ez(14);
 				}
 			}
@@ -306,8 +305,7 @@ public class eu_hero : ud_basic
 		}
 		if(sct==pAttack_Claw){
 			if(grd==1){
-				// pChakuti is used here as a sound number, which is 10.
-				plsnd_ez(pChakuti);
+				plsnd_ez(10);
 				if(patban==0) anplay( 0,"slash1",true);
 				if(patban==1) anplay( 0,"slash2",true);
 				if(patban==2) anplay( 0,"slash3",true);
@@ -330,7 +328,7 @@ public class eu_hero : ud_basic
 				if(dodge && Dash_Remains>0)
 					movesct(pAvoid);
 			}
-			movesct(0,24);
+			movesct(pNormal_,24);
 		}
 		if(sct==pAvoid){
 			Furimuki_Lever();
@@ -349,7 +347,7 @@ public class eu_hero : ud_basic
 			// Stops falling during the dodge, and upward speed is kept.
 			if(gravity_now<0) gravity_now = 0;
 			Shot_PowerUpGrd=0;
-			movesct(0,15);
+			movesct(pNormal_,15);
 		}
 		if(sct>pDamaged){
 			anime[1].Play("out");
@@ -367,7 +365,7 @@ public class eu_hero : ud_basic
 			// checks.
 			if(grd==30){
 				muteki = 180;
-				movesct(0);
+				movesct(pNormal_);
 			}
 		}
 	}
@@ -465,7 +463,7 @@ public class eu_hero : ud_basic
 				// The push body is turned back on in the first frame of each live state.
 				pushhantei.simulated = true;
 			}
-			if(sct==0){
+			if(sct==pNormal_){
 				Control_Normal();
 				Animation_Normal();
 			}
@@ -494,11 +492,11 @@ public class eu_hero : ud_basic
 	}
 
 	void ichichousei_Hero(){
-		Vector3 urere = gams[0].transform.position;
+		Vector3 pos_tmp = gams[0].transform.position;
 		float toheru = 2f;
-		urere.x = Mathf.Clamp(urere.x,mainc.Hero_Limit[0].x+toheru,mainc.Hero_Limit[1].x-toheru);
-		urere.y = Mathf.Clamp(urere.y,mainc.Hero_Limit[0].y,mainc.Hero_Limit[1].y);
-		gams[0].transform.position = urere;
+		pos_tmp.x = Mathf.Clamp(pos_tmp.x,mainc.Hero_Limit[0].x+toheru,mainc.Hero_Limit[1].x-toheru);
+		pos_tmp.y = Mathf.Clamp(pos_tmp.y,mainc.Hero_Limit[0].y,mainc.Hero_Limit[1].y);
+		gams[0].transform.position = pos_tmp;
 	}
 
 	void Demoing_Intro_none(){
@@ -514,7 +512,7 @@ public class eu_hero : ud_basic
 			gravity_now = gravity_jump;
 		}
 		if(IsOnGround==1) {
-			movesct(0);
+			movesct(pNormal_);
 		}
 	}
 
@@ -542,7 +540,7 @@ public class eu_hero : ud_basic
 		}
 
 		if(grd==430){
-			movesct(0);
+			movesct(pNormal_);
 		}
 	}
 
@@ -556,8 +554,7 @@ public class eu_hero : ud_basic
 			anime_play(3,"goton");
 			plsnd_ez(35);
 		}
-		// pChakuti here means frame 10 of the box cutscene.
-		if(grd==pChakuti){
+		if(grd==10){
 			anime_play(3,"bakuha");
 		}
 		if(grd==40){
@@ -571,7 +568,7 @@ public class eu_hero : ud_basic
 		}
 
 		if(grd==70){
-			movesct(0);
+			movesct(pNormal_);
 		}
 	}
 
