@@ -1,5 +1,4 @@
 using UnityEngine;
-using ud;
 
 public class eu_hero : ud_basic
 {

@@ -131,7 +131,6 @@ namespace UnityEngine.UI
 	}
 }
 
-// The scripts import these namespaces without using anything from them; a namespace reaches
-// another assembly only through a type, so each holds one empty internal class.
+// The scripts import this namespace without using anything from it; a namespace reaches
+// another assembly only through a type, so it holds one empty internal class.
 namespace UnityEngine.Audio { internal static class NamespaceHolder { } }
-namespace ud { internal static class NamespaceHolder { } }
