@@ -396,13 +396,13 @@ namespace OBVELIX.Model.Command
 
                 switch (cmd.epc)
                 {
-                    case 0x8A:  //メーカーコード
+                    case C2_TelegramDefine.EPC_8A:  //メーカーコード
                         info.maker_code = C2_PacketUtil.getInt(cmd.edt, 0, cmd.pdc).ToString();
                         break;
-                    case 0x8C:  //形名
+                    case C2_TelegramDefine.EPC_8C:  //形名
                         info.product_code = C2_PacketUtil.getAsciiString(cmd.edt);
                         break;
-                    case 0x8D:  //製造番号
+                    case C2_TelegramDefine.EPC_8D:  //製造番号
                         info.serial_number = C2_PacketUtil.getAsciiString(cmd.edt);
                         break;
 
@@ -411,7 +411,7 @@ namespace OBVELIX.Model.Command
 
             // The model string includes a trailing space and is compared exactly. An info whose
             // maker or model property never arrived has a null field here and is not added.
-            if ("235".Equals(info.maker_code) && "VSG3-666CN7 ".Equals(info.product_code))
+            if (C2_TelegramDefine.INFO_MAKER_CODE.Equals(info.maker_code) && C2_TelegramDefine.INFO_PRODUCT_CODE.Equals(info.product_code))
             {
                 AdapterC2InfoList.Add(info);
             }

@@ -89,13 +89,13 @@ namespace OBVELIX.Model.Command
                 Log.dlog(false, "[C2_HistoryCommand] response epc=" + cmd.epc.ToString("X2") + ", dat=" + Util.convertHexString(cmd.edt));
                 switch (cmd.epc)
                 {
-                    case 0xF3:
+                    case C2_TelegramDefine.EPC_F3:
                         // A failed conversion keeps the previous data instead of storing null.
                         ChargePowerHistoryData = C2_PacketUtil.convertTelegram_F3(cmd.edt, cmd.pdc) ?? ChargePowerHistoryData;
                         PowerHistoryData = ChargePowerHistoryData;
                         PowerHistoryDataBytes = cmd.edt;
                         break;
-                    case 0xF4:
+                    case C2_TelegramDefine.EPC_F4:
                         DisChargePowerHistoryData = C2_PacketUtil.convertTelegram_F4(cmd.edt, cmd.pdc) ?? DisChargePowerHistoryData;
                         PowerHistoryData = DisChargePowerHistoryData;
                         PowerHistoryDataBytes  = cmd.edt;

@@ -27,7 +27,7 @@ namespace OBVELIX.Model.Command
             Log.dlog("[C2_StatusCommand] sendModeChange mode=" + mode);
             Byte[] sendDat = C2_UtilityCommand.createSetOperationRequestBase();
             // The mode goes into byte 30 of the request template; only its low byte is sent.
-            sendDat[30] = (Byte)mode;
+            sendDat[C2_TelegramDefine.TELEGRAMF1_OPERATION_REQUEST] = (Byte)mode;
             recmd = C2_UtilityCommand.sendOperationRequest(sendDat, response);
         }
 

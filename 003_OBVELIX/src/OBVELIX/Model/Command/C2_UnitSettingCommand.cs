@@ -19,8 +19,8 @@ namespace OBVELIX.Model.Command
     {
         public static C2_UnitSettingData Data { get; protected set; } = new C2_UnitSettingData();
 
-        public static Byte[] UserSettingDataBytes = new Byte[50];
-        public static Byte[] TimerSettingDataBytes = new Byte[57 + 1];
+        public static Byte[] UserSettingDataBytes = new Byte[C2_TelegramDefine.TELEGRAM_DATA_SIZE_F7];
+        public static Byte[] TimerSettingDataBytes = new Byte[C2_TelegramDefine.TELEGRAM_DATA_SIZE_F2];
 
         /// <summary>
         /// タイマー設定のEPC、配列対応表
@@ -36,8 +36,11 @@ namespace OBVELIX.Model.Command
         /// </summary>
         public static Dictionary<String, int> ToggleTypeDictionary = new Dictionary<string, int>()
         {
-            {"TYPE_INTELLIGENT_DIS", 34}, {"TYPE_INTELLIGENT_GREEN", 35},
-            {"TYPE_SWITCHSELFOPERATION", 41},{"TYPE_ECHONET_LITE",48},{"TYPE_AUTO_CONNECTORLOCK",49}
+            {"TYPE_INTELLIGENT_DIS", C2_TelegramDefine.TELEGRAMF7INDEX_INTELLIGENTDISCHARGEENABLE},
+            {"TYPE_INTELLIGENT_GREEN", C2_TelegramDefine.TELEGRAMF7INDEX_INTELLIGENTGREENENABLE},
+            {"TYPE_SWITCHSELFOPERATION", C2_TelegramDefine.TELEGRAMF7INDEX_AUTOSWITCHSELFOPERATIONENABLE},
+            {"TYPE_ECHONET_LITE", C2_TelegramDefine.TELEGRAMF7INDEX_ECHONETLITEENABLE},
+            {"TYPE_AUTO_CONNECTORLOCK", C2_TelegramDefine.TELEGRAMF7INDEX_AUTOCONNECTORLOCKENABLE}
         };
 
         private static RetryCommand recmd = null;
@@ -61,13 +64,13 @@ namespace OBVELIX.Model.Command
             }
             Byte[] sendDat = C2_UtilityCommand.createSetUnitSettingTimerInfoBase();
             int offset = TimerTypeDictionary[num];
-            sendDat[offset] = setting.getTimerEnable();
-            sendDat[offset + 1] = setting.getKind();
-            sendDat[offset + 2] = setting.getDayOfWeek();
-            sendDat[offset + 3] = setting.getBeginHour();
-            sendDat[offset + 4] = setting.getBeginMinute();
-            sendDat[offset + 5] = setting.getEndHour();
-            sendDat[offset + 6] = setting.getEndMinute();
+            sendDat[offset + C2_TelegramDefine.TELEGRAMF2INDEX_ENABLE] = setting.getTimerEnable();
+            sendDat[offset + C2_TelegramDefine.TELEGRAMF2INDEX_KIND] = setting.getKind();
+            sendDat[offset + C2_TelegramDefine.TELEGRAMF2INDEX_WEEK] = setting.getDayOfWeek();
+            sendDat[offset + C2_TelegramDefine.TELEGRAMF2INDEX_BEGIN_HOUR] = setting.getBeginHour();
+            sendDat[offset + C2_TelegramDefine.TELEGRAMF2INDEX_BEGIN_MINUTE] = setting.getBeginMinute();
+            sendDat[offset + C2_TelegramDefine.TELEGRAMF2INDEX_END_HOUR] = setting.getEndHour();
+            sendDat[offset + C2_TelegramDefine.TELEGRAMF2INDEX_END_MINUTE] = setting.getEndMinute();
             recmd = C2_UtilityCommand.sendSetUnitSettingTimerInfo(sendDat, response);
             return true;
         }
@@ -84,12 +87,12 @@ namespace OBVELIX.Model.Command
             switch (setting.SocStopTypes)
             {
                 case C2_SOCSetting.SOCStopTypes.ChargeStop:
-                    sendDat[30] = setting.getChargeStopGeneral();
-                    sendDat[31] = setting.getChargeStopSpecial();
+                    sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_CHARGESTOPGENERAL] = setting.getChargeStopGeneral();
+                    sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_CHARGESTOPSPECIAL] = setting.getChargeStopSpecial();
                     break;
                 case C2_SOCSetting.SOCStopTypes.DischargeStop:
-                    sendDat[32] = setting.getDischargeStopGeneral();
-                    sendDat[33] = setting.getDischargeStopSpecial();
+                    sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_DISCHARGESTOPGENERAL] = setting.getDischargeStopGeneral();
+                    sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_DISCHARGESTOPSPECIAL] = setting.getDischargeStopSpecial();
                     break;
             }
             recmd = C2_UtilityCommand.sendSetUnitSetting(sendDat, response);
@@ -103,7 +106,7 @@ namespace OBVELIX.Model.Command
             Log.dlog("[C2_UnitSettingCommand] sendSurplusStop");
 
             Byte[] sendDat = C2_UtilityCommand.createSetUnitSettingBase();
-            sendDat[38] = setting.getSurplusStop();
+            sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_SURPLUSSTOP] = setting.getSurplusStop();
             recmd = C2_UtilityCommand.sendSetUnitSetting(sendDat, response);
             return true;
         }
@@ -116,8 +119,8 @@ namespace OBVELIX.Model.Command
             Log.dlog("[C2_UnitSettingCommand] sendAutoCharge");
 
             Byte[] sendDat = C2_UtilityCommand.createSetUnitSettingBase();
-            sendDat[36] = setting.getAutoChargeEnable();
-            sendDat[37] = setting.getAutoChargeSOC();
+            sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_AUTOCHARGEENABLE] = setting.getAutoChargeEnable();
+            sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_AUTOCHARGESOC] = setting.getAutoChargeSOC();
             recmd = C2_UtilityCommand.sendSetUnitSetting(sendDat, response);
             return true;
         }
@@ -130,7 +133,7 @@ namespace OBVELIX.Model.Command
             Log.dlog("[C2_UnitSettingCommand] sendButtonDis");
 
             Byte[] sendDat = C2_UtilityCommand.createSetUnitSettingBase();
-            sendDat[40] = setting.getButtonDis();
+            sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_BUTTONDIS] = setting.getButtonDis();
             recmd = C2_UtilityCommand.sendSetUnitSetting(sendDat, response);
             return true;
         }
@@ -145,11 +148,11 @@ namespace OBVELIX.Model.Command
             Byte[] sendDat = C2_UtilityCommand.createSetUnitSettingBase();
 
             // Each clock field is one byte, so the year must fit in 0–255.
-            sendDat[43] = setting.getUnitClock_Year();
-            sendDat[44] = setting.getUnitClock_Month();
-            sendDat[45] = setting.getUnitClock_Day();
-            sendDat[46] = setting.getUnitClock_Hour();
-            sendDat[47] = setting.getUnitClock_Minute();
+            sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_UNITCLOCK_YEAR] = setting.getUnitClock_Year();
+            sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_UNITCLOCK_MONTH] = setting.getUnitClock_Month();
+            sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_UNITCLOCK_DAY] = setting.getUnitClock_Day();
+            sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_UNITCLOCK_HOUR] = setting.getUnitClock_Hour();
+            sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_UNITCLOCK_MINUTE] = setting.getUnitClock_Minute();
             recmd = C2_UtilityCommand.sendSetUnitSetting(sendDat, response);
             return true;
         }
@@ -162,7 +165,7 @@ namespace OBVELIX.Model.Command
             Log.dlog("[C2_UnitSettingCommand] sendConnectVehicle");
 
             Byte[] sendDat = C2_UtilityCommand.createSetUnitSettingBase();
-            sendDat[39] = setting.getConnectVehicle();
+            sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_CONNECTVEHICLE] = setting.getConnectVehicle();
             recmd = C2_UtilityCommand.sendSetUnitSetting(sendDat, response);
             return true;
         }
@@ -195,7 +198,7 @@ namespace OBVELIX.Model.Command
             Log.dlog("[C2_UnitSettingCommand] sendInit");
             Byte[] sendDat = C2_UtilityCommand.createSetExecProcBase();
             // Value 2 in byte 30 of the execute-process template selects initialization.
-            sendDat[30] = 0x02;
+            sendDat[C2_TelegramDefine.TELEGRAMFD_EXECPROC] = C2_TelegramDefine.EXECPROC_CLEAR_INIT_SETTING;
             recmd = C2_UtilityCommand.sendSetUnitSettingInitialize(sendDat, response);
             return true;
         }
@@ -207,7 +210,7 @@ namespace OBVELIX.Model.Command
         {
             Log.dlog("[C2_UnitSettingCommand] sendSelfContainedCommission");
             Byte[] sendDat = C2_UtilityCommand.createSetUnitSettingBase();
-            sendDat[42] = 0x01;
+            sendDat[C2_TelegramDefine.TELEGRAMF7INDEX_SELFCONTAINEDCOMMISSION] = C2_TelegramDefine.BOOLEAN_TRUE;
 
             recmd = C2_UtilityCommand.sendSetUnitSetting(sendDat, response);
             return true;
@@ -302,13 +305,13 @@ namespace OBVELIX.Model.Command
                 Log.dlog(false, "[C2_UnitSettingCommand] AnalyzeTelegram pid=" + cmd.epc.ToString("X2") + ", dat=" + Util.convertHexString(cmd.edt));
                 switch (cmd.epc)
                 {
-                    case 0xF2:
+                    case C2_TelegramDefine.EPC_F2:
                         // The previous Data is passed in and kept when the conversion returns
                         // null.
                         Data = C2_PacketUtil.convertTelegram_F2(cmd.edt, cmd.pdc, Data) ?? Data;
                         TimerSettingDataBytes = cmd.edt;
                         break;
-                    case 0xF7:
+                    case C2_TelegramDefine.EPC_F7:
                         Data = C2_PacketUtil.convertTelegram_F7(cmd.edt, cmd.pdc, Data) ?? Data;
                         UserSettingDataBytes = cmd.edt;
                         break;

@@ -129,13 +129,13 @@ namespace OBVELIX.Model.Telegram
             // 宛先・送信元チェック
 
             // DEOJがコントローラオブジェクト(05FF)以外は受け取らない
-            if (!(((receivePacket.deoj[0] == 0x05) && (receivePacket.deoj[1] == 0xFF))))
+            if (!(((receivePacket.deoj[0] == C2_TelegramDefine.EOJ_APP_X1) && (receivePacket.deoj[1] == C2_TelegramDefine.EOJ_APP_X2))))
             {
                 Log.errlog("[C2_AdapterReceiver] MessageReceived DEOJ not target. DEOJ:" + Util.convertHexString(receivePacket.deoj.ToArray()));
                 return isSuccess;
             }
             // SEOJがV2X(027E)以外は受け取らない
-            if (!(((receivePacket.seoj[0] == 0x02) && (receivePacket.seoj[1] == 0x7E))))
+            if (!(((receivePacket.seoj[0] == C2_TelegramDefine.EOJ_V2H_X1) && (receivePacket.seoj[1] == C2_TelegramDefine.EOJ_V2H_X2))))
             {
                 Log.errlog("[C2_AdapterReceiver] MessageReceived SEOJ not target. SEOJ:" + Util.convertHexString(receivePacket.seoj.ToArray()));
                 return isSuccess;
@@ -185,20 +185,20 @@ namespace OBVELIX.Model.Telegram
 
             switch (receivePacket.esv)
             {
-                case 0x71: //正常応答
-                case 0x72:
-                case 0x73:
-                case 0x7A:
-                case 0x7E:
+                case C2_TelegramDefine.ESV_SET_RES: //正常応答
+                case C2_TelegramDefine.ESV_GET_RES:
+                case C2_TelegramDefine.ESV_INF:
+                case C2_TelegramDefine.ESV_INFC_RES:
+                case C2_TelegramDefine.ESV_SETGET_RES:
                 {
                     returnStatus = CommonCheckStatus.C2_AckResponse;
                 }
                 break;
-                case 0x50: //不可応答
-                case 0x51:
-                case 0x52:
-                case 0x53:
-                case 0x5E:
+                case C2_TelegramDefine.ESV_SETI_SNA: //不可応答
+                case C2_TelegramDefine.ESV_SETC_SNA:
+                case C2_TelegramDefine.ESV_GET_SNA:
+                case C2_TelegramDefine.ESV_INF_SNA:
+                case C2_TelegramDefine.ESV_SETGET_SNA:
                 {
                     returnStatus = CommonCheckStatus.C2_NakResponse;
                     isSuccess = false;
