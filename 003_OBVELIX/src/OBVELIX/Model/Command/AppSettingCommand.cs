@@ -40,12 +40,12 @@ namespace OBVELIX.Model.Command
             }
 
             // コマンドパラメータ編集
-            List<OBVELIX.Model.Telegram.PacketCommand> PairingDeleteCommandData = BuildBasicCommand(null, 0x1B, pid_dat);
+            List<OBVELIX.Model.Telegram.PacketCommand> PairingDeleteCommandData = BuildBasicCommand(null, Telegram.TelegramDefine.PID_1B, pid_dat);
 
             // Holds the same packet, handler and timeout as the send below, with a retry limit of
             // 1, so the handler can resend at most once.
             recmd = new RetryCommand(Telegram.TelegramDefine.TelegramType.TType_CMDF1_SendPairingDelete,
-                                0xF1,
+                                Telegram.TelegramDefine.CMD_F1,
                                 PairingDeleteCommandData,
                                 new Telegram.ResponseHandler(response),
                                 50,
@@ -53,7 +53,7 @@ namespace OBVELIX.Model.Command
 
             // クライアントへコマンド送信
             OBVELIX.Model.Telegram.AdapterSender.GetInstance().sendCommand(OBVELIX.Model.Telegram.TelegramDefine.TelegramType.TType_CMDF1_SendPairingDelete,
-                                0xF1,
+                                Telegram.TelegramDefine.CMD_F1,
                                 PairingDeleteCommandData,
                                 new Telegram.ResponseHandler(response),
                                 50);
@@ -71,7 +71,7 @@ namespace OBVELIX.Model.Command
 
             // パケットパラメータ設定
             recmdStatus = new RetryCommand(OBVELIX.Model.Telegram.TelegramDefine.TelegramType.TType_CMDF4_SendGetStatus,
-                                0xF4, 
+                                Telegram.TelegramDefine.CMD_F4,
                                 null,
                                 new Telegram.ResponseHandler(response2),
                                 50,
@@ -79,7 +79,7 @@ namespace OBVELIX.Model.Command
 
             // クライアントへコマンド送信
             Model.Telegram.AdapterSender.GetInstance().sendCommand(OBVELIX.Model.Telegram.TelegramDefine.TelegramType.TType_CMDF4_SendGetStatus,
-                                0xF4, 
+                                Telegram.TelegramDefine.CMD_F4,
                                 null,
                                 new Telegram.ResponseHandler(response2),
                                 50);
@@ -111,11 +111,11 @@ namespace OBVELIX.Model.Command
                 // keeps the status from the common check and is treated as success.
                 switch (packet.cmd)
                 {
-                    case 0xEF:
-                    case 0xF2:
+                    case Telegram.TelegramDefine.CMD_EF:
+                    case Telegram.TelegramDefine.CMD_F2:
                         checkStatus = Common.Constants.CommonCheckStatus.InitRequestComplete;
                         break;
-                    case 0xF3:
+                    case Telegram.TelegramDefine.CMD_F3:
                         // エラーの場合（基本エラー）の処理
                         // 詳細ステータスチェック
                         foreach (OBVELIX.Model.Telegram.PacketCommand cmd in packet.cmdList)
@@ -126,7 +126,7 @@ namespace OBVELIX.Model.Command
                             // responsestatus true.
                             switch (cmd.pid)
                             {
-                                case 0xF0:
+                                case Telegram.TelegramDefine.PID_F0:
 
                                     // 共通エラーの場合（応答ステータスエラー）の処理
                                     switch (cmd.dat[0])
@@ -215,14 +215,14 @@ namespace OBVELIX.Model.Command
                 {
                     // Only an 0xF5 reply with detail pid 0xF3 changes the status; other replies
                     // are passed on with the status from the common check and treated as success.
-                    case 0xF5:
+                    case Telegram.TelegramDefine.CMD_F5:
                         foreach (OBVELIX.Model.Telegram.PacketCommand cmd in packet.cmdList)
                         {
                             Common.Log.dlog(false, "[AppSettingCommand] InitSetting GetState response pid="
                                            + cmd.pid.ToString("X2") + ", dat=" + OBVELIX.Common.Util.convertHexString(cmd.dat));
                             switch (cmd.pid)
                             {
-                                case 0xF3:
+                                case Telegram.TelegramDefine.PID_F3:
                                     // dat[0] must exist; an empty dat here throws.
                                     switch (cmd.dat[0])
                                     {

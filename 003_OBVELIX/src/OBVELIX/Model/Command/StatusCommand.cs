@@ -18,10 +18,10 @@ namespace OBVELIX.Model.Command
             Log.dlog("[StatusCommand] sendModeChange mode=" + mode);
             // The mode is cast to a single byte, so values above 255 wrap; only the low byte
             // reaches the unit.
-            var packetCommand = BuildBasicCommand(null, 38, new byte[1] { (byte)mode });
+            var packetCommand = BuildBasicCommand(null, TelegramDefine.PID_26, new byte[1] { (byte)mode });
             // Responses are handled by response below, which defers to the shared basic response
             // handling.
-            AdapterSender.GetInstance().sendCommand(TelegramDefine.TelegramType.TType_CMD31_SendModeChange, 49, packetCommand, response, 60);
+            AdapterSender.GetInstance().sendCommand(TelegramDefine.TelegramType.TType_CMD31_SendModeChange, TelegramDefine.CMD_31, packetCommand, response, 60);
         }
 
         protected override void response(Packet packet)

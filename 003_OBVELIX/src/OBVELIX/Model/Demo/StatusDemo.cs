@@ -113,8 +113,7 @@ namespace OBVELIX.Model.Demo
             PacketUtil.addPacketCommand(sendCmdList, 0x9B, vehicleCurU);
             // The status reply is built with code 0x22. TimeDemo and UnitSettingDemo use the same
             // code for their replies.
-            Packet recvPacket = makeRecvCommand(0x22, sendCmdList);
-            return recvPacket;
+            return makeRecvCommand(TelegramDefine.CMD_22, sendCmdList);
         }
         /// <summary>
         /// 充放電モード切換
@@ -141,8 +140,7 @@ namespace OBVELIX.Model.Demo
             }
             List<PacketCommand> sendCmdList = new List<PacketCommand>();
             // The acknowledgement carries no commands.
-            Packet recvPacket = makeRecvCommand(0x32, sendCmdList);
-            return recvPacket;
+            return makeRecvCommand(TelegramDefine.CMD_32, sendCmdList);
         }
         /// <summary>
         /// メイン状態取得
@@ -192,21 +190,19 @@ namespace OBVELIX.Model.Demo
                                 statusData.OperationReq = 3;
                                 opeChgDch = OpeChgDchType.none;
                                 statusData.V2hState = 0x02;
-                                // This is the same value as OPETIME_CONLOCK_MS. The constants
-                                // above are not used here, so both must be changed together.
-                                Operatingtime = 3000;
+                                Operatingtime = OPETIME_CONLOCK_MS;
                                 break;
                             case OpeKeyType.chg:
                                 statusData.OperationReq = 1;
                                 opeChgDch = OpeChgDchType.chg;
                                 statusData.V2hState = 0x02;
-                                Operatingtime = 3000;
+                                Operatingtime = OPETIME_CONLOCK_MS;
                                 break;
                             case OpeKeyType.dch:
                                 statusData.OperationReq = 2;
                                 opeChgDch = OpeChgDchType.dch;
                                 statusData.V2hState = 0x02;
-                                Operatingtime = 3000;
+                                Operatingtime = OPETIME_CONLOCK_MS;
                                 break;
                         }
                     }
@@ -225,11 +221,11 @@ namespace OBVELIX.Model.Demo
                                 break;
                             case OpeChgDchType.chg:
                                 statusData.V2hState = 4;
-                                Operatingtime = 10000;
+                                Operatingtime = OPETIME_PREPARECHG_MS;
                                 break;
                             case OpeChgDchType.dch:
                                 statusData.V2hState = 4;
-                                Operatingtime = 10000;
+                                Operatingtime = OPETIME_PREPARECHG_MS;
                                 break;
                         }
                     }
@@ -250,19 +246,19 @@ namespace OBVELIX.Model.Demo
                             statusData.OperationReq = 4;
                             opeChgDch = OpeChgDchType.none;
                             statusData.V2hState = 3;
-                            Operatingtime = 2000;
+                            Operatingtime = OPETIME_CONUNLOCK_MS;
                             break;
                         case OpeKeyType.chg:
                             statusData.OperationReq = 1;
                             opeChgDch = OpeChgDchType.chg;
                             statusData.V2hState = 4;
-                            Operatingtime = 10000;
+                            Operatingtime = OPETIME_PREPARECHG_MS;
                             break;
                         case OpeKeyType.dch:
                             statusData.OperationReq = 2;
                             opeChgDch = OpeChgDchType.dch;
                             statusData.V2hState = 4;
-                            Operatingtime = 10000;
+                            Operatingtime = OPETIME_PREPARECHG_MS;
                             break;
                     }
                     break;
@@ -288,7 +284,7 @@ namespace OBVELIX.Model.Demo
                             statusData.OperationReq = 5;
                             opeChgDch = OpeChgDchType.none;
                             statusData.V2hState = 8;
-                            Operatingtime = 6000;
+                            Operatingtime = OPETIME_OPESTOP_MS;
                             break;
                     }
                     break;
@@ -301,7 +297,7 @@ namespace OBVELIX.Model.Demo
                             statusData.OperationReq = 4;
                             opeChgDch = OpeChgDchType.none;
                             statusData.V2hState = 8;
-                            Operatingtime = 6000;
+                            Operatingtime = OPETIME_OPESTOP_MS;
                             break;
                         case OpeKeyType.chg:
                             // The charge key is ignored in state 7, which has charge disabled in
@@ -325,7 +321,7 @@ namespace OBVELIX.Model.Demo
                             statusData.OperationReq = 5;
                             opeChgDch = OpeChgDchType.none;
                             statusData.V2hState = 8;
-                            Operatingtime = 6000;
+                            Operatingtime = OPETIME_OPESTOP_MS;
                             break;
                     }
                     break;

@@ -26,8 +26,7 @@ namespace OBVELIX.Model.Demo
             PacketUtil.addPacketCommand(sendCmdList, 0x10, mcuday);
             PacketUtil.addPacketCommand(sendCmdList, 0x11, mcutime);
             PacketUtil.addPacketCommand(sendCmdList, 0x28, mainstate);
-            Packet recvPacket = makeRecvCommand(0x022, sendCmdList);
-            return recvPacket;
+            return makeRecvCommand(TelegramDefine.CMD_22, sendCmdList);
         }
     }
 }

@@ -58,8 +58,7 @@ namespace OBVELIX.Model.Demo
             PacketUtil.addPacketCommand(sendCmdList, 0x17, silentmode);
             PacketUtil.addPacketCommand(sendCmdList, 0x14, currentsetting);
             PacketUtil.addPacketCommand(sendCmdList, 0x28, mainstate);
-            Packet recvPacket = makeRecvCommand(0x22, sendCmdList);
-            return recvPacket;
+            return makeRecvCommand(TelegramDefine.CMD_22, sendCmdList);
         }
         /// <summary>
         /// 時限設定情報更新
@@ -95,8 +94,7 @@ namespace OBVELIX.Model.Demo
                 }
             }
             List<PacketCommand> sendCmdList = new List<PacketCommand>();
-            Packet recvPacket = makeRecvCommand(0x32, sendCmdList);
-            return recvPacket;
+            return makeRecvCommand(TelegramDefine.CMD_32, sendCmdList);
         }
         /// <summary>
         /// 設定SOC上下限切換
@@ -122,8 +120,7 @@ namespace OBVELIX.Model.Demo
                 }
             }
             List<PacketCommand> sendCmdList = new List<PacketCommand>();
-            Packet recvPacket = makeRecvCommand(0x32, sendCmdList);
-            return recvPacket;
+            return makeRecvCommand(TelegramDefine.CMD_32, sendCmdList);
         }
         /// <summary>
         /// ECHONETEn切換
@@ -144,8 +141,7 @@ namespace OBVELIX.Model.Demo
                 }
             }
             List<PacketCommand> sendCmdList = new List<PacketCommand>();
-            Packet recvPacket = makeRecvCommand(0x32, sendCmdList);
-            return recvPacket;
+            return makeRecvCommand(TelegramDefine.CMD_32, sendCmdList);
         }
         /// <summary>
         /// YESNO切換
@@ -183,8 +179,7 @@ namespace OBVELIX.Model.Demo
                 }
             }
             List<PacketCommand> sendCmdList = new List<PacketCommand>();
-            Packet recvPacket = makeRecvCommand(0x32, sendCmdList);
-            return recvPacket;
+            return makeRecvCommand(TelegramDefine.CMD_32, sendCmdList);
         }
         /// <summary>
         /// 上限作動電流値切換
@@ -206,8 +201,7 @@ namespace OBVELIX.Model.Demo
                 }
             }
             List<PacketCommand> sendCmdList = new List<PacketCommand>();
-            Packet recvPacket = makeRecvCommand(0x32, sendCmdList);
-            return recvPacket;
+            return makeRecvCommand(TelegramDefine.CMD_32, sendCmdList);
         }
         /// <summary>
         /// 日時設定
@@ -241,8 +235,7 @@ namespace OBVELIX.Model.Demo
                 }
             }
             List<PacketCommand> sendCmdList = new List<PacketCommand>();
-            Packet recvPacket = makeRecvCommand(0x32, sendCmdList);
-            return recvPacket;
+            return makeRecvCommand(TelegramDefine.CMD_32, sendCmdList);
         }
         /// <summary>
         /// 装置設定更新

@@ -84,7 +84,7 @@ namespace OBVELIX.Model.Telegram
 
                 TelegramDefine.TelegramType ttype;
 
-                if (packetSendTemp.cmd == 0x11)
+                if (packetSendTemp.cmd == TelegramDefine.CMD_11)
                     ttype = TelegramDefine.TelegramType.TType_CMD11_DevicePairing;
                 else
                     ttype = TelegramDefine.TelegramType.TType_CMD14_DevicePairing;
@@ -147,9 +147,9 @@ namespace OBVELIX.Model.Telegram
             }
 
 
-            if (argCmd == 0x21)
+            if (argCmd == TelegramDefine.CMD_21)
             {
-                PacketUtil.addPacketCommand(cmdList, (byte)0x1C);
+                PacketUtil.addPacketCommand(cmdList, TelegramDefine.PID_1C);
             }
 
             NotifyControll.notifySndCheck(argCmd, cmdList);

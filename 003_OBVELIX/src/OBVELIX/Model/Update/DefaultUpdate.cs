@@ -45,12 +45,12 @@ namespace OBVELIX.Model.Update
             Log.dlog(false, "[DefaultUpdate] update");
             updating = true;
             List<PacketCommand> p = new List<PacketCommand>();
-            PacketUtil.addPacketCommand(p, 0x28);   // Mainモード
+            PacketUtil.addPacketCommand(p, PID_28);   // Mainモード
             // recmd keeps the same command, packet list and callback as the send below, so a retry
             // resends an identical request. It must be set before sending, since response reads
             // it.
-            recmd = new RetryCommand(TelegramType.TType_CMD21_DefaultUpdate, 0x21, p, response, 20, 0);
-            AdapterSender.GetInstance().sendCommand(TelegramType.TType_CMD21_DefaultUpdate, 0x21, p, response, 20);
+            recmd = new RetryCommand(TelegramType.TType_CMD21_DefaultUpdate, CMD_21, p, response, 20, 0);
+            AdapterSender.GetInstance().sendCommand(TelegramType.TType_CMD21_DefaultUpdate, CMD_21, p, response, 20);
         }
 
         /// <summary>
@@ -73,16 +73,16 @@ namespace OBVELIX.Model.Update
             {
                 switch (packet.cmd)
                 {
-                    case 0x22:  // ACK
+                    case CMD_22:  // ACK
                         validDatum = true;
                         foreach (PacketCommand command in packet.cmdList)
                         {
                             Log.dlog(false, "[DefaultUpdate] response pid=" + command.pid.ToString("X2") + ", dat=" + Util.convertHexString(command.dat));
                             switch (command.pid)
                             {
-                                case 0x1C: // セッション情報
+                                case PID_1C: // セッション情報
                                     break;
-                                case 0x28:  // オペレーションモードヘンコウ 正常動作モード1
+                                case PID_28:  // オペレーションモードヘンコウ 正常動作モード1
                                     {
                                         bool enable = true;
                                         // Only the first data byte is read, so a 0x28 entry with
@@ -114,10 +114,10 @@ namespace OBVELIX.Model.Update
                             }
                         }
                         break;
-                    case 0x23:  // COND
+                    case CMD_23:  // COND
                         validDatum = false;
                         break;
-                    case 0xEF:  // アサインレス
+                    case CMD_EF:  // アサインレス
                         validDatum = false;
                         // An assignless reply is reported as PairingUnsolved, but it is still
                         // retried like any other invalid reply.
