@@ -28,11 +28,11 @@ namespace OBVELIX.Controller
         /// <summary>
         /// Upper bound in minutes: a clock off by 60 minutes or more is left alone.
         /// </summary>
-        private const int CHKVAL2 = 60;
+        private const int CHKVAL_MAX_MINUTE = 60;
         /// <summary>
         /// Lower bound in minutes: a clock off by less than 5 minutes is left alone.
         /// </summary>
-        private const int CHKVAL3 = 5;
+        private const int CHKVAL_MIN_MINUTE = 5;
 
         private int Cycle = 0 ;
         /// <summary>
@@ -40,11 +40,11 @@ namespace OBVELIX.Controller
         /// clears it, directly or after the set completes.
         /// </summary>
         public bool updateing { get; set; } = false;
-        private DateTime MCUTime;
+        private DateTime AppTime;
 
         public AppAutoTimeSync()
         {
-            MCUTime = DateTime.Now;
+            AppTime = DateTime.Now;
         }
 
         public void update()
@@ -77,19 +77,19 @@ namespace OBVELIX.Controller
                             {
                                 // App time is truncated to the whole minute so seconds do not
                                 // count in the difference.
-                                MCUTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, 0);
+                                AppTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, 0);
                                 
-                                TimeSpan DeltaTime = mcuTimeChk.MCUTimeNow - MCUTime;
+                                TimeSpan DeltaTime = mcuTimeChk.MCUTimeNow - AppTime;
                                 // The direction is dropped: 07:10 on the device against 07:00 in
                                 // the app gives 10, the same as 06:50.
                                 int DeltaMin = (int)Math.Abs(DeltaTime.TotalMinutes);
-                                Log.dlog("[AppAutoTimeSync] update unitTimeUpdate Enable mcutime=" + mcuTimeChk.MCUTimeNow.ToString("yyyy/MM/dd - HH:mm:ss") + ",now=" + MCUTime.ToString("yyyy/MM/dd - HH:mm:ss") + ",diff=" + DeltaMin.ToString());
+                                Log.dlog("[AppAutoTimeSync] update unitTimeUpdate Enable mcutime=" + mcuTimeChk.MCUTimeNow.ToString("yyyy/MM/dd - HH:mm:ss") + ",now=" + AppTime.ToString("yyyy/MM/dd - HH:mm:ss") + ",diff=" + DeltaMin.ToString());
 
                                 // Only a drift of 5 to 59 minutes is corrected; for example a
                                 // 10-minute difference sends a set, 3 or 75 does not.
-                                if (DeltaMin < CHKVAL2 )
+                                if (DeltaMin < CHKVAL_MAX_MINUTE )
                                 {
-                                    if (DeltaMin < CHKVAL3)
+                                    if (DeltaMin < CHKVAL_MIN_MINUTE)
                                     {
                                         updateing = false;
                                     }
@@ -98,12 +98,12 @@ namespace OBVELIX.Controller
                                         // No set is sent when device and app fall on different
                                         // calendar days, so a correction never moves the device
                                         // across midnight.
-                                        if (MCUTime.Day == mcuTimeChk.MCUTimeNow.Day)
+                                        if (AppTime.Day == mcuTimeChk.MCUTimeNow.Day)
                                         {
                                             Log.dlog("[AppAutoTimeSync] update AutoTimeSet!!");
                                             // updateing stays true here and is cleared only when
                                             // the set response arrives.
-                                            AdapterSend(MCUTime);
+                                            AdapterSend(AppTime);
                                         }
                                         else
                                         {

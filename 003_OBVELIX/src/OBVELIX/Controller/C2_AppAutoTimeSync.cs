@@ -20,12 +20,12 @@ namespace OBVELIX.Controller
         private const int CHKVAL_MIN_MINUTE = 5;            // この時間未満しか異なっていない場合、差分がほぼ無いので送信しない
         private const int CHKVAL_MIN_YEAR = 2010;           // 機器の年が2010年未満の場合は正常値でないため
 
-        private DateTime MCUTime;
+        private DateTime AppTime;
         private int Cycle = 0;
 
         public C2_AppAutoTimeSync()
         {
-            MCUTime = System.DateTime.Now;
+            AppTime = System.DateTime.Now;
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace OBVELIX.Controller
                     // 経過時間差分が5分未満であれば、設定送信は行わない。
                     // 差分が5分以上60分未満であれば、本設定を送信する。
                     Common.Log.dlog($"[C2_AppAutoTimeSync] update AutoTimeSet!!");
-                    AdapterSend(MCUTime);
+                    AdapterSend(AppTime);
 
                 });
             });
@@ -87,7 +87,7 @@ namespace OBVELIX.Controller
             }
             // The phone time is truncated to whole minutes, and this value is both compared and
             // sent. For example, 14:37:52 becomes 14:37:00.
-            MCUTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, 0);
+            AppTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, 0);
 
             // C2 Version1は、ここがfalseになるまで最初にデフォルト値の時刻が入って来ているようし、
             // 2010年未満が入って来ているので、それを気にして2010年未満が来なくなるまで何もしない（送信しない）。
@@ -112,13 +112,12 @@ namespace OBVELIX.Controller
             }
 
             // AppとMcu時間を比較して、5分未満か60分以上の場合は、更新しない
-            DateTime t1 = mcuTimeChk.MCUTimeNow;
-            TimeSpan aspan = t1 - MCUTime;
+            TimeSpan deltaTime = mcuTimeChk.MCUTimeNow - AppTime;
             // Absolute difference, so the unit running ahead or behind is treated the same. For
             // example, unit 14:30 against phone 14:37:00 gives 7, which is sent; 14:35 gives 2,
             // which is not.
-            int diffMinutes = (int)Math.Abs(aspan.TotalMinutes);
-            Common.Log.dlog($"[C2_AppAutoTimeSync] UpdateingCheck unitTimeUpdate Enable mcutime={mcuTimeChk.MCUTimeNow.ToString("yyyy/MM/dd - HH:mm:ss")},now={MCUTime.ToString("yyyy/MM/dd - HH:mm:ss")},diff={diffMinutes}");
+            int diffMinutes = (int)Math.Abs(deltaTime.TotalMinutes);
+            Common.Log.dlog($"[C2_AppAutoTimeSync] UpdateingCheck unitTimeUpdate Enable mcutime={mcuTimeChk.MCUTimeNow.ToString("yyyy/MM/dd - HH:mm:ss")},now={AppTime.ToString("yyyy/MM/dd - HH:mm:ss")},diff={diffMinutes}");
             // Sends only when the difference is between 5 and 59 minutes. A 60-minute or larger
             // gap is left alone.
             if (diffMinutes >= CHKVAL_MAX_MINUTE || diffMinutes < CHKVAL_MIN_MINUTE)
