@@ -21,7 +21,7 @@ namespace OBVELIX.Controller
         public static new double ContentMainHeight = -1;
 
 		public static int ScreenShortDp { get; private set;}
-		public static int ScreenLongtDp { get; private set; }
+		public static int ScreenLongDp { get; private set; }
 		public static double Magnification { get; private set; }
 
 		private static FoundationPage foundationPage = null;
@@ -72,7 +72,7 @@ namespace OBVELIX.Controller
             try
             {
                 // Singletonインスタンス化
-                AppController instance = AppController.GetInstance();
+                AppController.GetInstance();
                 // SaveForPairing runs before InitialPageSetup, which reads SavedData.Pairing.
                 AppController.GetInstance().SaveForPairing();
 
@@ -135,7 +135,7 @@ namespace OBVELIX.Controller
         }
 
         /// <summary>
-        /// Stores sizes by orientation rather than by axis, so ScreenLongtDp is always the larger
+        /// Stores sizes by orientation rather than by axis, so ScreenLongDp is always the larger
         /// side; equal sides count as portrait.
         /// </summary>
         public static void InitialPageSize(int w, int h, double m)
@@ -145,13 +145,13 @@ namespace OBVELIX.Controller
             // サイズは基準値で持つ
             if (w > h)
             {
-                ScreenLongtDp = w;
+                ScreenLongDp = w;
                 ScreenShortDp = h;
                 IsPortrait = false;
             }
             else
             {
-                ScreenLongtDp = h;
+                ScreenLongDp = h;
                 ScreenShortDp = w;
                 IsPortrait = true;
             }

@@ -389,7 +389,7 @@ namespace OBVELIX.Controller {
             // Any final status other than TimeOutError counts as success, including
             // PairingUnsolved after more than 10 retries, so only a second consecutive timeout
             // makes the caller fall back to DisConnect.
-            return RetStatus != Constants.CommonCheckStatus.TimeOutError ? true : false;
+            return RetStatus != Constants.CommonCheckStatus.TimeOutError;
         }
 
         /// <summary>

@@ -73,7 +73,7 @@ namespace OBVELIX.Model.Command
             recmdStatus = new RetryCommand(OBVELIX.Model.Telegram.TelegramDefine.TelegramType.TType_CMDF4_SendGetStatus,
                                 Telegram.TelegramDefine.CMD_F4,
                                 null,
-                                new Telegram.ResponseHandler(response2),
+                                new Telegram.ResponseHandler(responseGetStatus),
                                 50,
                                 12);
 
@@ -81,9 +81,9 @@ namespace OBVELIX.Model.Command
             Model.Telegram.AdapterSender.GetInstance().sendCommand(OBVELIX.Model.Telegram.TelegramDefine.TelegramType.TType_CMDF4_SendGetStatus,
                                 Telegram.TelegramDefine.CMD_F4,
                                 null,
-                                new Telegram.ResponseHandler(response2),
+                                new Telegram.ResponseHandler(responseGetStatus),
                                 50);
-            // Always true; the outcome arrives later through response2.
+            // Always true; the outcome arrives later through responseGetStatus.
             return true;
         }
 
@@ -189,9 +189,9 @@ namespace OBVELIX.Model.Command
         /// 状態取得応答処理
         /// </summary>
         /// <param name="packet">応答パケット</param>
-        protected void response2(Telegram.Packet packet)
+        protected void responseGetStatus(Telegram.Packet packet)
         {
-            Common.Log.dlog("[AppSettingCommand] response2");
+            Common.Log.dlog("[AppSettingCommand] responseGetStatus");
             bool responsestatus = true;
             bool retry = false;
             bool timeOutFlg = false;            // リトライ回数オーバー発生でtrue

@@ -376,12 +376,12 @@ namespace OBVELIX.Model.Command
             info.ip_address = AppController.GetInstance().SavedData.Pairing.AdapterIpAddress;//sendしたIPのときでもinfoには格納しておく
             if (!string.IsNullOrEmpty(packet.ipAddress))
             {
-                C2_AdapterInfo temp = AdapterInfoList.Find(x => x.ip_address == packet.ipAddress);
-                if (temp != null)
+                C2_AdapterInfo found = AdapterInfoList.Find(x => x.ip_address == packet.ipAddress);
+                if (found != null)
                 {
                     // Reuses the object from the search list, so its instance codes stay and its
                     // fields are filled in place.
-                    info = temp; 
+                    info = found;
                 }
                 else
                 {

@@ -157,23 +157,23 @@ namespace OBVELIX.Model.Demo
                 {
                     case 0x29:
                         // Only the byte 1 means enabled; any other value means disabled.
-                        statusData.AddCHGEn = cmd.dat[0] == 1 ? true : false;
+                        statusData.AddCHGEn = cmd.dat[0] == 1;
                         Update();
                         break;
                     case 0x18:
-                        statusData.PVChgEn = cmd.dat[0] == 1 ? true : false;
+                        statusData.PVChgEn = cmd.dat[0] == 1;
                         Update();
                         break;
                     case 0x15:
-                        statusData.DisKeyExec = cmd.dat[0] == 1 ? true : false;
+                        statusData.DisKeyExec = cmd.dat[0] == 1;
                         Update();
                         break;
                     case 0x16:
-                        statusData.PRDCHConEn = cmd.dat[0] == 1 ? true : false;
+                        statusData.PRDCHConEn = cmd.dat[0] == 1;
                         Update();
                         break;
                     case 0x17:
-                        statusData.SilentMode = cmd.dat[0] == 1 ? true : false;
+                        statusData.SilentMode = cmd.dat[0] == 1;
                         Update();
                         break;
                 }

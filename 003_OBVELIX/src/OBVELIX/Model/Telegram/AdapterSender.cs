@@ -89,9 +89,9 @@ namespace OBVELIX.Model.Telegram
                 else
                     ttype = TelegramDefine.TelegramType.TType_CMD14_DevicePairing;
 
-                int commandType = startFlag ? 1 : 12;
+                int retryCount = startFlag ? 1 : 12;
 
-                SendAdapter(ttype, 50, commandType, packetSendTemp.sid, sendData, handler);
+                SendAdapter(ttype, 50, retryCount, packetSendTemp.sid, sendData, handler);
             }
             catch (Exception ex)
             {
@@ -161,8 +161,7 @@ namespace OBVELIX.Model.Telegram
                 packetSend.sid = getSid();
 
                 packetSend.mac = Util.StringsToBytes(Adapter.myMacAddress, 16);
-                byte[] ip = Util.StringsToBytes(Adapter.myIpAddress, 10);
-                packetSend.ip = ip;
+                packetSend.ip = Util.StringsToBytes(Adapter.myIpAddress, 10);
 
                 packetSend.sct = new byte[] { 0x00, packetSend.uid };
                 packetSend.dct = new byte[] { 0x00, 0x10 };

@@ -277,9 +277,8 @@ namespace OBVELIX.Model.Telegram
                                 // Demo
                                 Task.Run(() =>
                                 {
-                                    string demoIpAdress = DEMO_IP_ADDRESS;
                                     Task.Delay(100).Wait();
-                                    C2_AdapterReceiver.GetInstance().MessageReceived(DemoPackets.GetInstance().SendReceiveProcess(sda.TType, sda.encryptionByte), demoIpAdress);
+                                    C2_AdapterReceiver.GetInstance().MessageReceived(DemoPackets.GetInstance().SendReceiveProcess(sda.TType, sda.encryptionByte), DEMO_IP_ADDRESS);
                                 });
                             }
                             else
@@ -503,8 +502,7 @@ namespace OBVELIX.Model.Telegram
                 {
                     if (receiveCallback != null)
                     {
-                        Byte[] bytes = receiveBytes;
-                        isContinue = receiveCallback(bytes, ip);
+                        isContinue = receiveCallback(receiveBytes, ip);
                     }
                 }
                 else

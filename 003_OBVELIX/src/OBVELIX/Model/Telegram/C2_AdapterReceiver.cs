@@ -77,10 +77,10 @@ namespace OBVELIX.Model.Telegram
             try
             {
                 // Telegramベースの受信解析
-                bool isMulti = MessageReceived(byteData, ipAddress);
+                bool isMatched = MessageReceived(byteData, ipAddress);
                 // A reply is matched to its request in MessageReceived, and then the listen count
                 // for the guessed cast type is released.
-                if (isMulti)
+                if (isMatched)
                 {
                     try
                     {
@@ -148,7 +148,7 @@ namespace OBVELIX.Model.Telegram
 
             // Set before the handler runs, so the timeout task stops resending this TID.
             sendedData.Received = true;
-            var responseTimeoutCheckDlg = sendedData.handler;
+            var responseHandler = sendedData.handler;
 
 
             // Tid毎のレスポンス処理（タイムアウト？）
@@ -161,7 +161,7 @@ namespace OBVELIX.Model.Telegram
             // レスポンス処理呼出し
             Log.dlog(true, "[C2_AdapterReceiver] responseHandler call. tid=" + Util.convertHexString(receivePacket.tid));
             // The handler runs on the receive callback thread.
-            responseTimeoutCheckDlg?.Invoke(receivePacket);
+            responseHandler?.Invoke(receivePacket);
             Log.dlog(true, "[C2_AdapterReceiver] responseHandler ret. tid=" + Util.convertHexString(receivePacket.tid));
 
             isSuccess = true;

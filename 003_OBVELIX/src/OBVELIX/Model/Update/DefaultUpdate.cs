@@ -44,13 +44,13 @@ namespace OBVELIX.Model.Update
         {
             Log.dlog(false, "[DefaultUpdate] update");
             updating = true;
-            List<PacketCommand> p = new List<PacketCommand>();
-            PacketUtil.addPacketCommand(p, PID_28);   // Mainモード
+            List<PacketCommand> list = new List<PacketCommand>();
+            PacketUtil.addPacketCommand(list, PID_28);   // Mainモード
             // recmd keeps the same command, packet list and callback as the send below, so a retry
             // resends an identical request. It must be set before sending, since response reads
             // it.
-            recmd = new RetryCommand(TelegramType.TType_CMD21_DefaultUpdate, CMD_21, p, response, 20, 0);
-            AdapterSender.GetInstance().sendCommand(TelegramType.TType_CMD21_DefaultUpdate, CMD_21, p, response, 20);
+            recmd = new RetryCommand(TelegramType.TType_CMD21_DefaultUpdate, CMD_21, list, response, 20, 0);
+            AdapterSender.GetInstance().sendCommand(TelegramType.TType_CMD21_DefaultUpdate, CMD_21, list, response, 20);
         }
 
         /// <summary>
