@@ -9,7 +9,7 @@ namespace OBVELIX.Core
         static public bool bOnlyBtnState { get; set; } = false;
 
         /// <summary>
-        /// Shared across the whole app; views stay listed until DettachView is called, and a view
+        /// Shared across the whole app; views stay listed until DetachView is called, and a view
         /// attached twice needs two detaches.
         /// </summary>
         static List<object> btnList = new List<object>();
@@ -19,7 +19,7 @@ namespace OBVELIX.Core
             btnList.Add(view);
         }
 
-        static public void DettachView(BindableObject view)
+        static public void DetachView(BindableObject view)
         {
             btnList.Remove(view);
         }
@@ -33,9 +33,8 @@ namespace OBVELIX.Core
             if (btnList.Count > 0)
             {
                 object obj = btnList[0];
-                if (obj as CVButton != null)
+                if (obj is CVButton btn)
                 {
-                    var btn = obj as CVButton;
                     btn.TouchCancel();
                 }
             }

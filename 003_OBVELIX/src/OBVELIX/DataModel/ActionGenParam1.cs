@@ -6,12 +6,12 @@ namespace OBVELIX.DataModel
         public bool chk;
 
         /// <summary>
-        /// p1 becomes type and p2 becomes chk, in that order.
+        /// The first argument becomes type and the second chk, in that order.
         /// </summary>
-        public ActionGenParam1(string p1, bool p2)
+        public ActionGenParam1(string type, bool chk)
         {
-            type = p1;
-            chk = p2;
+            this.type = type;
+            this.chk = chk;
         }
     }
 }

@@ -9,7 +9,7 @@ namespace OBVELIX.Model.Demo
     public class UnitSettingDemo : BaseDemo
     {
         /// <summary>装置設定データ</summary>
-        private static UnitSettingData statusData = new();
+        private static UnitSettingData settingData = new();
 
         /// <summary>
         /// 装置設定データ作成
@@ -25,19 +25,19 @@ namespace OBVELIX.Model.Demo
             // CreateMcuDateData shows up here.
             byte[] mcuday = [(byte)(StatusDemo.McuTime.Year - 2000), (byte)StatusDemo.McuTime.Month, (byte)StatusDemo.McuTime.Day];
             byte[] mcutime = PacketUtil.setUint(new byte[2], 0, 2, StatusDemo.McuTime.Hour * 60 + StatusDemo.McuTime.Minute);
-            byte[] chgtimer = statusData.CHGTimer.getByteData();
-            byte[] dchtimer1 = statusData.DCHTimer1.getByteData();
-            byte[] dchtimer2 = statusData.DCHTimer2.getByteData();
-            byte[] grntimer = statusData.GrnTimer.getByteData();
-            byte[] lowersoc = [(byte)statusData.LowerSOC];
-            byte[] uppersoc = [(byte)statusData.UpperSOC];
-            byte[] echonetEn = [(byte)statusData.ECHONETEn];
-            byte[] addchgEn = [(byte)(statusData.AddCHGEn ? 1 : 0)];
-            byte[] pvchgEn = [(byte)(statusData.PVChgEn ? 1 : 0)];
-            byte[] diskeyexec = [(byte)(statusData.DisKeyExec ? 1 : 0)];
-            byte[] prdchconen = [(byte)(statusData.PRDCHConEn ? 1 : 0)];
-            byte[] silentmode = [(byte)(statusData.SilentMode ? 1 : 0)];
-            byte[] currentsetting = PacketUtil.setUint(new byte[2], 0, 2, statusData.CurrentSetting);
+            byte[] chgtimer = settingData.CHGTimer.getByteData();
+            byte[] dchtimer1 = settingData.DCHTimer1.getByteData();
+            byte[] dchtimer2 = settingData.DCHTimer2.getByteData();
+            byte[] grntimer = settingData.GrnTimer.getByteData();
+            byte[] lowersoc = [(byte)settingData.LowerSOC];
+            byte[] uppersoc = [(byte)settingData.UpperSOC];
+            byte[] echonetEn = [(byte)settingData.ECHONETEn];
+            byte[] addchgEn = [(byte)(settingData.AddCHGEn ? 1 : 0)];
+            byte[] pvchgEn = [(byte)(settingData.PVChgEn ? 1 : 0)];
+            byte[] diskeyexec = [(byte)(settingData.DisKeyExec ? 1 : 0)];
+            byte[] prdchconen = [(byte)(settingData.PRDCHConEn ? 1 : 0)];
+            byte[] silentmode = [(byte)(settingData.SilentMode ? 1 : 0)];
+            byte[] currentsetting = PacketUtil.setUint(new byte[2], 0, 2, settingData.CurrentSetting);
             byte[] mainstate = [(byte)StatusDemo.getMainState()];                                                            //メイン状態
 
             List<PacketCommand> sendCmdList = new List<PacketCommand>();
@@ -76,19 +76,19 @@ namespace OBVELIX.Model.Demo
                 switch (cmd.pid)
                 {
                     case 0x21:
-                        statusData.CHGTimer = TimerSetting.setTimerConfig(cmd.dat);
+                        settingData.CHGTimer = TimerSetting.setTimerConfig(cmd.dat);
                         Update();
                         break;
                     case 0x22:
-                        statusData.DCHTimer1 = TimerSetting.setTimerConfig(cmd.dat);
+                        settingData.DCHTimer1 = TimerSetting.setTimerConfig(cmd.dat);
                         Update();
                         break;
                     case 0x23:
-                        statusData.DCHTimer2 = TimerSetting.setTimerConfig(cmd.dat);
+                        settingData.DCHTimer2 = TimerSetting.setTimerConfig(cmd.dat);
                         Update();
                         break;
                     case 0x24:
-                        statusData.GrnTimer = TimerSetting.setTimerConfig(cmd.dat);
+                        settingData.GrnTimer = TimerSetting.setTimerConfig(cmd.dat);
                         Update();
                         break;
                 }
@@ -110,11 +110,11 @@ namespace OBVELIX.Model.Demo
                 switch (cmd.pid)
                 {
                     case 0x12:
-                        statusData.LowerSOC = cmd.dat[0];
+                        settingData.LowerSOC = cmd.dat[0];
                         Update();
                         break;
                     case 0x13:
-                        statusData.UpperSOC = cmd.dat[0];
+                        settingData.UpperSOC = cmd.dat[0];
                         Update();
                         break;
                 }
@@ -135,7 +135,7 @@ namespace OBVELIX.Model.Demo
                 switch (cmd.pid)
                 {
                     case 0x2D:
-                        statusData.ECHONETEn = cmd.dat[0];
+                        settingData.ECHONETEn = cmd.dat[0];
                         Update();
                         break;
                 }
@@ -157,23 +157,23 @@ namespace OBVELIX.Model.Demo
                 {
                     case 0x29:
                         // Only the byte 1 means enabled; any other value means disabled.
-                        statusData.AddCHGEn = cmd.dat[0] == 1;
+                        settingData.AddCHGEn = cmd.dat[0] == 1;
                         Update();
                         break;
                     case 0x18:
-                        statusData.PVChgEn = cmd.dat[0] == 1;
+                        settingData.PVChgEn = cmd.dat[0] == 1;
                         Update();
                         break;
                     case 0x15:
-                        statusData.DisKeyExec = cmd.dat[0] == 1;
+                        settingData.DisKeyExec = cmd.dat[0] == 1;
                         Update();
                         break;
                     case 0x16:
-                        statusData.PRDCHConEn = cmd.dat[0] == 1;
+                        settingData.PRDCHConEn = cmd.dat[0] == 1;
                         Update();
                         break;
                     case 0x17:
-                        statusData.SilentMode = cmd.dat[0] == 1;
+                        settingData.SilentMode = cmd.dat[0] == 1;
                         Update();
                         break;
                 }
@@ -195,7 +195,7 @@ namespace OBVELIX.Model.Demo
                 {
                     case 0x14:
                         // The current setting is read from the first two data bytes.
-                        statusData.CurrentSetting = PacketUtil.getInt(cmd.dat, 0, 2);
+                        settingData.CurrentSetting = PacketUtil.getInt(cmd.dat, 0, 2);
                         Update();
                         break;
                 }
@@ -244,14 +244,14 @@ namespace OBVELIX.Model.Demo
         {
             // CHGTimer being null is used to detect the first run. All defaults are set together
             // the first time.
-            if (statusData.CHGTimer == null)
+            if (settingData.CHGTimer == null)
             {
-                statusData.CHGTimer = TimerSetting.setTimerConfig(new byte[] { 0, 0, 0, 0, 10 });
-                statusData.DCHTimer1 = TimerSetting.setTimerConfig(new byte[] { 0, 0, 0, 0, 10 });
-                statusData.DCHTimer2 = TimerSetting.setTimerConfig(new byte[] { 0, 0, 0, 0, 10 });
-                statusData.GrnTimer = TimerSetting.setTimerConfig(new byte[] { 0, 0, 0, 0, 10 });
-                statusData.LowerSOC = 10;
-                statusData.UpperSOC = 100;
+                settingData.CHGTimer = TimerSetting.setTimerConfig(new byte[] { 0, 0, 0, 0, 10 });
+                settingData.DCHTimer1 = TimerSetting.setTimerConfig(new byte[] { 0, 0, 0, 0, 10 });
+                settingData.DCHTimer2 = TimerSetting.setTimerConfig(new byte[] { 0, 0, 0, 0, 10 });
+                settingData.GrnTimer = TimerSetting.setTimerConfig(new byte[] { 0, 0, 0, 0, 10 });
+                settingData.LowerSOC = 10;
+                settingData.UpperSOC = 100;
             }
         }
         /// <summary>
@@ -261,7 +261,7 @@ namespace OBVELIX.Model.Demo
         public static bool getPVChgEn()
         {
             // Read by StatusDemo so that its status reply carries the same flag.
-            return statusData.PVChgEn;
+            return settingData.PVChgEn;
         }
     }
 }
