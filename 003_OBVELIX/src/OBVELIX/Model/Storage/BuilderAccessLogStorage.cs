@@ -25,8 +25,7 @@ namespace OBVELIX.Model.Storage
 
         public void writeHistoryFile()
         {
-            string strWriteData = "";
-            strWriteData = CSV_TITLE + "\n";
+            string strWriteData = CSV_TITLE + "\n";
 
             // InfoList must be set before this call; an empty list still writes the header row
             // alone.

@@ -24,10 +24,9 @@ namespace OBVELIX.Model.Storage
 
         public void writeHistoryFile()
         {
-            string strWriteData = "";
             // The detail header and the per-row detail body come from the same helper, keeping the
             // column counts matched.
-            strWriteData = CSV_TITLE + OperationHistoryUpdate.GetDetailHistoryForCSVHEAD() + "\n";
+            string strWriteData = CSV_TITLE + OperationHistoryUpdate.GetDetailHistoryForCSVHEAD() + "\n";
 
             foreach(OperationHistoryInfo info in InfoList)
             {

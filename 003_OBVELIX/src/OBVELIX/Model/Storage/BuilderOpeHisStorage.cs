@@ -23,10 +23,9 @@ namespace OBVELIX.Model.Storage
 
         public void writeHistoryFile()
         {
-            string strWriteData = "";
             // CSV_TITLE ends with a comma so the detail header joins as further columns of the
             // same row.
-            strWriteData = CSV_TITLE + OperationHistoryUpdate.GetDetailHistoryForCSVHEAD() + "\n";
+            string strWriteData = CSV_TITLE + OperationHistoryUpdate.GetDetailHistoryForCSVHEAD() + "\n";
 
             foreach(OperationHistoryInfo info in InfoList)
             {

@@ -29,8 +29,7 @@ namespace OBVELIX.Model.Telegram
             Log.dlog(true, "[AdapterSender] searchAdapter");
             try
             {
-                Packet packetSendTemp = new Packet();
-                packetSendTemp = PacketUtil.createSearchAdapterPacket(getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
+                Packet packetSendTemp = PacketUtil.createSearchAdapterPacket(getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
 
                 byte[] packet = PacketUtil.GetBytesAddCrc(packetSendTemp); //crc 
                 Log.dlog(true, "[Send]" + Util.convertHexString(packet));
@@ -51,8 +50,7 @@ namespace OBVELIX.Model.Telegram
             Log.dlog(true, "[AdapterSender] searchAdapterReconnect");
             try
             {
-                Packet packetSendTemp = new Packet();
-                packetSendTemp = PacketUtil.createSearchAdapterPacket(getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
+                Packet packetSendTemp = PacketUtil.createSearchAdapterPacket(getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
 
                 byte[] packet = PacketUtil.GetBytesAddCrc(packetSendTemp); //crc 
                 Log.dlog(true, "[Send]" + Util.convertHexString(packet));
@@ -74,8 +72,7 @@ namespace OBVELIX.Model.Telegram
 
             try
             {
-                Packet packetSendTemp = new Packet();
-                packetSendTemp = PacketUtil.createPairingPacket(Adapter.pairingStatus, getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
+                Packet packetSendTemp = PacketUtil.createPairingPacket(Adapter.pairingStatus, getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
 
                 byte[] packet = PacketUtil.GetBytesAddCrc(packetSendTemp); //crc 
                 Log.dlog(true, "[Send]" + Util.convertHexString(packet));

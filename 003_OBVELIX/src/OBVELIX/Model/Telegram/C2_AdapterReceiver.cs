@@ -103,13 +103,12 @@ namespace OBVELIX.Model.Telegram
         public bool MessageReceived(byte[] receiveBytes, string ipAddress)
         { // Adapterから電文受信
             bool isSuccess = false;
-            C2_Packet receivePacket = new C2_Packet();
 
             Log.dlog(true, "[Recv]" + Util.convertHexString(receiveBytes));
 
             // A null result means the bytes did not parse as a packet, and they are dropped
             // without touching any request.
-            receivePacket = C2_PacketUtil.SetPacketFormat(receiveBytes);
+            C2_Packet receivePacket = C2_PacketUtil.SetPacketFormat(receiveBytes);
             if (receivePacket == null)
             {
                 Log.errlog("[C2_AdapterReceiver] MessageReceived Unknown Packets.");
