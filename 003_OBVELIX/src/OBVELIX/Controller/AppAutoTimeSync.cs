@@ -1,13 +1,9 @@
 using System;
-using OBVELIX.Characters;
 using OBVELIX.Common;
 using static OBVELIX.Common.Constants;
 using OBVELIX.Model.Command;
 using OBVELIX.ViewModel.Observer;
 using OBVELIX.View;
-using OBVELIX.View.Pairing;
-using TaskWait;
-using OBVELIX.Model.Data;
 using System.Threading.Tasks;
 
 

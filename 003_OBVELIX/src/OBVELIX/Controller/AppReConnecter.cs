@@ -1,13 +1,10 @@
 using OBVELIX.Common;
 using OBVELIX.Model.Command;
-using OBVELIX.Model.Event;
 using OBVELIX.Resource;
 using OBVELIX.View;
 using OBVELIX.View.Dialog;
-using OBVELIX.View.View1;
 using OBVELIX.ViewModel.Command;
 using OBVELIX.ViewModel.Observer;
-using OBVELIX.ViewModel.View1;
 
 namespace OBVELIX.Controller {
 

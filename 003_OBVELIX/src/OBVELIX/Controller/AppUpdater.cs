@@ -2,9 +2,7 @@ using OBVELIX.Common;
 using OBVELIX.Model.Command;
 using OBVELIX.Model.Update;
 using OBVELIX.View;
-using OBVELIX.View.View1;
 using OBVELIX.ViewModel;
-using OBVELIX.ViewModel.View1;
 
 namespace OBVELIX.Controller
 {

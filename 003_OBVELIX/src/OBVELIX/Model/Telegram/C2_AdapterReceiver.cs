@@ -3,7 +3,6 @@ using System.Linq;
 using OBVELIX.Common;
 using static OBVELIX.Common.Constants;
 using OBVELIX.DataModel;
-using OBVELIX.DataModel.Const_DataModel;
 using OBVELIX.Model;
 using OBVELIX.Model.Telegram;
 

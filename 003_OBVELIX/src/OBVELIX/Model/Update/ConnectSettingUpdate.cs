@@ -6,9 +6,7 @@ using OBVELIX.ViewModel.Observer;
 using static OBVELIX.Model.Update.DefaultUpdate;
 using OBVELIX.Model.Command;
 using OBVELIX.DataModel;
-using static OBVELIX.ViewModel.Observer.UpdaterNotification;
 using OBVELIX.Model.Update;
-using OBVELIX.ViewModel.UserControlSub;
 using OBVELIX.ViewModel;
 using OBVELIX.Model.Telegram;
 

@@ -6,7 +6,6 @@ using OBVELIX.Model.Telegram;
 using OBVELIX.ViewModel.Observer;
 using static OBVELIX.Common.Constants;
 using static OBVELIX.Model.Telegram.TelegramDefine;
-using static OBVELIX.ViewModel.Observer.UpdaterNotification;
 using OBVELIX.Model.Update;
 using OBVELIX.Common;
 
