@@ -18,7 +18,7 @@ namespace OBVELIX.Controller
     public partial class App : Application
     {
         public static bool IsPortrait;
-        public static new double ContentMainHeight = -1;
+        public static double ContentMainHeight = -1;
 
 		public static int ScreenShortDp { get; private set;}
 		public static int ScreenLongDp { get; private set; }
