@@ -1,13 +1,10 @@
 using OBVELIX.Common;
 using OBVELIX.Model.Command;
-using OBVELIX.Model.Event;
 using OBVELIX.Resource;
 using OBVELIX.View;
 using OBVELIX.View.Dialog;
-using OBVELIX.View.View1;
 using OBVELIX.ViewModel.Command;
 using OBVELIX.ViewModel.Observer;
-using OBVELIX.ViewModel.View1;
 
 namespace OBVELIX.Controller {
 
@@ -389,7 +386,7 @@ namespace OBVELIX.Controller {
             // Any final status other than TimeOutError counts as success, including
             // PairingUnsolved after more than 10 retries, so only a second consecutive timeout
             // makes the caller fall back to DisConnect.
-            return RetStatus != Constants.CommonCheckStatus.TimeOutError ? true : false;
+            return RetStatus != Constants.CommonCheckStatus.TimeOutError;
         }
 
         /// <summary>

@@ -29,8 +29,7 @@ namespace OBVELIX.Model.Telegram
             Log.dlog(true, "[AdapterSender] searchAdapter");
             try
             {
-                Packet packetSendTemp = new Packet();
-                packetSendTemp = PacketUtil.createSearchAdapterPacket(getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
+                Packet packetSendTemp = PacketUtil.createSearchAdapterPacket(getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
 
                 byte[] packet = PacketUtil.GetBytesAddCrc(packetSendTemp); //crc 
                 Log.dlog(true, "[Send]" + Util.convertHexString(packet));
@@ -51,8 +50,7 @@ namespace OBVELIX.Model.Telegram
             Log.dlog(true, "[AdapterSender] searchAdapterReconnect");
             try
             {
-                Packet packetSendTemp = new Packet();
-                packetSendTemp = PacketUtil.createSearchAdapterPacket(getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
+                Packet packetSendTemp = PacketUtil.createSearchAdapterPacket(getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
 
                 byte[] packet = PacketUtil.GetBytesAddCrc(packetSendTemp); //crc 
                 Log.dlog(true, "[Send]" + Util.convertHexString(packet));
@@ -74,8 +72,7 @@ namespace OBVELIX.Model.Telegram
 
             try
             {
-                Packet packetSendTemp = new Packet();
-                packetSendTemp = PacketUtil.createPairingPacket(Adapter.pairingStatus, getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
+                Packet packetSendTemp = PacketUtil.createPairingPacket(Adapter.pairingStatus, getSid(), Adapter.myMacAddress, Adapter.myIpAddress);
 
                 byte[] packet = PacketUtil.GetBytesAddCrc(packetSendTemp); //crc 
                 Log.dlog(true, "[Send]" + Util.convertHexString(packet));
@@ -84,14 +81,14 @@ namespace OBVELIX.Model.Telegram
 
                 TelegramDefine.TelegramType ttype;
 
-                if (packetSendTemp.cmd == 0x11)
+                if (packetSendTemp.cmd == TelegramDefine.CMD_11)
                     ttype = TelegramDefine.TelegramType.TType_CMD11_DevicePairing;
                 else
                     ttype = TelegramDefine.TelegramType.TType_CMD14_DevicePairing;
 
-                int commandType = startFlag ? 1 : 12;
+                int retryCount = startFlag ? 1 : 12;
 
-                SendAdapter(ttype, 50, commandType, packetSendTemp.sid, sendData, handler);
+                SendAdapter(ttype, 50, retryCount, packetSendTemp.sid, sendData, handler);
             }
             catch (Exception ex)
             {
@@ -147,9 +144,9 @@ namespace OBVELIX.Model.Telegram
             }
 
 
-            if (argCmd == 0x21)
+            if (argCmd == TelegramDefine.CMD_21)
             {
-                PacketUtil.addPacketCommand(cmdList, (byte)0x1C);
+                PacketUtil.addPacketCommand(cmdList, TelegramDefine.PID_1C);
             }
 
             NotifyControll.notifySndCheck(argCmd, cmdList);
@@ -161,8 +158,7 @@ namespace OBVELIX.Model.Telegram
                 packetSend.sid = getSid();
 
                 packetSend.mac = Util.StringsToBytes(Adapter.myMacAddress, 16);
-                byte[] ip = Util.StringsToBytes(Adapter.myIpAddress, 10);
-                packetSend.ip = ip;
+                packetSend.ip = Util.StringsToBytes(Adapter.myIpAddress, 10);
 
                 packetSend.sct = new byte[] { 0x00, packetSend.uid };
                 packetSend.dct = new byte[] { 0x00, 0x10 };

@@ -3,7 +3,6 @@ using System.Linq;
 using OBVELIX.Common;
 using static OBVELIX.Common.Constants;
 using OBVELIX.DataModel;
-using OBVELIX.DataModel.Const_DataModel;
 using OBVELIX.Model;
 using OBVELIX.Model.Telegram;
 
@@ -77,10 +76,10 @@ namespace OBVELIX.Model.Telegram
             try
             {
                 // Telegramベースの受信解析
-                bool isMulti = MessageReceived(byteData, ipAddress);
+                bool isMatched = MessageReceived(byteData, ipAddress);
                 // A reply is matched to its request in MessageReceived, and then the listen count
                 // for the guessed cast type is released.
-                if (isMulti)
+                if (isMatched)
                 {
                     try
                     {
@@ -103,13 +102,12 @@ namespace OBVELIX.Model.Telegram
         public bool MessageReceived(byte[] receiveBytes, string ipAddress)
         { // Adapterから電文受信
             bool isSuccess = false;
-            C2_Packet receivePacket = new C2_Packet();
 
             Log.dlog(true, "[Recv]" + Util.convertHexString(receiveBytes));
 
             // A null result means the bytes did not parse as a packet, and they are dropped
             // without touching any request.
-            receivePacket = C2_PacketUtil.SetPacketFormat(receiveBytes);
+            C2_Packet receivePacket = C2_PacketUtil.SetPacketFormat(receiveBytes);
             if (receivePacket == null)
             {
                 Log.errlog("[C2_AdapterReceiver] MessageReceived Unknown Packets.");
@@ -129,13 +127,13 @@ namespace OBVELIX.Model.Telegram
             // 宛先・送信元チェック
 
             // DEOJがコントローラオブジェクト(05FF)以外は受け取らない
-            if (!(((receivePacket.deoj[0] == 0x05) && (receivePacket.deoj[1] == 0xFF))))
+            if (!(((receivePacket.deoj[0] == C2_TelegramDefine.EOJ_APP_X1) && (receivePacket.deoj[1] == C2_TelegramDefine.EOJ_APP_X2))))
             {
                 Log.errlog("[C2_AdapterReceiver] MessageReceived DEOJ not target. DEOJ:" + Util.convertHexString(receivePacket.deoj.ToArray()));
                 return isSuccess;
             }
             // SEOJがV2X(027E)以外は受け取らない
-            if (!(((receivePacket.seoj[0] == 0x02) && (receivePacket.seoj[1] == 0x7E))))
+            if (!(((receivePacket.seoj[0] == C2_TelegramDefine.EOJ_V2H_X1) && (receivePacket.seoj[1] == C2_TelegramDefine.EOJ_V2H_X2))))
             {
                 Log.errlog("[C2_AdapterReceiver] MessageReceived SEOJ not target. SEOJ:" + Util.convertHexString(receivePacket.seoj.ToArray()));
                 return isSuccess;
@@ -148,7 +146,7 @@ namespace OBVELIX.Model.Telegram
 
             // Set before the handler runs, so the timeout task stops resending this TID.
             sendedData.Received = true;
-            var responseTimeoutCheckDlg = sendedData.handler;
+            var responseHandler = sendedData.handler;
 
 
             // Tid毎のレスポンス処理（タイムアウト？）
@@ -161,7 +159,7 @@ namespace OBVELIX.Model.Telegram
             // レスポンス処理呼出し
             Log.dlog(true, "[C2_AdapterReceiver] responseHandler call. tid=" + Util.convertHexString(receivePacket.tid));
             // The handler runs on the receive callback thread.
-            responseTimeoutCheckDlg?.Invoke(receivePacket);
+            responseHandler?.Invoke(receivePacket);
             Log.dlog(true, "[C2_AdapterReceiver] responseHandler ret. tid=" + Util.convertHexString(receivePacket.tid));
 
             isSuccess = true;
@@ -185,20 +183,20 @@ namespace OBVELIX.Model.Telegram
 
             switch (receivePacket.esv)
             {
-                case 0x71: //正常応答
-                case 0x72:
-                case 0x73:
-                case 0x7A:
-                case 0x7E:
+                case C2_TelegramDefine.ESV_SET_RES: //正常応答
+                case C2_TelegramDefine.ESV_GET_RES:
+                case C2_TelegramDefine.ESV_INF:
+                case C2_TelegramDefine.ESV_INFC_RES:
+                case C2_TelegramDefine.ESV_SETGET_RES:
                 {
                     returnStatus = CommonCheckStatus.C2_AckResponse;
                 }
                 break;
-                case 0x50: //不可応答
-                case 0x51:
-                case 0x52:
-                case 0x53:
-                case 0x5E:
+                case C2_TelegramDefine.ESV_SETI_SNA: //不可応答
+                case C2_TelegramDefine.ESV_SETC_SNA:
+                case C2_TelegramDefine.ESV_GET_SNA:
+                case C2_TelegramDefine.ESV_INF_SNA:
+                case C2_TelegramDefine.ESV_SETGET_SNA:
                 {
                     returnStatus = CommonCheckStatus.C2_NakResponse;
                     isSuccess = false;
