@@ -16,7 +16,7 @@ public partial class C2_UnitSetting : CustomView.CustomViewContentBody
 	}
 
 	/// <summary>
-	/// A row built by CreateSocStopItemTemplate (C2_UnitSetting.2.xaml.cs) runs its item's command,
+	/// A row built by CreateSocStopItemTemplate (C2_UnitSetting.SocStopItemTemplate.cs) runs its item's command,
 	/// as the XAML template rows do themselves.
 	/// </summary>
 	void OnItemSelected(object sender, EventArgs e)
