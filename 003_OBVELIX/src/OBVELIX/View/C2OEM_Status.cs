@@ -314,12 +314,12 @@ public partial class C2OEM_Status : OBVELIX.View.CustomView.CustomViewContentBod
         portraitCircle.SetValue(CPSKCircleProgress.BarBgColorProperty, indicatorBgColor);
         portraitCircle.SetValue(CPSKCircleProgress.BarBgTicknessProperty, 10f);
         portraitCircle.SetValue(CPSKCircleProgress.BarFgTicknessProperty, 8f);
-        portraitCircle.SetValue(CPSKCircleProgress.BlueSigmaProperty, 1.5f);
+        portraitCircle.SetValue(CPSKCircleProgress.BlurSigmaProperty, 1.5f);
         portraitCircle.Triggers.Add(new DataTrigger(typeof(CPSKCircleProgress))
         {
             Binding = new Binding("PowerFlowDirection"),
             Value = "None",
-            Setters = { new Setter { Property = CPSKCircleProgress.BlueSigmaProperty, Value = 1f } },
+            Setters = { new Setter { Property = CPSKCircleProgress.BlurSigmaProperty, Value = 1f } },
         });
         portraitGaugeGrid.Children.Add(portraitCircle);
         portraitGrid.Children.Add(portraitGaugeGrid);
@@ -569,12 +569,12 @@ public partial class C2OEM_Status : OBVELIX.View.CustomView.CustomViewContentBod
         landscapeCircle.SetValue(CPSKCircleProgress.BarBgColorProperty, indicatorBgColor);
         landscapeCircle.SetValue(CPSKCircleProgress.BarBgTicknessProperty, 10f);
         landscapeCircle.SetValue(CPSKCircleProgress.BarFgTicknessProperty, 8f);
-        landscapeCircle.SetValue(CPSKCircleProgress.BlueSigmaProperty, 1.5f);
+        landscapeCircle.SetValue(CPSKCircleProgress.BlurSigmaProperty, 1.5f);
         landscapeCircle.Triggers.Add(new DataTrigger(typeof(CPSKCircleProgress))
         {
             Binding = new Binding("PowerFlowDirection"),
             Value = "None",
-            Setters = { new Setter { Property = CPSKCircleProgress.BlueSigmaProperty, Value = 1f } },
+            Setters = { new Setter { Property = CPSKCircleProgress.BlurSigmaProperty, Value = 1f } },
         });
         landscapeGaugeGrid.Children.Add(landscapeCircle);
         landscapeGrid.Children.Add(landscapeGaugeGrid);

@@ -21,8 +21,8 @@ namespace OBVELIX.View.CustomParts
         public static readonly BindableProperty BarFgTicknessProperty =
             BindableProperty.Create(nameof(BarFgTickness), typeof(float), typeof(CPSKCircleProgress), 1f, propertyChanged: Redraw);
 
-        public static readonly BindableProperty BlueSigmaProperty =
-            BindableProperty.Create(nameof(BlueSigma), typeof(float), typeof(CPSKCircleProgress), 0f, propertyChanged: Redraw);
+        public static readonly BindableProperty BlurSigmaProperty =
+            BindableProperty.Create(nameof(BlurSigma), typeof(float), typeof(CPSKCircleProgress), 0f, propertyChanged: Redraw);
 
         public double ProgressValue
         {
@@ -57,10 +57,10 @@ namespace OBVELIX.View.CustomParts
         /// <summary>
         /// Blur of the arc's glow.
         /// </summary>
-        public float BlueSigma
+        public float BlurSigma
         {
-            get => (float)GetValue(BlueSigmaProperty);
-            set => SetValue(BlueSigmaProperty, value);
+            get => (float)GetValue(BlurSigmaProperty);
+            set => SetValue(BlurSigmaProperty, value);
         }
 
         public CPSKCircleProgress()
@@ -82,7 +82,7 @@ namespace OBVELIX.View.CustomParts
             canvas.DrawEllipse(x, y, size, size);
             canvas.StrokeColor = BarColor;
             canvas.StrokeSize = BarFgTickness;
-            canvas.SetShadow(SizeF.Zero, BlueSigma, BarColor);
+            canvas.SetShadow(SizeF.Zero, BlurSigma, BarColor);
             float sweep = (float)(360 * Math.Clamp(ProgressValue, 0, 100) / 100);
             canvas.DrawArc(x, y, size, size, 90, 90 - sweep, true, false);
         }
