@@ -114,9 +114,7 @@ public partial class DataUpdateRateSettingDialog : CustomViewDialog
 
     bool CheckValidation()
     {
-        bool ret = true;
-
-        return ret;
+        return true;
     }
 
 }

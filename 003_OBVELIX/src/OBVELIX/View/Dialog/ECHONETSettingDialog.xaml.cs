@@ -110,8 +110,7 @@ namespace OBVELIX.View.Dialog
 
         bool CheckValidation()
         {
-            bool ret = true;
-            return ret;
+            return true;
 
         }
 

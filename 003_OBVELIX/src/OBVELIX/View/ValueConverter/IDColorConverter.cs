@@ -8,8 +8,7 @@ namespace OBVELIX.View.ValueConverter
         {
             // A non-string value becomes null here before the lookup.
             var Id = value as string;
-            var Color = Resource.Color.GetColor(Id);
-            return Color;
+            return Resource.Color.GetColor(Id);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
