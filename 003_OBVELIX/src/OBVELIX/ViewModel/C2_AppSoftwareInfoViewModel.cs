@@ -456,9 +456,9 @@ namespace OBVELIX.ViewModel
                     break;
                 case LogOutputState.GetTimerSetting:
                     // 実装用タイマー設定値(要求)
-                    var aTunerSetting = new C2_UnitSettingCommand();
-                    aTunerSetting.addReceiverObserver(this);
-                    aTunerSetting.sendGetTimerSetting();
+                    var aTimerSetting = new C2_UnitSettingCommand();
+                    aTimerSetting.addReceiverObserver(this);
+                    aTimerSetting.sendGetTimerSetting();
                     break;
                 case LogOutputState.GetSettingInstallation:
                     // 実装用設定１設定値要求
@@ -630,16 +630,16 @@ namespace OBVELIX.ViewModel
             Array.Copy(C2_BuilderCommand.HistoryDataBytes, 0, historyData, beforeLength, 224);
 
             // 送信回数の確認
-            var HistorySendEnd = CheckSendEndHistoryData(C2_BuilderCommand.HistoryDataList, historySendMaxCount);
+            var HistoryReSend = CheckSendEndHistoryData(C2_BuilderCommand.HistoryDataList, historySendMaxCount);
 
             // True means another request was just sent and the caller must stay in this state.
-            if (HistorySendEnd)
+            if (HistoryReSend)
             {
                 //再度IDを指定してもらう
                 LogGetCommand_history(historyKind, LatestHistoryID);
             }
 
-            return HistorySendEnd;
+            return HistoryReSend;
         }
 
         /// <summary>
