@@ -285,7 +285,7 @@ public partial class C2_UnitClockDialog : CustomView.CustomViewDialog
         // The day list always holds 1..31 whatever the month, so impossible dates such as day 31
         // in a 30-day month can be chosen here and are rejected below.
         string? Uclock_dd = ComboUnitClock_Day.ItemsSource[ComboUnitClock_Day.SelectedIndex] as string;
-        string? Uclock_hg = ComboUnitClock_Hour.ItemsSource[ComboUnitClock_Hour.SelectedIndex] as string;
+        string? Uclock_hh = ComboUnitClock_Hour.ItemsSource[ComboUnitClock_Hour.SelectedIndex] as string;
         string? Uclock_mn = ComboUnitClock_Minute.ItemsSource[ComboUnitClock_Minute.SelectedIndex] as string;
         // Seconds are not selectable and are always 0.
         string? Uclock_se = "0";
@@ -294,7 +294,7 @@ public partial class C2_UnitClockDialog : CustomView.CustomViewDialog
         {
             // The DateTime constructor throws for a day that does not exist in the chosen month
             // and year; that exception is the validity test.
-            new DateTime(int.Parse(Uclock_yyyy!), int.Parse(Uclock_mm!), int.Parse(Uclock_dd!), int.Parse(Uclock_hg!), int.Parse(Uclock_mn!), int.Parse(Uclock_se!));
+            new DateTime(int.Parse(Uclock_yyyy!), int.Parse(Uclock_mm!), int.Parse(Uclock_dd!), int.Parse(Uclock_hh!), int.Parse(Uclock_mn!), int.Parse(Uclock_se!));
         }
         catch (Exception ex)
         {
