@@ -1,4 +1,3 @@
-using ER001_FD011_MIS_D18_250416;
 using System.Diagnostics;
 using OBVELIX.ViewModel;
 using static System.Net.Mime.MediaTypeNames;
