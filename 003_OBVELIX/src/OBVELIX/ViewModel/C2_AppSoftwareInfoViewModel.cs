@@ -626,8 +626,8 @@ namespace OBVELIX.ViewModel
                 historyData = new byte[] { };
             }
             var beforeLength = historyData.Length;
-            Array.Resize(ref historyData, historyData.Length + 224);
-            Array.Copy(C2_BuilderCommand.HistoryDataBytes, 0, historyData, beforeLength, 224);
+            Array.Resize(ref historyData, historyData.Length + C2_TelegramDefine.TELEGRAM_DATA_SIZE_F6);
+            Array.Copy(C2_BuilderCommand.HistoryDataBytes, 0, historyData, beforeLength, C2_TelegramDefine.TELEGRAM_DATA_SIZE_F6);
 
             // 送信回数の確認
             var HistoryReSend = CheckSendEndHistoryData(C2_BuilderCommand.HistoryDataList, historySendMaxCount);
