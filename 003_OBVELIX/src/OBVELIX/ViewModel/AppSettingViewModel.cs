@@ -289,13 +289,13 @@ namespace OBVELIX.ViewModel
             // This overwrites the saved AppVersion, for example "1.2.3" becomes "Ver1.2.3".
             AppVersion = "Ver" + assemblyService.GetVersionName();
 
-            CustomViewAppSettingLabel AppSettingLabel = new CustomViewAppSettingLabel()
+            CustomViewAppSettingLabel AppSettingLabelVer = new CustomViewAppSettingLabel()
             {
                 Title = "IDS_APPSETVER",
                 DefaultData2 = AppVersion,
                 TransitionMarkVisible = false
             };
-            CustomViewAppSettingLabel AppSettingLabel2 = new CustomViewAppSettingLabel()
+            CustomViewAppSettingLabel AppSettingLabelPairing = new CustomViewAppSettingLabel()
             {
                 Title = "IDS_APPSETPAIRING",
                 DefaultData2 = PairingState,
@@ -304,7 +304,7 @@ namespace OBVELIX.ViewModel
             };
 
             // 開発者向け
-            CustomViewAppSettingLabel AppSettingLabel3 = new CustomViewAppSettingLabel()
+            CustomViewAppSettingLabel AppSettingLabelBuilder = new CustomViewAppSettingLabel()
             {
                 Title = "IDS_APPSETADMIN",
                 CommandParameter = "BUILDER_SET",
@@ -323,9 +323,9 @@ namespace OBVELIX.ViewModel
             {
                 AppSettingToggleSSD,
                 AppSettingToggleUtu,
-                AppSettingLabel,
-                AppSettingLabel2,
-                AppSettingLabel3,
+                AppSettingLabelVer,
+                AppSettingLabelPairing,
+                AppSettingLabelBuilder,
                 AppSettingTogglePVC, // PV不可視 #662
             };
 
