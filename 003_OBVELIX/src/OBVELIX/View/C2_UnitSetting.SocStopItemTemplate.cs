@@ -1,8 +1,5 @@
-using OBVELIX.ViewModel.BindableBase;
 using OBVELIX.View.CustomView;
 using OBVELIX.View.CustomParts;
-using OBVELIX.View.CustomView.Method;
-using OBVELIX.ViewModel.ContentsVM;
 
 namespace OBVELIX.View;
 

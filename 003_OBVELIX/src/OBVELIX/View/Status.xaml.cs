@@ -1,5 +1,4 @@
 using OBVELIX.Interface;
-using OBVELIX.Resource.StackedBitmap;
 using OBVELIX.View.CustomParts;
 using OBVELIX.ViewModel;
 

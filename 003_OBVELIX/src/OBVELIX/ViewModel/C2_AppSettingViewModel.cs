@@ -21,12 +21,8 @@ using OBVELIX.Model.Storage;
 using OBVELIX.Model.Telegram;
 using OBVELIX.ViewModel.Command;
 using System.Reflection.Metadata;
-using OBVELIX.Model.BleFactory;
-using OBVELIX.DataModel.BleFactory.Constant;
 // using Android.Bluetooth; (Android-only, nothing from it is used)
 // using Java.Lang; (Android-only, nothing from it is used)
-using P2Controller.UDViewModels;
-using OBVELIX.View.CustomView.CustomViewParts;
 // using static Android.Service.Voice.VoiceInteractionSession; (Android-only, nothing from it is used)
 
 namespace OBVELIX.ViewModel

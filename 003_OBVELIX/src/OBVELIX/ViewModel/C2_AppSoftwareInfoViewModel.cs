@@ -18,9 +18,6 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using OBVELIX.Interface;
 using OBVELIX.Controller;
-using OBVELIX.DataModel.BleFactory;
-using OBVELIX.Model.BleFactory;
-using OBVELIX.DataModel.BleFactory.Constant;
 using System.Linq.Expressions;
 using OBVELIX.Model.Telegram;
 

@@ -1,6 +1,5 @@
 using OBVELIX.Common;
 using static OBVELIX.Common.Constants;
-using OBVELIX.ViewModel.Controls;
 
 namespace OBVELIX.View.Dialog
 {

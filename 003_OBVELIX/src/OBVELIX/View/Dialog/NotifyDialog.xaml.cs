@@ -1,4 +1,3 @@
-using OBVELIX.Resources;
 using OBVELIX.View.CustomParts;
 using static OBVELIX.View.CustomView.CustomViewDialog;
 
