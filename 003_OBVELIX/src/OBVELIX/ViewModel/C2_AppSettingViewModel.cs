@@ -21,9 +21,6 @@ using OBVELIX.Model.Storage;
 using OBVELIX.Model.Telegram;
 using OBVELIX.ViewModel.Command;
 using System.Reflection.Metadata;
-// using Android.Bluetooth; (Android-only, nothing from it is used)
-// using Java.Lang; (Android-only, nothing from it is used)
-// using static Android.Service.Voice.VoiceInteractionSession; (Android-only, nothing from it is used)
 
 namespace OBVELIX.ViewModel
 {
