@@ -8,7 +8,7 @@ namespace OBVELIX.View.Dialog;
 
 public partial class C2_PassCodeDialog : CustomViewDialog
 {
-    private const uint TIMER_BUILDID_MIN = 10;
+    private const uint BUILDID_MIN_LENGTH = 10;
     private const int TIMEOUT_PASSCODE_UNMATCH = 10000;
 
     internal ActionParam<C2_BuilderSettingData>? SettingCommand { get; set; } = null;
@@ -59,7 +59,7 @@ public partial class C2_PassCodeDialog : CustomViewDialog
     {
         string WarningText = "";
 
-        if (BuildId.Length < TIMER_BUILDID_MIN)
+        if (BuildId.Length < BUILDID_MIN_LENGTH)
         {
             WarningText = "IDS_C2_DLGERROR_BUIDLERID_MIN_LEN";
         }
