@@ -300,7 +300,7 @@ namespace OBVELIX.ViewModel
                 Title = "IDS_APPSETPAIRING",
                 DefaultData2 = PairingState,
                 CommandParameter = "SET_PAIRRING",
-                CellEnable = AppController.GetInstance().DemoEnable ? false : true,
+                CellEnable = !AppController.GetInstance().DemoEnable,
             };
 
             // 開発者向け
