@@ -9,9 +9,8 @@ namespace OBVELIX.Droid.Dependencys
         {
             // TryParse also accepts IPv6 text, so the address family check limits the result to
             // IPv4.
-            bool isIpv4 = IPAddress.TryParse(input, out var address)
+            return IPAddress.TryParse(input, out var address)
                 && address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork;
-            return isIpv4;
         }
     }
 }
